@@ -11,7 +11,6 @@ using System.Net;
 using System.Net.Sockets;
 using Microsoft.Win32;
 using C1.Win.C1FlexGrid;
-using Renci.SshNet.Sftp;
 using RxSSHLauncher;
 using SiteAnalyzer;
 

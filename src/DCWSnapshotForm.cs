@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using C1.Win.C1Chart;
 using System.IO;
-using G3Client;
 using SiteAnalyzer;
 using System.Data;
 using C1.Win.C1FlexGrid;
-using YAxisRangeMenu;
 using System.Threading;
 using System.Drawing;
 using System.Net;
@@ -124,10 +122,10 @@ namespace AlveLix
     bool m_RulerMoveActive = false;
     private Pen m_RulerPen;
 
-    private RangeList m_VoltsRangeList = new RangeList();
-    private RangeList m_AmpsRangeList = new RangeList();
-    private AxisRange[] m_AxisRanges = new AxisRange[2];
-    private YAxisRangeMenu.YAxisRangeMenu m_YAxisRangeMenu = new YAxisRangeMenu.YAxisRangeMenu();
+    private YAxisRangeMenu.RangeList m_VoltsRangeList = new YAxisRangeMenu.RangeList();
+    private YAxisRangeMenu.RangeList m_AmpsRangeList = new YAxisRangeMenu.RangeList();
+    private YAxisRangeMenu.AxisRange[] m_AxisRanges = new YAxisRangeMenu.AxisRange[2];
+    private YAxisRangeMenu m_YAxisRangeMenu = new YAxisRangeMenu();
 
     #region DCWSnapshotList Functions
 
@@ -152,11 +150,11 @@ namespace AlveLix
       m_LabelFont = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular);
 
       //-----------------------------------------------
-      m_YAxisRangeMenu.Init("DCW Snapshot", contextMenuStrip1, c1Chart1, new YAxisRangeMenu.YAxisRangeMenu.FillChartFunc(FillChart));
+      m_YAxisRangeMenu.Init("DCW Snapshot", contextMenuStrip1, c1Chart1, new YAxisRangeMenu.FillChartFunc(FillChart));
 
       for (int i = 0; i < m_AxisRanges.Length; i++)
         {
-        m_AxisRanges[i] = new AxisRange();
+        m_AxisRanges[i] = new YAxisRangeMenu.AxisRange();
         }
 
       m_VoltsRangeList.regid = "DCWVoltsRangeList";
@@ -514,7 +512,7 @@ namespace AlveLix
 
       for (int i = 0; i < pclist.Count; i++)
         {
-        if (pclist[i].ptype != (int)Peripheral.DataSource.DATA_DCW)
+        if (pclist[i].ptype != (int)PeriphType.DCW)
           {
           continue;
           }
@@ -536,7 +534,7 @@ namespace AlveLix
       int colorindx = 0;
       for (int i = 0; i < pc.Count; i++)
         {
-        if (pc[i].ptype != (int)Peripheral.DataSource.DATA_DCW)
+        if (pc[i].ptype != (int)PeriphType.DCW)
           {
           continue;
           }
@@ -591,7 +589,7 @@ namespace AlveLix
 
     private static bool GetPerIPAddr(uint pid, ref string ipaddrstr, ref int stat)
       {
-      G3Client.G3Client g3c = new G3Client.G3Client();
+      G3Client g3c = new G3Client();
       if (MainMenu.Connect(ref g3c) < 0)
         {
         return false;
@@ -599,8 +597,8 @@ namespace AlveLix
 
       //------------------------
       uint ipaddr = 0;
-      G3Client.G3Commands g3cmds;
-      g3cmds = new G3Client.G3Commands();
+      G3Commands g3cmds;
+      g3cmds = new G3Commands();
       if (g3cmds.GetPerIPAddr(g3c,pid, ref ipaddr, ref stat) != G3Commands.ReturnCodes.OK)
         {
         MainMenu.Disconnect(ref g3c);
@@ -788,7 +786,7 @@ namespace AlveLix
             {
             float minval = float.MaxValue;
             float maxval = float.MinValue;
-            if (YAxisRangeMenu.YAxisRangeMenu.GetRangeValues(m_AxisRanges[0], minv, maxv, ref minval, ref maxval))
+            if (YAxisRangeMenu.GetRangeValues(m_AxisRanges[0], minv, maxv, ref minval, ref maxval))
               {
               c1Chart1.ChartArea.AxisY.SetMinMax(minval, maxval);
               }
@@ -812,7 +810,7 @@ namespace AlveLix
             {
             float minval = float.MaxValue;
             float maxval = float.MinValue;
-            if (YAxisRangeMenu.YAxisRangeMenu.GetRangeValues(m_AxisRanges[1], mini, maxi, ref minval, ref maxval))
+            if (YAxisRangeMenu.GetRangeValues(m_AxisRanges[1], mini, maxi, ref minval, ref maxval))
               {
               if (chkDCWVolts.Checked)
                 {
@@ -909,7 +907,7 @@ namespace AlveLix
       }
 
     //--------------------------------------------------------------------------------
-    public static int DCWConnect(ref G3Client.G3Client g3c, string ipaddr)
+    public static int DCWConnect(ref G3Client g3c, string ipaddr)
       {
       g3c.SetIPAddress(ipaddr);
       g3c.SetPort(m_DCWPort);
@@ -942,7 +940,7 @@ namespace AlveLix
       }
 
     //...............................................................
-    public static int GetDCWSnapshot(G3Client.G3Client g3c, uint pid, ref DCW_VALS []dcwsnap, ref int stat)
+    public static int GetDCWSnapshot(G3Client g3c, uint pid, ref DCW_VALS []dcwsnap, ref int stat)
       {
       stat = -1;
       dcwsnap = null;
@@ -984,7 +982,7 @@ namespace AlveLix
       }
 
     //.............................................................
-    public static int GetDCWDispVals(G3Client.G3Client g3c, ref float []vals, ref int stat)
+    public static int GetDCWDispVals(G3Client g3c, ref float []vals, ref int stat)
       {
       stat = -1;
       byte[] bytes = DCWSnapshotForm.GetBytes(new DCWMSG_TAKE_SNAPSHOT
@@ -1026,7 +1024,7 @@ namespace AlveLix
       dcwsnap.dcwvals = null;
       dcwsnap.connected = false;
       dcwsnap.complete = false;
-      G3Client.G3Client g3c = new G3Client.G3Client();
+      G3Client g3c = new G3Client();
 
       if (DCWConnect(ref g3c, dcwsnap.ipaddr) < 0)
         {
@@ -1071,7 +1069,7 @@ namespace AlveLix
     //.................................................................
     private static bool TakeSnapshot()
       {
-      G3Client.G3Client g3c = new G3Client.G3Client();
+      G3Client g3c = new G3Client();
 
       if (MainMenu.Connect(ref g3c) < 0)
         {
@@ -1079,8 +1077,8 @@ namespace AlveLix
         }
 
       MSG_GET_TIME gt = new MSG_GET_TIME();
-      G3Client.G3Commands g3cmds;
-      g3cmds = new G3Client.G3Commands();
+      G3Commands g3cmds;
+      g3cmds = new G3Commands();
       if (g3cmds.GetTime(g3c, ref gt) != G3Commands.ReturnCodes.OK)
         {
         MainMenu.Disconnect(ref g3c);
@@ -2195,7 +2193,7 @@ namespace AlveLix
 
     private void butStoreSnapshot_Click(object sender, EventArgs e)
       {
-      G3Client.G3Client g3c = new G3Client.G3Client();
+      G3Client g3c = new G3Client();
 
       if (MainMenu.Connect(ref g3c) < 0)
         {
@@ -2213,8 +2211,8 @@ namespace AlveLix
         int stat = 0;
         int fieldnote = 0;
         var v = m_DCWSnapshotList[i];
-        G3Client.G3Commands g3cmds;
-        g3cmds = new G3Client.G3Commands();
+        G3Commands g3cmds;
+        g3cmds = new G3Commands();
         if (g3cmds.StoreDCWSnapshot(g3c, v.pid,
           v.dt, v.dcwvals, ref stat, ref fieldnote) != G3Commands.ReturnCodes.OK)
           {

@@ -60,7 +60,7 @@ namespace AlveLix
 
         static int m_SysType = SYSTYPE_EPA1500;
 
-        static Simulator m_SimulatorDialog = null;
+        static RxDebugDialog m_SimulatorDialog = null;
         public enum PowerSourceType { WYE, DELTA, SINGLE };
         private static PowerSourceType m_PowerSource = PowerSourceType.WYE;
 
@@ -1385,7 +1385,7 @@ namespace AlveLix
             if (m_SimulatorDialog != null && !m_SimulatorDialog.IsDisposed)
                 return;
 
-            m_SimulatorDialog = new Simulator();
+            m_SimulatorDialog = new RxDebugDialog();
             m_SimulatorDialog.Show(this);
         }
     }

@@ -159,7 +159,7 @@ namespace AlveLix
             gridPower.AllowEditing = false;
             gridPower.AllowResizing = AllowResizingEnum.None;
             gridPower.AllowSorting = AllowSortingEnum.None;
-            gridPower.BorderStyle = ControlBorderStyle.Bold;
+            gridPower.BorderStyle = C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum.Fixed3D;
 
             gridPower.Cols[0].Visible = false;
             for (int i = 0; i < PowerChansStr.Length; i++)
@@ -226,7 +226,7 @@ namespace AlveLix
             gridPeripherals.Clear();
             gridPeripherals.DataSource = PeriphTable;
             gridPeripherals.AllowEditing = false;
-			gridPeripherals.BorderStyle = ControlBorderStyle.Bold;
+			gridPeripherals.BorderStyle = C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum.Fixed3D;
 
 			Font boldFont = new Font(gridVolts.Cols[0].StyleDisplay.Font, FontStyle.Bold);
             gridPeripherals.Rows[0].StyleDisplay.Font = boldFont;
@@ -1244,7 +1244,7 @@ namespace AlveLix
             gridVolts.Enabled = MainForm.m_InHouse;
             gridVolts.AllowResizing = AllowResizingEnum.None;
             gridVolts.AllowSorting = AllowSortingEnum.None;
-            gridVolts.BorderStyle = ControlBorderStyle.Bold;
+            gridVolts.BorderStyle = C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum.Fixed3D;
 
             gridVolts.Cols[0].Visible = false;
             for (int i = 0; i < numcols; i++)
@@ -1273,7 +1273,7 @@ namespace AlveLix
             // noise. Current scales by the CT multiplier and, when enabled, both scale by the
             // medium-voltage multipliers. Example: 1 A × currmult 10 gives 10 A.
             m_VoltDisplayMin = VOLT_DISPLAY_MIN;
-            if (MainMenu.GetSysType()==MainMenu.SysType.DEVICE)
+            if (MainMenu.GetSysType()==MainMenu.SYSTYPE_EPA1500)
             {
                 m_CurrDisplayMin = CURR_DISPLAY_MIN;
             } else
@@ -1333,7 +1333,7 @@ namespace AlveLix
             gridCurrent.Enabled = MainForm.m_InHouse;
             gridCurrent.AllowResizing = AllowResizingEnum.None;
             gridCurrent.AllowSorting = AllowSortingEnum.None;
-            gridCurrent.BorderStyle = ControlBorderStyle.Bold;
+            gridCurrent.BorderStyle = C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum.Fixed3D;
 
             gridCurrent.Cols[0].Visible = false;
             for (int i = 0; i < numcols; i++)

@@ -90,7 +90,7 @@ namespace AlveLix {
             // A fresh table is made even for NO_DATA, leaving an empty table with no columns
             // rather than the previous type's data.
             m_PeriphTable = new DataTable("PeriphConfigTable");
-            if ( m_PeriphType == PeriphsChart.PERIPH_DATA_TYPE.NO_DATA )
+            if ( m_PeriphType == PeriphsChart.PERIPH_DATA_TYPE.NONE )
                 return;
 
             m_ColumnList.Clear();
@@ -232,7 +232,7 @@ namespace AlveLix {
             // All columns are dropped so a new type with fewer or more columns does not keep stale
             // ones before the DataSource is rebound.
             gridPeriphs.Cols.RemoveRange(0, gridPeriphs.Cols.Count);
-            if ( m_PeriphType == PeriphsChart.PERIPH_DATA_TYPE.NO_DATA )
+            if ( m_PeriphType == PeriphsChart.PERIPH_DATA_TYPE.NONE )
                 return;
             // Captions below are set by index from m_ColumnList, so grid column order must match
             // the order CreateTable added the table columns.
@@ -453,7 +453,7 @@ namespace AlveLix {
             PeriphsChart.FillContentComboBox(cmbContent, m_PeriphList);
             // With no type given, the dialog opens on the first content entry offered. When the
             // combo is empty the type stays NO_DATA and the table and grid stay empty.
-            if ( (m_PeriphType == PeriphsChart.PERIPH_DATA_TYPE.NO_DATA) && (cmbContent.Items.Count > 0) )
+            if ( (m_PeriphType == PeriphsChart.PERIPH_DATA_TYPE.NONE) && (cmbContent.Items.Count > 0) )
                 m_PeriphType = PeriphsChart.GetPeriphDataType(cmbContent.Items[0].ToString());
 
             CreateTable();

@@ -261,7 +261,7 @@ namespace AlveLix
             cls.Thickness = 2;
             cds.LineStyle = cls;
 
-            cds.Display = SeriesDisplayEnum.ALL;
+            cds.Display = SeriesDisplayEnum.Show;
 
             cds.LineStyle.MiterLimit = 0;
             cds.PointData.Clear();

@@ -153,7 +153,7 @@ namespace AlveLix
                 LineStyle.Color = SeriesColorTable[i];
                 LineStyle.Thickness = 2;
                 m_ChartData[i].LineStyle = LineStyle;
-                m_ChartData[i].Display = C1.Win.C1Chart.SeriesDisplayEnum.None;
+                m_ChartData[i].Display = C1.Win.C1Chart.SeriesDisplayEnum.Show;
                 m_ChartData[i].Label = MainForm.GetCurrChanLabel(i + 1);
                 m_ChartData[i].LineStyle.MiterLimit = 0;
                 m_ChartData[i].PointData.Clear();
@@ -164,7 +164,7 @@ namespace AlveLix
             c1Chart1.ChartGroups[0].ChartData.SeriesList.Add(m_ChartData[0]);
 
             c1Chart1.ChartArea.AxisX.AnnoFormat =
-                C1.Win.C1Chart.FormatEnum.Custom;
+                C1.Win.C1Chart.FormatEnum.DateManual;
             c1Chart1.ChartArea.AxisX.AnnoFormatString =
                     "MM/dd HH:mm:ss";
             c1Chart1.ChartArea.AxisX.AutoMajor = true;

@@ -244,7 +244,7 @@ namespace AlveLix
                     if (annot.m_AnnotList[i].type == SiteAnalyzer.Annotations.AnnotType.VERT_RULER) // vertical ruler - no clean up done for vertical rulers
                         continue;
 
-                    if (annot.m_AnnotList[i].type == SiteAnalyzer.Annotations.AnnotType.POINT_TEXT) // for free text case, only one anchor (the text point)
+                    if (annot.m_AnnotList[i].type == SiteAnalyzer.Annotations.AnnotType.NORMAL) // for free text case, only one anchor (the text point)
                     {
                         DateTime dt1 = DateTime.FromOADate(annot.m_AnnotList[i].datx);
                         if (dt1 < dt)

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using System.IO;
 
-using DialogBox;
 using SiteAnalyzer;
 using static SiteAnalyzer.Utils;
 using System.Threading;
@@ -157,7 +156,7 @@ namespace AlveLix
 
             MSG_GET_TIME gettimemsg = new MSG_GET_TIME();
             G3Commands g3com = new G3Commands();
-            G3Commands.ReturnCodes retstat = g3com.GetTime(g3c, out gettimemsg);
+            G3Commands.ReturnCodes retstat = g3com.GetTime(g3c, ref gettimemsg);
             DateTime comp_time = DateTime.Now;
             MainMenu.Disconnect(ref g3c);
             if (retstat != G3Commands.ReturnCodes.RETURN_VALID)
@@ -469,7 +468,7 @@ namespace AlveLix
 
                     m_G6RaidStatus.status = 0;
                     G3Commands g3com = new G3Commands();
-                    G3Commands.ReturnCodes retstat = g3com.GetG6RaidStatus(g3c, out m_G6RaidStatus);
+                    G3Commands.ReturnCodes retstat = g3com.GetG6RaidStatus(g3c, ref m_G6RaidStatus);
                     if (retstat != G3Commands.ReturnCodes.RETURN_VALID)
                     {
                         MainMenu.Disconnect(ref g3c);

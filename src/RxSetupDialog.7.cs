@@ -41,7 +41,7 @@ namespace AlveLix
          iRiseTemp = System.Convert.ToUInt32(gridTempProbes.Rows[e.Row][3]);
          // A negative result means the probe did not take the config. The grid keeps the edited
          // value either way, so after a failure the cell no longer matches the probe.
-         if (SetTempProbeConfig(iAddr, iFallTemp, iRiseTemp, ref iErr) < 0)
+         if (SetTempProbeConfig(iAddr, iFallTemp, iRiseTemp, out iErr) < 0)
          {
             MessageBox.Show("Unable to send config to temperature probe.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             return;

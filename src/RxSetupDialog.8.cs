@@ -5,7 +5,6 @@ using System.Drawing.Drawing2D;
 using System.Data;
 using System.Xml.Serialization;
 using Renci.SshNet;
-using Renci.SshNet.Sftp;
 using IPAddressControlLib;
 using System.Windows;
 
@@ -45,8 +44,6 @@ namespace AlveLix
         static string[] VChanLabels = new string[] { "L1-L2", "L3-L1", "L1-N", "L1-G",
                                         "L2-L3", "L2-N", "L2-G", "L3-N", "L3-G", "N-G" };
 
-        delegate void CommTestProgressInitCallback(int min, int max);
-        delegate void CommTestProgressSetCallback(int val);
 
         public static string KEY_GAINTESTLIMIT_V = "GainTestLimitV";
         public static string KEY_GAINTESTLIMIT_I = "GainTestLimitI";
@@ -97,8 +94,5 @@ namespace AlveLix
         /// Worker threads cannot touch controls directly, so these delegates let them marshal their
         /// updates onto the UI thread.
         /// </summary>
-        delegate void ThreadMessageBoxCallback(string text, string caption, MessageBoxButtons buts, MessageBoxIcon icon);
-        delegate void UpdateG6RaidDisplayCallback();
-        delegate void UpdateTempProbeReadingCallback(int idx, Int64 ipaddr, UInt32 probeid, UInt32 bcast, float tempval, string ver, bool badvalue);
     }
 }

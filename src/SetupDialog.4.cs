@@ -8,9 +8,7 @@ using System.Xml.Serialization;
 using C1.Win.C1FlexGrid;
 
 using AlveLix;
-using G3Upgrade;
 using SiteAnalyzer;
-using SettingsSite;
 
 namespace AlveLix
 {

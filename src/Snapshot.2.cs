@@ -322,7 +322,7 @@ namespace AlveLix
             int ver = MainMenu.GetSysConfig().ver;
             // The waveform capture group is counted in the width only when it will be shown below;
             // the same test sets WCAvail.
-            if (ver >= 43 && MainMenu.GetSysType() != (int)MainMenu.SysConfigType.PM) // not PQMII
+            if (ver >= 43 && MainMenu.GetSysType() != MainMenu.SYSTYPE_EPA1500) // not PQMII
                 totGrpWidth += grpWaveform.Width + 12;
             desiredH = groupBox1.Height + 8 + butResetZoom.Height + 8 + butHarmonics.Height + 8 + butCapture.Height;
             if (h < desiredH)
@@ -393,7 +393,7 @@ namespace AlveLix
             grpSnapshot.Location = new Point(panel1.Location.X + (panel1.Width - totGrpWidth) / 2, panel1.Location.Y + panel1.Height + 8);
             grpInfoMode.Location = new Point(grpSnapshot.Location.X + grpSnapshot.Width + 12, grpSnapshot.Location.Y);
 
-            bool WCAvail = ver >= 43 && MainMenu.GetSysType() != (int)MainMenu.SysConfigType.PM;
+            bool WCAvail = ver >= 43 && MainMenu.GetSysType() != MainMenu.SYSTYPE_EPA1500;
             grpWaveform.Visible = WCAvail;
             if (WCAvail)
                 grpWaveform.Location = new Point(grpInfoMode.Location.X + grpInfoMode.Width + 12, grpSnapshot.Location.Y);

@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using C1.Win.C1Chart;
-using AlveLix.AlveLixDataService;
-using G3SymComp;
 
 namespace AlveLix
 {

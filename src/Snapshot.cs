@@ -8,9 +8,7 @@ using C1.C1Zip;
 using CodeProject.Dialog;
 
 using NorvoRoFunctions;
-using MSAlerts;
 
-using ZipWorker;
 
 namespace AlveLix
 {
@@ -68,18 +66,7 @@ namespace AlveLix
 		protected static BinaryReader m_br;				// connection to ethernet
 		protected static Stream m_stream;				// binary reader from ZIP source read shapshot data from
 
-        // Display types.
-        private enum InfoTypeEnum
-		{
-			VOLTAGE = 0,
-			CURRENT = 1,
-			POWER = 2,
-			NONE = 3,
-			MORE_INFO = 4,
-			SYMCOMP = 5,
-			SYMCOMP_REL = 6
-		}
-		private InfoTypeEnum m_DisplayType = InfoTypeEnum.VOLTAGE;		// initial presentation type
+		private InfoTypeEnum m_DisplayType = InfoTypeEnum.NONE;		// initial presentation type
 		private MainMenu.PowerSourceType m_PowerSource = MainMenu.PowerSourceType.SINGLE;
 
 		// Symmetrical components options.
@@ -348,7 +335,7 @@ namespace AlveLix
 			// start the snapshot thread
 			if (m_thread == null)
 			{
-				m_thread = new System.Threading.Thread(new System.Threading.ThreadStart(this.SnapshotThread));
+				m_thread = new System.Threading.Thread(new System.Threading.ThreadStart(SnapshotThread));
 				m_thread.Start();
 			}
 
