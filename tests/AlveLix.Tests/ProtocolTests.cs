@@ -2,7 +2,11 @@ using System;
 using System.IO;
 using AlveLix;
 using MonitorStandIn;
+using System.Reflection;
+using System.Threading;
 using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace AlveLix.Tests
 {
@@ -11,12 +15,14 @@ namespace AlveLix.Tests
         readonly MonitorServer m_Mon;
         readonly G3Client m_Client;
         readonly G3Commands m_Cmds = new G3Commands();
+        readonly int m_Port;
 
         public ProtocolTests()
         {
             m_Mon = new MonitorServer(Path.Combine(Path.GetTempPath(), "alvelix-tests"));
             m_Client = new G3Client("127.0.0.1");
-            m_Client.SetPort(m_Mon.Start(0));
+            m_Port = m_Mon.Start(0);
+            m_Client.SetPort(m_Port);
             Assert.True(m_Client.Connect() >= 0);
         }
 
@@ -50,6 +56,60 @@ namespace AlveLix.Tests
             byte[] back;
             Assert.Equal(G3Commands.ReturnCodes.OK, m_Cmds.ReadSysConfig(m_Client, out back));
             Assert.Equal(cfg, back);
+        }
+    
+        [Fact]
+        public void StartAndStopChangeTheSampleState()
+        {
+            ushort state = 9;
+            Assert.Equal(G3Commands.ReturnCodes.OK, m_Cmds.SetSampleState(m_Client, 1));
+            Assert.Equal(G3Commands.ReturnCodes.OK, m_Cmds.GetSampleState(m_Client, ref state));
+            Assert.Equal(1, state);
+            Assert.Equal(G3Commands.ReturnCodes.OK, m_Cmds.SetSampleState(m_Client, 0));
+            m_Cmds.GetSampleState(m_Client, ref state);
+            Assert.Equal(0, state);
+        }
+
+        [Fact]
+        public void DisplayedValuesFollowWhatTheDebugDialogSets()
+        {
+            MainForm.m_MonIPAddr = "127.0.0.1";
+            G3Client.SetDefaultPort(m_Port);
+            using (RxDebugDialog dlg = new RxDebugDialog())
+            {
+                Call(dlg, "SetACFreq", 50F);
+                Call(dlg, "SetVMag", new float[] { 230F, 230F, 230F, 0F, 0F });
+            }
+            m_Cmds.SetSampleState(m_Client, 1);
+            Thread.Sleep(700);
+            MSG_DISPVALS v = new MSG_DISPVALS();
+            Assert.Equal(G3Commands.ReturnCodes.OK, m_Cmds.GetDispVals(m_Client, ref v));
+            Assert.Equal(50F, v.masteracfreq, 1);
+            Assert.Equal(230F, v.volts[MeterForm.VChans[0]], 0);
+        }
+
+        [Fact]
+        public void ARefusedConnectionAndAnUnknownCommandGiveTheirFailureCodes()
+        {
+            G3Client closed = new G3Client("127.0.0.1");
+            closed.SetPort(FreePort());
+            Assert.True(closed.Connect() < 0);
+            Assert.Equal(G3Commands.ReturnCodes.UNKNOWN_COMMAND, m_Cmds.Reboot(m_Client));
+        }
+
+        internal static object Call(object target, string name, params object[] args)
+        {
+            return target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .Invoke(target, args);
+        }
+
+        internal static int FreePort()
+        {
+            System.Net.Sockets.TcpListener l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
         }
     }
 }
