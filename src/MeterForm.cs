@@ -2175,7 +2175,7 @@ namespace AlveLix
                                 // PF magnitude comes from the device, and its sign is taken from
                                 // the phase angle. Example: pf -0.9 with an angle of -25° displays
                                 // -0.900, and with +25° it displays 0.900.
-                                float temp2 = Math.Abs(m_PowerDispVals2.pf[k]) * Math.Sign(pa);
+                                float temp2 = Math.Abs(m_PowerDispVals2.pf[k]) * (pa < 0 ? -1 : 1);
                                 PowerTable.Rows[4][j + 1] = temp2.ToString("0.000");
 
                                 // DPF per phase is the cosine of the displayed phase angle in

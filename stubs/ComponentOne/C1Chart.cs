@@ -49,6 +49,13 @@ namespace C1.Win.C1Chart
     {
         internal static readonly Graphics s_Measure = Graphics.FromImage(new Bitmap(1, 1));
 
+        // The views add data from their worker threads, so the shared measuring surface is locked.
+        internal static SizeF Measure(string s, Font font)
+        {
+            lock (s_Measure)
+                return s_Measure.MeasureString(s, font);
+        }
+
         private ChartArea m_ChartArea;
         private Legend m_Legend;
         private ChartGroups m_ChartGroups;
@@ -815,7 +822,7 @@ namespace C1.Win.C1Chart
             foreach (double v in Ticks(unit))
             {
                 string s = Format(v);
-                int w = (int)Math.Ceiling(C1Chart.s_Measure.MeasureString(s, font).Width);
+                int w = (int)Math.Ceiling(C1Chart.Measure(s, font).Width);
                 m_TickVals.Add(v);
                 m_TickText.Add(s);
                 m_LabelWidth = Math.Max(m_LabelWidth, w);
@@ -932,7 +939,7 @@ namespace C1.Win.C1Chart
             int x = 4, y = 2, w = 0;
             foreach (ChartDataSeries s in m_Entries)
             {
-                int ew = SampleWidth + 4 + (int)Math.Ceiling(C1Chart.s_Measure.MeasureString(s.Label ?? "", font).Width);
+                int ew = SampleWidth + 4 + (int)Math.Ceiling(C1Chart.Measure(s.Label ?? "", font).Width);
                 if (x > 4 && x + ew > width - 8)
                 {
                     x = 4;

@@ -49,6 +49,14 @@ namespace MonitorStandIn
         private List<PeriphConfig> m_Periphs = new List<PeriphConfig>();
         private List<PeriphConfig> m_PeriphNotes = new List<PeriphConfig>();
         private bool m_Sampling;
+        // Field notes by id: time, event id, text; the status changes with every change to them.
+        private SortedDictionary<int, Tuple<DateTime, int, string>> m_FieldNotes = new SortedDictionary<int, Tuple<DateTime, int, string>>();
+        private uint m_FieldNotesStatus = 1;
+        private uint m_EventID;
+        private double m_CaptureEnd = -1;   // waveform capture (swell) running until this clock time
+        // The room the simulated probes sit in.
+        private const float AMBIENT_C = 22.5F;
+        private const float AMBIENT_RH = 40F;
 
         public MonitorServer(string datadir)
         {
@@ -320,6 +328,62 @@ namespace MonitorStandIn
                         return RC.COMMAND_FAILED;
                     WriteBytes(w, rx);
                     break;
+                case G3Cmd.GetInvertCurr:
+                    WriteStruct(w, new MSG_INVERTCURR { invertcurr = cfg.invertcurr });
+                    break;
+                case G3Cmd.SetInvertCurr:
+                    cfg.invertcurr = m_Signal.Invert = FromBytes<MSG_INVERTCURR>(ReadBytes(rq)).invertcurr;
+                    m_SysConfig = ToBytes(cfg);
+                    w.Write(0);
+                    break;
+                case G3Cmd.GetFieldNotesStatus: w.Write(m_FieldNotesStatus); break;
+                case G3Cmd.ReadFieldNote:
+                    // The cursor is the count read so far; past the last note it comes back -1.
+                    int read = rq.ReadInt32();
+                    KeyValuePair<int, Tuple<DateTime, int, string>> note = m_FieldNotes.Skip(Math.Max(read, 0)).FirstOrDefault();
+                    bool end = read < 0 || read >= m_FieldNotes.Count;
+                    w.Write(note.Key);
+                    w.Write(end ? 0L : note.Value.Item1.Ticks);
+                    w.Write(end ? 0 : note.Value.Item2);
+                    w.Write(end ? "" : note.Value.Item3);
+                    w.Write(end ? -1 : read + 1);
+                    break;
+                case G3Cmd.WriteFieldNote:
+                    int id = rq.ReadInt32();
+                    if (id < 0)
+                        id = m_FieldNotes.Count == 0 ? 1 : m_FieldNotes.Keys.Max() + 1;
+                    m_FieldNotes[id] = Tuple.Create(new DateTime(rq.ReadInt64()), rq.ReadInt32(), rq.ReadString());
+                    m_FieldNotesStatus++;
+                    w.Write(id);
+                    break;
+                case G3Cmd.DeleteFieldNote:
+                    if (!m_FieldNotes.Remove(rq.ReadInt32()))
+                        return RC.COMMAND_FAILED;
+                    m_FieldNotesStatus++;
+                    break;
+                case G3Cmd.GetSwellState:
+                    // Capture state (1 running) and the seconds it has left.
+                    double left = m_Sampling ? m_CaptureEnd - Now() : -1;
+                    w.Write(left > 0 ? 1 : 0);
+                    w.Write(left > 0 ? (int)Math.Ceiling(left) : 0);
+                    break;
+                case G3Cmd.SetSwellState:
+                    int start = rq.ReadInt32();
+                    int cycles = rq.ReadInt32();
+                    if (m_Sampling)
+                        m_CaptureEnd = start == 1 ? Now() + cycles / (double)cfg.acfreq : -1;
+                    w.Write(m_Sampling ? 1 : -1);
+                    w.Write(m_Sampling && start == 1 ? ++m_EventID : 0u);
+                    w.Write(DateTime.Now.Ticks);
+                    break;
+                case G3Cmd.GetTempHumCache:
+                    // The wired probe is pid 1 when enabled; others are the configured T/H probes.
+                    uint pid = rq.ReadUInt32();
+                    bool found = pid == 1 ? cfg.enabletemphum != 0 : m_Periphs.Any(p => p.pid == pid && p.ptype == (int)PeriphType.TEMPHUM);
+                    w.Write(found ? AMBIENT_C : float.MaxValue);
+                    w.Write(found ? AMBIENT_RH : float.MaxValue);
+                    w.Write(found ? 1 : -1);
+                    break;
                 case G3Cmd.GetTime:
                     WriteStrings(w, new string[] { DateTime.Now.ToString("MM/dd/yy HH:mm:ss", CultureInfo.InvariantCulture) });
                     break;
@@ -332,6 +396,7 @@ namespace MonitorStandIn
                     WriteStruct(w, t);
                     break;
                 default:
+                    Console.Error.WriteLine("Monitor stand-in: no answer for " + cmd);
                     return RC.UNKNOWN_COMMAND;
             }
             return RC.OK;

@@ -47,6 +47,7 @@ namespace MonitorStandIn
         private float[] m_IMag = { 10F, 10F, 10F, 0F, 0F };
         private float[] m_IAngle = { 0F, 240F, 120F, 0F, 0F };
         private bool m_Enabled = true;
+        public float[] Invert = { 1F, 1F, 1F, 1F, 1F };    // the meter's current multipliers (SetInvertCurr)
         private Harm[] m_Harms = { new Harm(), new Harm() };
 
         private MSG_DISPVALS m_Disp;
@@ -193,7 +194,7 @@ namespace MonitorStandIn
                 for (int s = 0; s < 5; s++)
                 {
                     v[s] = m_Enabled ? Wave(m_VMag[s], m_VAngle[s], f, t) : 0;
-                    ch[10 + s][k] = m_Enabled ? Wave(m_IMag[s], m_IAngle[s], f, t) : 0;
+                    ch[10 + s][k] = m_Enabled ? Invert[s] * Wave(m_IMag[s], m_IAngle[s], f, t) : 0;
                 }
                 foreach (Harm h in m_Harms)
                 {
