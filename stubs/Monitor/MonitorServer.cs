@@ -33,7 +33,8 @@ namespace MonitorStandIn
         public const int CONFIG_VER = 58;       // the highest config version src/ tests (ver >= 58)
         public const int ALARM_VER = 3;         // the highest alarm config version src/ tests
         private const int RAID_OK = 1;
-        private const long LOGS_FULL_BYTES = 1024 * 1024;
+        // Sampling reports the logs full once the data folder's disk has less free space than this.
+        public long LogsFullBytes = 1024 * 1024;
 
         private readonly object m_Lock = new object();
         private readonly string m_DataDir;
@@ -295,7 +296,7 @@ namespace MonitorStandIn
                     break;
                 case G3Cmd.GetSampleState:
                     // 0 halted, 1 sampling, 2 sampling with the logs full (data folder's disk).
-                    w.Write((ushort)(!m_Sampling ? 0 : BytesFree()[0] < LOGS_FULL_BYTES ? 2 : 1));
+                    w.Write((ushort)(!m_Sampling ? 0 : BytesFree()[0] < LogsFullBytes ? 2 : 1));
                     break;
                 case G3Cmd.SetSampleState:
                     ushort state = rq.ReadUInt16();
