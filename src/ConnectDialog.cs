@@ -350,7 +350,7 @@ namespace AlveLix
 
             System.Drawing.Rectangle crect = this.DisplayRectangle;
             Rectangle rect = this.ClientRectangle;
-            int tabheight = rect.Height - tabLocalRemote.Location.Y - butSearchMonList.Height - 16;
+            int tabheight = rect.Height - (tabLocalRemote.Location.Y - crect.Y) - butSearchMonList.Height - 16;
             int tabwidth = rect.Width - 24;
             if (tabwidth < 350)
                 tabwidth = 350;
