@@ -20,7 +20,7 @@ namespace MonitorStandIn
     /// outputs when it is 0 (shared/protocol convention). One thread per client, all state in
     /// memory behind one lock; the data folder's disk gives the free space.
     /// </summary>
-    public class MonitorServer
+    public partial class MonitorServer
     {
         public const string EPA_ID = "EPA00042";
         public const string SITE_ID = "SITE0001";
@@ -76,6 +76,8 @@ namespace MonitorStandIn
             MSG_ALARM_CONFIG alarm = SimSignal.NewMsg<MSG_ALARM_CONFIG>();
             alarm.ver = ALARM_VER;
             m_AlarmConfig = ToBytes(alarm);
+            SysLog(MON_SYSLOG, "Monitor started");
+            SysLog(DSP_SYSLOG, "DSP started");
         }
 
         /// <summary>
@@ -215,9 +217,9 @@ namespace MonitorStandIn
                 lock (m_Lock)
                     rc = Answer(cmd, rq, new BinaryWriter(outs));
             }
-            catch (EndOfStreamException)
+            catch (IOException)
             {
-                rc = RC.COMMAND_FAILED;     // a request shorter than its command needs
+                rc = RC.COMMAND_FAILED;     // a request shorter than its command needs, or a file it cannot use
             }
             MemoryStream reply = new MemoryStream();
             BinaryWriter w = new BinaryWriter(reply);
@@ -305,6 +307,7 @@ namespace MonitorStandIn
                     if (m_Sampling != (state == 1))
                     {
                         m_Sampling = state == 1;
+                        SysLog(MON_SYSLOG, m_Sampling ? "Sampling started" : "Sampling stopped");
                         m_Signal.Clear();
                         if (m_Sampling)
                             m_Signal.Measure(Now());
@@ -397,11 +400,33 @@ namespace MonitorStandIn
                     WriteStruct(w, t);
                     break;
                 default:
+                    // The other areas answer in files of their own (MonitorServer.<Area>.cs).
+                    RC? rc = null;
+                    AnswerFiles(cmd, rq, w, cfg, ref rc);
+                    AnswerPeriphs(cmd, rq, w, cfg, ref rc);
+                    AnswerSnapshot(cmd, rq, w, cfg, ref rc);
+                    AnswerDCW(cmd, rq, w, cfg, ref rc);
+                    AnswerFieldNotes(cmd, rq, w, cfg, ref rc);
+                    AnswerSites(cmd, rq, w, cfg, ref rc);
+                    AnswerSetup(cmd, rq, w, cfg, ref rc);
+                    AnswerRxSetup(cmd, rq, w, cfg, ref rc);
+                    if (rc.HasValue)
+                        return rc.Value;
                     Console.Error.WriteLine("Monitor stand-in: no answer for " + cmd);
                     return RC.UNKNOWN_COMMAND;
             }
             return RC.OK;
         }
+
+        // One per area; an area sets rc for each command it answers and leaves it null otherwise.
+        partial void AnswerFiles(G3Cmd cmd, BinaryReader rq, BinaryWriter w, MSG_SYS_CONFIG cfg, ref RC? rc);
+        partial void AnswerPeriphs(G3Cmd cmd, BinaryReader rq, BinaryWriter w, MSG_SYS_CONFIG cfg, ref RC? rc);
+        partial void AnswerSnapshot(G3Cmd cmd, BinaryReader rq, BinaryWriter w, MSG_SYS_CONFIG cfg, ref RC? rc);
+        partial void AnswerDCW(G3Cmd cmd, BinaryReader rq, BinaryWriter w, MSG_SYS_CONFIG cfg, ref RC? rc);
+        partial void AnswerFieldNotes(G3Cmd cmd, BinaryReader rq, BinaryWriter w, MSG_SYS_CONFIG cfg, ref RC? rc);
+        partial void AnswerSites(G3Cmd cmd, BinaryReader rq, BinaryWriter w, MSG_SYS_CONFIG cfg, ref RC? rc);
+        partial void AnswerSetup(G3Cmd cmd, BinaryReader rq, BinaryWriter w, MSG_SYS_CONFIG cfg, ref RC? rc);
+        partial void AnswerRxSetup(G3Cmd cmd, BinaryReader rq, BinaryWriter w, MSG_SYS_CONFIG cfg, ref RC? rc);
 
         /// <summary>
         /// Free and total bytes of the volume that holds the data folder.
