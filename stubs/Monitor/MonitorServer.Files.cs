@@ -55,6 +55,23 @@ namespace MonitorStandIn
         {
             switch (cmd)
             {
+                case G3Cmd.GetSiteList:
+                    WriteStrings(w, Directory.GetDirectories(Path.GetDirectoryName(SiteDir(cfg.siteid))).Select(Path.GetFileName).OrderBy(f => f, StringComparer.OrdinalIgnoreCase).ToList());
+                    break;
+                case G3Cmd.GetSiteInfo:
+                    // Start and end are the times (time_t) of the site's oldest and newest file
+                    // writes; the monitor has no recording of its own to finish, so done is true.
+                    string siteinfo = SiteDir(rq.ReadString());
+                    rq.ReadInt32();
+                    FileInfo[] files = new DirectoryInfo(siteinfo).GetFiles();
+                    DateTime first = files.Length > 0 ? files.Min(f => f.LastWriteTimeUtc) : Directory.GetCreationTimeUtc(siteinfo);
+                    DateTime last = files.Length > 0 ? files.Max(f => f.LastWriteTimeUtc) : first;
+                    w.Write(1);
+                    WriteStruct(w, new MSG_GET_SITEINFO_RESP { startdate = TimeT(first), enddate = TimeT(last), sitesz = files.Sum(f => f.Length) });
+                    break;
+                case G3Cmd.FlushCaches:
+                    w.Write(0);     // files are written through, so nothing waits in a cache
+                    break;
                 case G3Cmd.GetFileList:
                     WriteStrings(w, Directory.GetFiles(SiteDir(rq.ReadString())).Select(Path.GetFileName).OrderBy(f => f, StringComparer.OrdinalIgnoreCase).ToList());
                     break;
@@ -96,6 +113,11 @@ namespace MonitorStandIn
                     return;
             }
             rc = RC.OK;
+        }
+
+        private static uint TimeT(DateTime utc)
+        {
+            return (uint)Math.Max(0, (utc - new DateTime(1970, 1, 1)).TotalSeconds);
         }
 
         /// <summary>

@@ -76,6 +76,7 @@ namespace MonitorStandIn
             MSG_ALARM_CONFIG alarm = SimSignal.NewMsg<MSG_ALARM_CONFIG>();
             alarm.ver = ALARM_VER;
             m_AlarmConfig = ToBytes(alarm);
+            SiteDir(SITE_ID);
             SysLog(MON_SYSLOG, "Monitor started");
             SysLog(DSP_SYSLOG, "DSP started");
         }

@@ -13,7 +13,7 @@ namespace MonitorStandIn
     /// RxDebugDialog's DebugData commands. Measure samples the waveforms over whole cycles and
     /// keeps the values the Get*DispVals commands return. The owner serialises all calls.
     /// </summary>
-    public class SimSignal
+    public partial class SimSignal
     {
         private const int SPC = 256;
         // The ten voltage channels as source pairs: L1-L2, L3-L1, L1-N, L1-G, L2-L3, L2-N, L2-G,
