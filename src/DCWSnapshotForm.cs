@@ -239,6 +239,7 @@ namespace AlveLix
             {
              "",
              "",
+             "",
             float.MaxValue, float.MaxValue, float.MaxValue, float.MaxValue, float.MaxValue, float.MaxValue, float.MaxValue
             });
           m_DCWSnapshotList[i].selected = true;
@@ -1073,15 +1074,18 @@ namespace AlveLix
 
       if (MainMenu.Connect(ref g3c) < 0)
         {
+        m_LastError = MainForm.COMM_ERROR;
         return false;
         }
 
       MSG_GET_TIME gt = new MSG_GET_TIME();
       G3Commands g3cmds;
       g3cmds = new G3Commands();
-      if (g3cmds.GetTime(g3c, ref gt) != G3Commands.ReturnCodes.OK)
+      G3Commands.ReturnCodes rc = g3cmds.GetTime(g3c, ref gt);
+      if (rc != G3Commands.ReturnCodes.OK)
         {
         MainMenu.Disconnect(ref g3c);
+        m_LastError = G3Commands.GetErrString(rc);
         return false;
         }
       MainMenu.Disconnect(ref g3c);

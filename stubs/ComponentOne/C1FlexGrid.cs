@@ -1187,7 +1187,8 @@ namespace C1.Win.C1FlexGrid
         public string Text { get; set; }
         public bool Handled { get; set; }
 
-        public void DrawCell(DrawCellFlags flags) { m_Grid.DrawCellParts(this, flags); }
+        /// <summary>Draws parts of the cell; a cell the handler draws is then its own (Handled).</summary>
+        public void DrawCell(DrawCellFlags flags) { m_Grid.DrawCellParts(this, flags); Handled = true; }
     }
 
     public class RowColEventArgs : EventArgs

@@ -89,6 +89,7 @@ namespace MonitorStandIn
             int port = args.Length > 0 ? int.Parse(args[0]) : 6606;
             string dir = args.Length > 1 ? args[1] : Path.Combine(Path.GetTempPath(), "MonitorStandIn");
             port = new MonitorServer(dir).Start(port);
+            DCWProbeStandIn.DCWProbe.At("127.0.0.4");     // the in-house DCW setup fixture (host dcwSetup)
             Console.WriteLine("Monitor stand-in listening on 127.0.0.1:" + port + ", data folder " + dir);
             Thread.Sleep(Timeout.Infinite);
             return 0;
