@@ -226,6 +226,37 @@ namespace AlveLix.Tests
         }
 
         [Fact]
+        public void ADragZoomsTheChartAndTheButtonsWalkBackAndForth()
+        {
+            Open(3071);
+            Click("butSnapshot");
+            C1Chart chart = (C1Chart)Field(m_View, "c1Chart1");
+            Func<double[]> axis = () => Ui(() => new[] { chart.ChartArea.AxisX.Min, chart.ChartArea.AxisX.Max });
+            try
+            {
+                Ui(() =>
+                {
+                    int x1 = 0, x2 = 0, y = 0;
+                    chart.ChartGroups[0].DataCoordToCoord(50.0, 0.0, ref x1, ref y);
+                    chart.ChartGroups[0].DataCoordToCoord(100.0, 0.0, ref x2, ref y);
+                    foreach (var (handler, x) in new[] { ("c1Chart1_MouseDown", x1), ("c1Chart1_MouseMove", x2), ("c1Chart1_MouseUp", x2) })
+                        typeof(DCWSnapshotForm).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                            .Invoke(m_View, new object[] { chart, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+                });
+                Assert.InRange(axis()[0], 49.0, 50.0);
+                Assert.InRange(axis()[1], 100.0, 101.0);
+                Click("butZoomBack");
+                Assert.Equal(new[] { 0.0, 199.74 }, axis().Select(v => Math.Round(v, 2)));
+                Click("butZoomForward");
+                Assert.InRange(axis()[1], 100.0, 101.0);
+            }
+            finally
+            {
+                Click("butResetZoom");
+            }
+        }
+
+        [Fact]
         public void TheInHouseMeterReadsTheDCWSetupFixture()
         {
             DCWProbe fixture = DCWProbe.At("127.0.0.4");
