@@ -2668,7 +2668,7 @@ namespace AlveLix
             {
                 e.Handled = true;
                 e.Graphics.FillRectangle(new SolidBrush(System.Drawing.Color.FromArgb(255, Color.FromArgb(PERIPH_BLUE))), e.Bounds);
-                e.DrawCell(DrawCellFlags.Background);
+                e.DrawCell(DrawCellFlags.Content);
                 e.DrawCell(DrawCellFlags.Border);
                 return;
             }
@@ -2693,7 +2693,7 @@ namespace AlveLix
                 {
                     e.Graphics.FillRectangle(new SolidBrush(System.Drawing.Color.White), e.Bounds);
                 }
-                e.DrawCell(DrawCellFlags.Background);
+                e.DrawCell(DrawCellFlags.Content);
                 e.DrawCell(DrawCellFlags.Border);
             }
             else if (m_PeriphVals[piind].ptype == PeriphType.DCVOLTS && m_PeriphVals[piind].battery)
@@ -2714,7 +2714,7 @@ namespace AlveLix
                 {
                     e.Graphics.FillRectangle(new SolidBrush(System.Drawing.Color.White), e.Bounds);
                 }
-                e.DrawCell(DrawCellFlags.Background);
+                e.DrawCell(DrawCellFlags.Content);
                 e.DrawCell(DrawCellFlags.Border);
             }
         }
@@ -2739,6 +2739,7 @@ namespace AlveLix
             }
 
             bool nully = false;
+            e.Handled = true;
 
             int coloff = 0;
             // DCVX rows have a single value, so any cell beyond column 5 is drawn blank.

@@ -646,7 +646,7 @@ namespace AlveLix {
                         if ( m_PeriphList[pidx].perdatatype == PeriphsChart.PERIPH_DATA_TYPE.DCW) {
                             m_PeriphTable.Rows[i]["IAC"] = clearAll;
                             m_PeriphTable.Rows[i]["IRip"] = clearAll;
-                        } else if ( m_PeriphTable.Columns.Count > 3 ) {
+                        } else if ( m_PeriphTable.Columns.Count > 4 ) {
                             m_PeriphTable.Rows[i]["IAC"] = false;
                             m_PeriphTable.Rows[i]["IRip"] = false;
                         }

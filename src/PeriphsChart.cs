@@ -2592,7 +2592,7 @@ namespace AlveLix
 
         private void dtZoomStart_MouseDown(object sender, MouseEventArgs e)
         {
-            dtZoomEnd.CustomFormat = "MM/dd/yy HH:mm:ss";
+            dtZoomStart.CustomFormat = "MM/dd/yy HH:mm:ss";
         }
 
         private void dtZoomEnd_MouseDown(object sender, MouseEventArgs e)

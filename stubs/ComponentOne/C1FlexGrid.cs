@@ -129,12 +129,15 @@ namespace C1.Win.C1FlexGrid
                 CommitNewRow();
                 if (m_View != null)
                     m_View.ListChanged -= OnListChanged;
+                // The same source again keeps its bound columns (captions, formats) and refreshes the rows.
+                bool same = value != null && value == m_DataSource;
                 m_DataSource = value;
                 m_View = value as DataView ?? (value as DataTable)?.DefaultView;
                 if (m_View != null)
                 {
                     m_View.ListChanged += OnListChanged;
-                    BindColumns();
+                    if (!same)
+                        BindColumns();
                 }
                 SyncRows();
             }

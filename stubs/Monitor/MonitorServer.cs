@@ -55,9 +55,6 @@ namespace MonitorStandIn
         private uint m_FieldNotesStatus = 1;
         private uint m_EventID;
         private double m_CaptureEnd = -1;   // waveform capture (swell) running until this clock time
-        // The room the simulated probes sit in.
-        private const float AMBIENT_C = 22.5F;
-        private const float AMBIENT_RH = 40F;
 
         public MonitorServer(string datadir)
         {
@@ -82,13 +79,17 @@ namespace MonitorStandIn
         }
 
         /// <summary>
-        /// Monitor.exe [port (6606)] [data folder (temp folder\MonitorStandIn)]; runs until killed.
+        /// Monitor.exe [port (6606)] [data folder (temp folder\MonitorStandIn)] [probes pid[:type],...];
+        /// runs until killed.
         /// </summary>
         public static int Main(string[] args)
         {
             int port = args.Length > 0 ? int.Parse(args[0]) : 6606;
             string dir = args.Length > 1 ? args[1] : Path.Combine(Path.GetTempPath(), "MonitorStandIn");
-            port = new MonitorServer(dir).Start(port);
+            MonitorServer monitor = new MonitorServer(dir);
+            if (args.Length > 2)
+                monitor.ConfigurePeriphs(args[2]);
+            port = monitor.Start(port);
             Console.WriteLine("Monitor stand-in listening on 127.0.0.1:" + port + ", data folder " + dir);
             Thread.Sleep(Timeout.Infinite);
             return 0;
@@ -380,14 +381,6 @@ namespace MonitorStandIn
                     w.Write(m_Sampling ? 1 : -1);
                     w.Write(m_Sampling && start == 1 ? ++m_EventID : 0u);
                     w.Write(DateTime.Now.Ticks);
-                    break;
-                case G3Cmd.GetTempHumCache:
-                    // The wired probe is pid 1 when enabled; others are the configured T/H probes.
-                    uint pid = rq.ReadUInt32();
-                    bool found = pid == 1 ? cfg.enabletemphum != 0 : m_Periphs.Any(p => p.pid == pid && p.ptype == (int)PeriphType.TEMPHUM);
-                    w.Write(found ? AMBIENT_C : float.MaxValue);
-                    w.Write(found ? AMBIENT_RH : float.MaxValue);
-                    w.Write(found ? 1 : -1);
                     break;
                 case G3Cmd.GetTime:
                     WriteStrings(w, new string[] { DateTime.Now.ToString("MM/dd/yy HH:mm:ss", CultureInfo.InvariantCulture) });

@@ -1,0 +1,259 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using C1.Win.C1Chart;
+using C1.Win.C1FlexGrid;
+using Xunit;
+
+namespace AlveLix.Tests
+{
+    /// <summary>
+    /// The peripherals: the Meter's poll of the probes the monitor has configured, the
+    /// Peripherals chart and its Channels dialog, colour regions and the temperature mode.
+    /// </summary>
+    [Collection("App")]
+    public class PeriphTests : AppTests, IDisposable
+    {
+        public PeriphTests(AppFixture app) : base(app)
+        {
+        }
+
+        public void Dispose()
+        {
+            if (MainMenu.Connected())
+                Press("tspConnect");
+            m_App.Monitor.ConfigurePeriphs("");
+        }
+
+        /// <summary>
+        /// Configures the probes on the monitor, connects and waits until the Meter's poll has a
+        /// reading of each; returns the Meter's values by serial.
+        /// </summary>
+        Dictionary<string, MeterForm.PERIPH_VALS> ConnectWithProbes(string probes)
+        {
+            m_App.Monitor.ConfigurePeriphs(probes);
+            Connect();
+            Dictionary<string, MeterForm.PERIPH_VALS> vals = null;
+            WaitUntil(() => (vals = MeterVals()).Count > 0 && vals.Values.All(v => v.ptype != PeriphType.NONE && v.vals[0] != 0));
+            return vals;
+        }
+
+        Dictionary<string, MeterForm.PERIPH_VALS> MeterVals()
+        {
+            List<MeterForm.PERIPH_VALS> list = (List<MeterForm.PERIPH_VALS>)Field(MainForm.m_MeterForm, "m_PeriphVals");
+            lock (list)
+                return list.ToDictionary(v => v.pidstr);
+        }
+
+        [Fact]
+        public void TheMetersPollReadsEachConfiguredProbe()
+        {
+            Dictionary<string, MeterForm.PERIPH_VALS> v = ConnectWithProbes("1002,2003:3,2004:4,3015:5,3007:7,3009:9,50012");
+            Assert.All(v.Values, p => Assert.True(p.commsactive, p.pidstr));
+            // 1002 was configured without a type: the poll learned it from the monitor.
+            Assert.Equal(PeriphType.TEMPHUM, v["1002"].ptype);
+            Assert.InRange(v["1002"].vals[0], 70F, 75F);    // Fahrenheit, the monitor's default
+            Assert.InRange(v["1002"].vals[1], 34F, 46F);
+            Assert.InRange(v["2003"].vals[0], 19F, 51F);
+            Assert.InRange(v["2004"].vals[0], 29.7F, 30.1F);
+            Assert.InRange(v["3015"].vals[0], 47F, 49F);
+            Assert.True(v["3015"].battery);
+            Assert.InRange(v["3015"].batlevel, 0F, 10F);    // a low battery, drawn red
+            Assert.InRange(v["3007"].vals[0], 20F, 30F);
+            float[] dcw = v["3009"].vals;
+            Assert.Equal(7, dcw.Length);
+            Assert.Equal(Math.Abs(dcw[1] / dcw[0]) * 100, dcw[2], 3);
+            Assert.Equal(dcw[0] * dcw[3] / 1000, dcw[6], 3);
+            Assert.All(Enumerable.Range(1, 10), j => Assert.InRange(v["50012-" + j.ToString("D2")].vals[0], 12F, 13F));
+
+            // The DC tab lists the DC probes, with the DCW's seven columns.
+            C1FlexGrid grid = (C1FlexGrid)Field(MainForm.m_MeterForm, "gridPeripherals");
+            Assert.Equal("DC", Ui(() => ((ComboBox)Field(MainForm.m_MeterForm, "cmbMeterPeriphType")).Text));
+            Assert.Equal("kWatt", Ui(() => grid.Cols[11].Caption));
+            Assert.Equal(13, Ui(() => grid.Rows.Count - 1));
+        }
+
+        [Fact]
+        public void AProbeTheMonitorDoesNotKnowShowsAsNotFound()
+        {
+            ConnectWithProbes("1012:2");
+            // The monitor's list changes behind the program's back: it still polls 1012.
+            m_App.Monitor.ConfigurePeriphs("1013:2");
+            WaitUntil(() => !MeterVals()["1012"].commsactive);
+            Assert.Equal(float.MaxValue, MeterVals()["1012"].vals[0]);
+
+            // The PID cell's tooltip tells of it.
+            C1FlexGrid grid = (C1FlexGrid)Field(MainForm.m_MeterForm, "gridPeripherals");
+            MethodInfo down = typeof(MeterForm).GetMethod("gridPeripherals_MouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
+            string tip = Ui(() =>
+            {
+                Point cell = new Point(30, 2 + grid.Rows[0].HeightDisplay * 3 / 2);
+                down.Invoke(MainForm.m_MeterForm, new object[] { grid, new MouseEventArgs(MouseButtons.Left, 1, cell.X, cell.Y, 0) });
+                return ((ToolTip)Field(MainForm.m_MeterForm, "toolTip1")).GetToolTip(grid);
+            });
+            Assert.Equal("1012\r\nT/H\r\nComms: Fail", tip);
+        }
+
+        [Fact]
+        public void TheChartKeepsSeriesPerProbeForEachView()
+        {
+            ConnectWithProbes("1002:2,3015:5,3009:9");
+            PeriphsChart chart = MainForm.m_PeriphsChart;
+            C1Chart c1 = (C1Chart)Field(chart, "c1Chart1");
+            ComboBox content = (ComboBox)Field(chart, "cmbContent");
+            Press("tspStartStop");
+            try
+            {
+                WaitUntil(() => Ui(() => content.Items.Count == 4 && c1.ChartGroups[0].ChartData.SeriesList.Count > 0));
+                Func<int, string[]> labels = g => Ui(() => Enumerable.Range(0, c1.ChartGroups[g].ChartData.SeriesList.Count)
+                    .Select(i => c1.ChartGroups[g].ChartData.SeriesList[i].Label).ToArray());
+                Assert.Equal(new[] { "T/H", "DCV", "DC Watts", "DCI" }, Ui(() => content.Items.Cast<string>().ToArray()));
+                Assert.Equal(new[] { "1002 - Temp", "1002 - %Hum" }, labels(0));
+
+                // DC volts: the DCV probe and the DCW's volts, its ripple on the Y2 axis.
+                Ui(() => content.Text = "DCV");
+                Assert.Equal(new[] { "3015", "3009 - VDC", "3009 - VAC" }, labels(0));
+                Assert.Equal(new[] { "3009 - VRip" }, labels(1));
+                Assert.Equal("% Ripple", Ui(() => c1.ChartArea.AxisY2.Text));
+                Ui(() => content.Text = "DC Watts");
+                Assert.Equal(new[] { "3009 - kWatt" }, labels(0));
+
+                CheckBox legend = (CheckBox)Field(chart, "chkLegend");
+                Ui(() => legend.Checked = false);
+                Assert.False(Ui(() => c1.Legend.Visible));
+                Ui(() => content.Text = "T/H");
+                Assert.True(Ui(() => legend.Checked && c1.Legend.Visible));
+            }
+            finally
+            {
+                Press("tspStartStop");
+            }
+        }
+
+        [Fact]
+        public void ChannelsClearsAllAndWritesAChangedNoteToTheMonitor()
+        {
+            ConnectWithProbes("3007:7");
+            PeriphsChart chart = MainForm.m_PeriphsChart;
+            Press("tspPeripherals");
+            Press("tspStartStop");
+            Form dlg = null;
+            try
+            {
+                WaitUntil(() => Ui(() => ((ComboBox)Field(chart, "cmbContent")).Text) == "DCI");
+                m_App.Form.BeginInvoke((Action)(() => ((Button)Field(chart, "butChannels")).PerformClick()));
+                dlg = WaitForForm(f => f is PeriphChansDialog);
+                C1FlexGrid grid = (C1FlexGrid)Field(dlg, "gridPeriphs");
+                Assert.Equal(new[] { "Serial #", "Note", "Mult", "IDC" }, Ui(() => Enumerable.Range(0, grid.Cols.Count).Select(c => grid.Cols[c].Caption).ToArray()));
+                // Clear All on DC current without a DCW probe unticks the IDC column.
+                Ui(() => ((Button)Field(dlg, "butClearAll")).PerformClick());
+                Assert.False(Ui(() => (bool)grid[1, 3]));
+                Ui(() => grid[1, 1] = "Battery room");
+                Ui(() => ((Button)Field(dlg, "butOK")).PerformClick());
+                WaitUntil(() => !Ui(() => dlg.Visible));
+                Assert.Equal(0, Ui(() => ((C1Chart)Field(chart, "c1Chart1")).ChartGroups[0].ChartData.SeriesList.Count));
+
+                // OK wrote the note through MainMenu.WritePeriphNotes.
+                List<PeriphConfig> notes = new List<PeriphConfig> { new PeriphConfig { pid = 3007 } };
+                int stat = -1;
+                using (Client c = new Client(m_App.Port))
+                    c.Cmds.GetPeriphNotes(c.G3, ref notes, ref stat, true);
+                Assert.Equal(new[] { "Battery room" }, notes[0].notes);
+            }
+            finally
+            {
+                Ui(() => dlg?.Close());
+                Press("tspStartStop");
+            }
+        }
+
+        [Fact]
+        public void CelsiusModeShowsTemperaturesInCelsius()
+        {
+            ConnectWithProbes("1002:2,1006:6");
+            MSG_SYS_CONFIG cfg = MainMenu.GetSysConfig();
+            cfg.tempmode = 1;
+            Assert.True(MainMenu.WriteSysConfig(cfg));
+            try
+            {
+                // About 72.5 °F and 160 °F in the room and at the hot probe.
+                WaitUntil(() => MeterVals()["1002"].vals[0] < 30);
+                Assert.InRange(MeterVals()["1002"].vals[0], 21F, 24F);
+                Assert.InRange(MeterVals()["1006"].vals[0], 66F, 76F);
+                Assert.Equal(MeterVals()["1002"].vals[0].ToString("0.0"), MeterVals()["1002"].valstr[0]);
+            }
+            finally
+            {
+                cfg.tempmode = 0;
+                MainMenu.WriteSysConfig(cfg);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Colour regions: the registry keeps them between runs, a .RxRegion file carries them to
+    /// another chart's list.
+    /// </summary>
+    public class ColorRegionTests
+    {
+        static ColorRegion Add(ColorRegionListManager m, string name, float ymin, float ymax, Color c)
+        {
+            ColorRegion r = m.GetNew(RegionsDialog.ChartID.Peripherals_TempHum);
+            r.name = name;
+            r.enable = true;
+            r.ymin = ymin;
+            r.ymax = ymax;
+            r.color = c.ToArgb();
+            return r;
+        }
+
+        static List<ColorRegion> List(ColorRegionListManager m)
+        {
+            List<ColorRegion> l = new List<ColorRegion>();
+            m.GetList(RegionsDialog.ChartID.Peripherals_TempHum, ref l);
+            return l;
+        }
+
+        [Fact]
+        public void RegionsSurviveTheRegistryAndMergeByNameOnImport()
+        {
+            ColorRegionListManager saved = new ColorRegionListManager(new List<ColorRegion>());
+            Add(saved, "Hot", 70, 76, Color.Salmon);
+            Add(saved, "Cold", 40, 50, Color.LightBlue).orderidx = 1;
+            saved.SaveToRegistry();
+            ColorRegionListManager loaded = new ColorRegionListManager(new List<ColorRegion>());
+            loaded.LoadFromRegistry();
+            List<ColorRegion> back = List(loaded);
+            // Mono's registry gives key names back in lower case.
+            Assert.Equal(new[] { "hot", "cold" }, back.Select(r => r.name.ToLowerInvariant()));
+            Assert.Equal(new[] { 76F, 50F }, back.Select(r => r.ymax));
+            Assert.Equal(Color.LightBlue.ToArgb(), back[1].color);
+
+            string file = Path.Combine(Path.GetTempPath(), "alvelix-regions-" + Guid.NewGuid() + ".RxRegion");
+            try
+            {
+                Assert.Equal(0, saved.Export(file, RegionsDialog.ChartID.Peripherals_TempHum));
+                Assert.Contains("<chartid>Peripherals_TempHum</chartid>", File.ReadAllText(file));
+
+                // The other list has its own "Hot": the import updates it and appends "Cold".
+                ColorRegionListManager other = new ColorRegionListManager(new List<ColorRegion>());
+                ColorRegion hot = Add(other, "Hot", 0, 1, Color.Gray);
+                Assert.Equal(0, other.Import(file, RegionsDialog.ChartID.Peripherals_TempHum));
+                List<ColorRegion> merged = List(other);
+                Assert.Equal(new[] { "Hot", "Cold" }, merged.Select(r => r.name));
+                Assert.Same(hot, merged[0]);
+                Assert.Equal(76F, hot.ymax);
+                Assert.Equal(Color.Salmon.ToArgb(), hot.color);
+                Assert.NotEqual(hot.regionid, merged[1].regionid);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+    }
+}
