@@ -70,7 +70,7 @@ namespace MonitorStandIn
                     WriteStruct(w, new MSG_GET_SITEINFO_RESP { startdate = TimeT(first), enddate = TimeT(last), sitesz = files.Sum(f => f.Length) });
                     break;
                 case G3Cmd.FlushCaches:
-                    w.Write(0);     // files are written through, so nothing waits in a cache
+                    w.Write(FlushLogs(cfg));    // the cached records written out
                     break;
                 case G3Cmd.GetFileList:
                     WriteStrings(w, Directory.GetFiles(SiteDir(rq.ReadString())).Select(Path.GetFileName).OrderBy(f => f, StringComparer.OrdinalIgnoreCase).ToList());

@@ -195,6 +195,7 @@ namespace MonitorStandIn
                         if (Now() >= next)
                         {
                             m_Signal.Measure(next);
+                            LogWindow();
                             next += m_Signal.WindowSecs;
                         }
                         wait = next - Now();
@@ -235,6 +236,7 @@ namespace MonitorStandIn
             MSG_SYS_CONFIG cfg = FromBytes<MSG_SYS_CONFIG>(m_SysConfig);
             string epaid = string.IsNullOrEmpty(cfg.systemid) ? EPA_ID : cfg.systemid;
             string siteid = string.IsNullOrEmpty(cfg.siteid) ? SITE_ID : cfg.siteid;
+            LoadFieldNotes(cfg);
             switch (cmd)
             {
                 case G3Cmd.GetHeaderInfo:
@@ -309,6 +311,7 @@ namespace MonitorStandIn
                     {
                         m_Sampling = state == 1;
                         SysLog(MON_SYSLOG, m_Sampling ? "Sampling started" : "Sampling stopped");
+                        LogSampling(cfg);
                         m_Signal.Clear();
                         if (m_Sampling)
                             m_Signal.Measure(Now());
@@ -359,12 +362,14 @@ namespace MonitorStandIn
                         id = m_FieldNotes.Count == 0 ? 1 : m_FieldNotes.Keys.Max() + 1;
                     m_FieldNotes[id] = Tuple.Create(new DateTime(rq.ReadInt64()), rq.ReadInt32(), rq.ReadString());
                     m_FieldNotesStatus++;
+                    SaveFieldNotes(cfg);
                     w.Write(id);
                     break;
                 case G3Cmd.DeleteFieldNote:
                     if (!m_FieldNotes.Remove(rq.ReadInt32()))
                         return RC.COMMAND_FAILED;
                     m_FieldNotesStatus++;
+                    SaveFieldNotes(cfg);
                     break;
                 case G3Cmd.GetSwellState:
                     // Capture state (1 running) and the seconds it has left.
