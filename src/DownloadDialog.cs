@@ -29,7 +29,7 @@ namespace AlveLix
 		private int m_MRUCountMax = 20;
 
 		public bool m_failed = false;
-		public Int32 m_SysConfigVer;
+		public Int32 m_SysConfigVer = MainMenu.GetSysConfig().ver;
 
 		const string REGPATH_RXMRU = "HKEY_CURRENT_USER\\Software\\Fabrikam Instruments\\FolderHistory";
 

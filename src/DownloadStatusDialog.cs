@@ -683,6 +683,9 @@ namespace AlveLix
 
             butCancel.Enabled = true;
             butOK.Enabled = false;
+            // The thread invokes on this form before ShowDialog may have made (or, for a reused
+            // dialog, remade) its window.
+            if (!IsHandleCreated) CreateHandle();
             Thread DownloadThread = new Thread ( new ThreadStart( this.DownloadThread ) );
             DownloadThread.Start();
         }
