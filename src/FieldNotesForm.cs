@@ -481,8 +481,8 @@ namespace AlveLix
 
         /// <summary>
         /// On the worker thread this marshals itself to the UI thread and always returns 0,
-        /// whatever the real result was. Only a direct call on the UI thread returns 1 for done or
-        /// -1 for a failed connection or command.
+        /// whatever the real result was. Only a direct call on the UI thread returns 1 for done,
+        /// -1 for a failed connection or command, or 0 while the user edits.
         /// </summary>
         int SyncFieldNotes()
         {
@@ -494,6 +494,13 @@ namespace AlveLix
             }
             else
             {
+                // An edit may have started while this call waited for the UI thread. A row added
+                // in the grid stays pending in the view until committed, and the reload below
+                // would drop it, so it is committed first.
+                if (m_UserEditing) return 0;
+                foreach (DataRowView drv in FieldNotesTable.DefaultView)
+                    if (drv.IsNew) drv.EndEdit();
+
                 G3Client g3c = new G3Client();
                 
                 
@@ -532,6 +539,7 @@ namespace AlveLix
                                 return -1;
                             }
 
+                            FieldNotesTable.Rows[i]["FieldNoteID"] = fnid;
                             FieldNotesTable.Rows[i]["Changed"] = false;
                             
                         }
