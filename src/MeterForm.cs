@@ -159,7 +159,7 @@ namespace AlveLix
             gridPower.AllowEditing = false;
             gridPower.AllowResizing = AllowResizingEnum.None;
             gridPower.AllowSorting = AllowSortingEnum.None;
-            gridPower.BorderStyle = C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum.Fixed3D;
+            gridPower.BorderStyle = C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum.FixedSingle;
 
             gridPower.Cols[0].Visible = false;
             for (int i = 0; i < PowerChansStr.Length; i++)
@@ -226,7 +226,7 @@ namespace AlveLix
             gridPeripherals.Clear();
             gridPeripherals.DataSource = PeriphTable;
             gridPeripherals.AllowEditing = false;
-			gridPeripherals.BorderStyle = C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum.Fixed3D;
+			gridPeripherals.BorderStyle = C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum.FixedSingle;
 
 			Font boldFont = new Font(gridVolts.Cols[0].StyleDisplay.Font, FontStyle.Bold);
             gridPeripherals.Rows[0].StyleDisplay.Font = boldFont;
@@ -1244,7 +1244,7 @@ namespace AlveLix
             gridVolts.Enabled = MainForm.m_InHouse;
             gridVolts.AllowResizing = AllowResizingEnum.None;
             gridVolts.AllowSorting = AllowSortingEnum.None;
-            gridVolts.BorderStyle = C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum.Fixed3D;
+            gridVolts.BorderStyle = C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum.FixedSingle;
 
             gridVolts.Cols[0].Visible = false;
             for (int i = 0; i < numcols; i++)
@@ -1333,7 +1333,7 @@ namespace AlveLix
             gridCurrent.Enabled = MainForm.m_InHouse;
             gridCurrent.AllowResizing = AllowResizingEnum.None;
             gridCurrent.AllowSorting = AllowSortingEnum.None;
-            gridCurrent.BorderStyle = C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum.Fixed3D;
+            gridCurrent.BorderStyle = C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum.FixedSingle;
 
             gridCurrent.Cols[0].Visible = false;
             for (int i = 0; i < numcols; i++)

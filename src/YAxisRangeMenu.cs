@@ -139,13 +139,12 @@ namespace AlveLix
         }
         /// <summary>
         /// Old values are deleted before the new ones are written, so a shorter list leaves no
-        /// stale entries at the end. The cleanup opens key under HKEY_CURRENT_USER while the writes
-        /// go to rkey; both must name the same key, or old entries survive.
+        /// stale entries at the end. The cleanup opens rkey's path under HKEY_CURRENT_USER.
         /// </summary>
         public static void SaveRangeList(string chartname, RangeList rangelist)
         {
             string rkey = MainForm.ProgKey + "\\" + chartname + "\\" + rangelist.regid;
-            string key = "Software\\LanvaLix Svc.\\SiteAnalyzer\\" + chartname + "\\" + rangelist.regid;
+            string key = rkey.Substring(rkey.IndexOf('\\') + 1);
 
             RegistryKey regkey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(key, true);
             if (regkey != null)
@@ -506,7 +505,9 @@ namespace AlveLix
             if (m_YIdx >= 0)
             {
                 ContextMenuStrip m = m_MenuStrip;
-                m.Items.Clear();
+                // The old items are disposed: a text box only removed from the menu is still painted.
+                while (m.Items.Count > 0)
+                    m.Items[0].Dispose();
 
                 // With AutoSize off, the menu keeps this fixed 130 by 200 size.
                 m.AutoSize = false;

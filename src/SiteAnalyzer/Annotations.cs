@@ -921,7 +921,9 @@ namespace SiteAnalyzer
 		/// </summary>
 		public bool Annot_MouseDown(MouseEventArgs e)
 		{
-			contextMenuStrip1.Items.Clear();
+			//	The old items are disposed: a text box only removed from the menu is still painted.
+			while (contextMenuStrip1.Items.Count > 0)
+				contextMenuStrip1.Items[0].Dispose();
 
 			//	AutoSize for contextMenuStrip1 will set the size of the menu as big as it needs to be
 			contextMenuStrip1.AutoSize = true;

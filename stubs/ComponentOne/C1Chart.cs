@@ -759,7 +759,9 @@ namespace C1.Win.C1Chart
             }
             if (m_AnnoFormat == FormatEnum.NumericManual && m_AnnoFormatString != "")
                 return v.ToString(m_AnnoFormatString);
-            // General: as many decimals as the tick unit needs.
+            // General: as many decimals as the tick unit needs; huge values in exponent form.
+            if (Math.Abs(v) >= 1e15)
+                return v.ToString("G3");
             int dec = Math.Max(0, Math.Min(10, -(int)Math.Floor(Math.Log10(m_Unit) + 1e-9)));
             if (Math.Abs(v) < m_Unit * 1e-9)
                 v = 0;
