@@ -2071,6 +2071,7 @@ namespace AlveLix
 
     private void DrawPeriphVal(OwnerDrawCellEventArgs e)
       {
+      e.Handled = true;
       // Find PeriphID
       string pid = (string)gridPeripherals.Rows[e.Row][1];
       int idx = -1;

@@ -129,12 +129,15 @@ namespace C1.Win.C1FlexGrid
                 CommitNewRow();
                 if (m_View != null)
                     m_View.ListChanged -= OnListChanged;
+                // The same source again keeps its bound columns (captions, formats) and refreshes the rows.
+                bool same = value != null && value == m_DataSource;
                 m_DataSource = value;
                 m_View = value as DataView ?? (value as DataTable)?.DefaultView;
                 if (m_View != null)
                 {
                     m_View.ListChanged += OnListChanged;
-                    BindColumns();
+                    if (!same)
+                        BindColumns();
                 }
                 SyncRows();
             }
@@ -1187,8 +1190,7 @@ namespace C1.Win.C1FlexGrid
         public string Text { get; set; }
         public bool Handled { get; set; }
 
-        /// <summary>Draws parts of the cell; a cell the handler draws is then its own (Handled).</summary>
-        public void DrawCell(DrawCellFlags flags) { m_Grid.DrawCellParts(this, flags); Handled = true; }
+        public void DrawCell(DrawCellFlags flags) { m_Grid.DrawCellParts(this, flags); }
     }
 
     public class RowColEventArgs : EventArgs

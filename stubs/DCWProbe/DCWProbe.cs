@@ -14,8 +14,8 @@ namespace DCWProbeStandIn
     /// One probe: it measures a DC level with a sine ripple (RMS) on top, volts and amps alike, and
     /// keeps both as its state. A request is uint cmd, int dsz and dsz bytes; a reply is the cmd, a
     /// 4-byte little-endian length and that many bytes: int stat, then 13014 (snapshot) 768 samples
-    /// of volts and amps over 200 ms, or 13012 (display values) six floats: the samples they were
-    /// taken over, VDC, VAC, IDC, IAC and watts. A probe lives as long as the process; Stop switches it off.
+    /// of volts and amps over 200 ms, or 13012 (display values) six floats: the reading's time in
+    /// seconds, VDC, VAC, IDC, IAC and watts. A probe lives as long as the process; Stop switches it off.
     /// </summary>
     public class DCWProbe
     {
@@ -130,7 +130,7 @@ namespace DCWProbeStandIn
                                 ac[0] += Math.Pow(s[0][i] - mean[0], 2) / SAMPLES;
                                 ac[1] += Math.Pow(s[1][i] - mean[1], 2) / SAMPLES;
                             }
-                            foreach (double v in new double[] { SAMPLES, mean[0], Math.Sqrt(ac[0]), mean[1], Math.Sqrt(ac[1]), mean[2] })
+                            foreach (double v in new double[] { Math.Floor(s_Clock.Elapsed.TotalSeconds), mean[0], Math.Sqrt(ac[0]), mean[1], Math.Sqrt(ac[1]), mean[2] })
                                 w.Write((float)v);
                         }
                         w.Flush();

@@ -1,6 +1,5 @@
 // Stand-in for the networked power-quality monitor (a device not available here): its DC-wattmeter probes.
 using System.IO;
-using System.Linq;
 using AlveLix;
 using DCWProbeStandIn;
 using RC = AlveLix.G3Commands.ReturnCodes;
@@ -21,7 +20,7 @@ namespace MonitorStandIn
                 case G3Cmd.GetPerIPAddr:
                     // The address as little-endian octets (the first octet in the low byte); stat -1 for no such probe.
                     uint pid = rq.ReadUInt32();
-                    bool dcw = m_Periphs.Any(p => p.pid == pid && p.ptype == (int)PeriphType.DCW);
+                    bool dcw = ProbeType(pid, cfg) == (int)PeriphType.DCW;
                     if (dcw)
                         DCWProbe.At("127.1." + ((pid >> 8) & 0xFF) + "." + (pid & 0xFF));
                     w.Write(dcw ? 127u | 1u << 8 | ((pid >> 8) & 0xFF) << 16 | (pid & 0xFF) << 24 : 0u);
