@@ -256,13 +256,13 @@ namespace AlveLix
             gridRAMonitors.Cols[3].AllowEditing = false;
             gridRAMonitors.Cols[3].Style.BackColor = Color.White;
             gridRAMonitors.Cols[3].Width = 85;
-            if (m_MonSortOrder == 0)
+            if (m_RAMonSortOrder == 0)
             {
-                gridRAMonitors.Sort(SortFlags.Ascending, m_MonSortCol);
+                gridRAMonitors.Sort(SortFlags.Ascending, m_RAMonSortCol);
             }
             else
             {
-                gridRAMonitors.Sort(SortFlags.Descending, m_MonSortCol);
+                gridRAMonitors.Sort(SortFlags.Descending, m_RAMonSortCol);
             }
             grpRemote.Location = new Point((12), (8));
             gridRAMonitors.Location = new Point((12), grpRemote.Location.Y + grpRemote.Height + 8);

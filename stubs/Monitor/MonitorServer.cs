@@ -105,6 +105,7 @@ namespace MonitorStandIn
             new Thread(AcceptThread) { IsBackground = true }.Start();
             m_MeterThread = new Thread(MeterThread) { IsBackground = true };
             m_MeterThread.Start();
+            StartDiscovery();
             return ((IPEndPoint)m_Listener.LocalEndpoint).Port;
         }
 
@@ -112,6 +113,7 @@ namespace MonitorStandIn
         {
             m_Running = false;
             m_Listener.Stop();
+            StopDiscovery();
             lock (m_Clients)
             {
                 m_Clients.ForEach(c => c.Close());
