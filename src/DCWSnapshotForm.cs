@@ -1445,7 +1445,9 @@ namespace AlveLix
 
     bool Ruler_MouseDown(MouseEventArgs e)
       {
-      contextMenuStrip1.Items.Clear();
+      // The Y-range menu's items are disposed too: a text box only removed from the menu is still painted.
+      while (contextMenuStrip1.Items.Count > 0)
+        contextMenuStrip1.Items[0].Dispose();
       contextMenuStrip1.AutoSize = true;
       contextMenuStrip1.ShowImageMargin = false;
       contextMenuStrip1.ShowCheckMargin = false;

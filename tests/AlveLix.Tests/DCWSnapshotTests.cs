@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -208,9 +209,10 @@ namespace AlveLix.Tests
         {
             Open(3051, 3052);
             Click("butSnapshot");
-            Ui(() => ((TextBox)Field(m_View, "txtFieldNote")).Text = "dcw store");
+            string text = "dcw store " + DateTime.Now.Ticks;
+            Ui(() => ((TextBox)Field(m_View, "txtFieldNote")).Text = text);
             Click("butStoreSnapshot");
-            DataRow[] notes = Ui(() => ((DataTable)Field(MainForm.m_FieldNotesForm, "FieldNotesTable")).Select("FieldNote = 'dcw store'"));
+            DataRow[] notes = Ui(() => ((DataTable)Field(MainForm.m_FieldNotesForm, "FieldNotesTable")).Select("FieldNote = '" + text + "'"));
             Assert.Equal(2, notes.Length);
             string dir = (string)Field(m_App.Monitor, "m_DataDir");
             foreach (var (note, pid) in notes.Zip(new uint[] { 3051, 3052 }, (n, p) => (n, p)))
@@ -223,6 +225,12 @@ namespace AlveLix.Tests
                     Assert.Equal(768, r.ReadInt32());
                 }
             }
+        }
+
+        void Mouse(string handler, MouseButtons button, int x, int y)
+        {
+            typeof(DCWSnapshotForm).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(m_View, new object[] { Field(m_View, "c1Chart1"), new MouseEventArgs(button, 1, x, y, 0) });
         }
 
         [Fact]
@@ -239,9 +247,9 @@ namespace AlveLix.Tests
                     int x1 = 0, x2 = 0, y = 0;
                     chart.ChartGroups[0].DataCoordToCoord(50.0, 0.0, ref x1, ref y);
                     chart.ChartGroups[0].DataCoordToCoord(100.0, 0.0, ref x2, ref y);
-                    foreach (var (handler, x) in new[] { ("c1Chart1_MouseDown", x1), ("c1Chart1_MouseMove", x2), ("c1Chart1_MouseUp", x2) })
-                        typeof(DCWSnapshotForm).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
-                            .Invoke(m_View, new object[] { chart, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+                    Mouse("c1Chart1_MouseDown", MouseButtons.Left, x1, y);
+                    Mouse("c1Chart1_MouseMove", MouseButtons.Left, x2, y);
+                    Mouse("c1Chart1_MouseUp", MouseButtons.Left, x2, y);
                 });
                 Assert.InRange(axis()[0], 49.0, 50.0);
                 Assert.InRange(axis()[1], 100.0, 101.0);
@@ -254,6 +262,25 @@ namespace AlveLix.Tests
             {
                 Click("butResetZoom");
             }
+        }
+
+        [Fact]
+        public void TheRulerMenuDisposesTheYRangeMenuItShares()
+        {
+            Open(3081);
+            Click("butSnapshot");
+            C1Chart chart = (C1Chart)Field(m_View, "c1Chart1");
+            ContextMenuStrip menu = (ContextMenuStrip)Field(m_View, "contextMenuStrip1");
+            Ui(() =>
+            {
+                Rectangle plot = new Rectangle(chart.ChartArea.PlotArea.Location, chart.ChartArea.PlotArea.Size);
+                Mouse("c1Chart1_MouseDown", MouseButtons.Right, plot.Left - 10, plot.Top + plot.Height / 2);
+                ToolStripItem[] range = menu.Items.Cast<ToolStripItem>().ToArray();
+                Assert.Contains(range, i => i is ToolStripTextBox);
+                Mouse("c1Chart1_MouseDown", MouseButtons.Right, plot.Left + plot.Width / 2, plot.Top + plot.Height / 2);
+                Assert.All(range, i => Assert.True(i.IsDisposed));
+                Assert.Equal(new[] { "Start Ruler" }, menu.Items.Cast<ToolStripItem>().Select(i => i.Text));
+            });
         }
 
         [Fact]
