@@ -178,32 +178,10 @@ namespace MonitorStandIn
         /// </summary>
         public void Measure(double t0)
         {
-            float f = m_ACFreq;
             int cycles = Cycles();
             int n = cycles * SPC;
-            double dt = 1.0 / (f * SPC);
-
-            // 0..9 the voltage channels, 10..14 the currents L1, L2, L3, N, G.
-            double[][] ch = new double[15][];
-            for (int c = 0; c < 15; c++)
-                ch[c] = new double[n];
-            double[] v = new double[5];
-            for (int k = 0; k < n; k++)
-            {
-                double t = k * dt;
-                for (int s = 0; s < 5; s++)
-                {
-                    v[s] = m_Enabled ? Wave(m_VMag[s], m_VAngle[s], f, t) : 0;
-                    ch[10 + s][k] = m_Enabled ? Invert[s] * Wave(m_IMag[s], m_IAngle[s], f, t) : 0;
-                }
-                foreach (Harm h in m_Harms)
-                {
-                    if (m_Enabled && h.enable != 0 && (h.duration <= 0 || (t0 + t >= h.start && t0 + t < h.start + h.duration / 1000.0)))
-                        v[h.chan] += Wave(h.mag, 0F, h.freq, t);
-                }
-                for (int c = 0; c < 10; c++)
-                    ch[c][k] = v[VPAIRS[c, 0]] - v[VPAIRS[c, 1]];
-            }
+            double dt = 1.0 / (m_ACFreq * SPC);
+            double[][] ch = Sample(t0, cycles);
 
             float[] rms = new float[15], fmag = new float[15], fang = new float[15], thd = new float[15];
             for (int c = 0; c < 15; c++)
@@ -270,6 +248,38 @@ namespace MonitorStandIn
             Track(d, p, p2, m_Fresh, m_Fresh);
             m_Fund = fv;
             m_Fresh = false;
+        }
+
+        /// <summary>
+        /// The waveforms over whole cycles from t0, SPC samples a cycle: 0..9 the voltage
+        /// channels, 10..14 the currents L1, L2, L3, N, G.
+        /// </summary>
+        private double[][] Sample(double t0, int cycles)
+        {
+            float f = m_ACFreq;
+            int n = cycles * SPC;
+            double dt = 1.0 / (f * SPC);
+            double[][] ch = new double[15][];
+            for (int c = 0; c < 15; c++)
+                ch[c] = new double[n];
+            double[] v = new double[5];
+            for (int k = 0; k < n; k++)
+            {
+                double t = k * dt;
+                for (int s = 0; s < 5; s++)
+                {
+                    v[s] = m_Enabled ? Wave(m_VMag[s], m_VAngle[s], f, t) : 0;
+                    ch[10 + s][k] = m_Enabled ? Invert[s] * Wave(m_IMag[s], m_IAngle[s], f, t) : 0;
+                }
+                foreach (Harm h in m_Harms)
+                {
+                    if (m_Enabled && h.enable != 0 && (h.duration <= 0 || (t0 + t >= h.start && t0 + t < h.start + h.duration / 1000.0)))
+                        v[h.chan] += Wave(h.mag, 0F, h.freq, t);
+                }
+                for (int c = 0; c < 10; c++)
+                    ch[c][k] = v[VPAIRS[c, 0]] - v[VPAIRS[c, 1]];
+            }
+            return ch;
         }
 
         /// <summary>
