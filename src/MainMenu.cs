@@ -1381,11 +1381,11 @@ namespace AlveLix
             // Does nothing unless the config enables the simulator.
             if (m_SysConfig.simulator == 0)
                 return;
-            // Only one simulator window is allowed. A disposed window counts as closed.
-            if (m_SimulatorDialog != null && !m_SimulatorDialog.IsDisposed)
-                return;
-
-            m_SimulatorDialog = new RxDebugDialog();
+            // Only one simulator window is allowed: closing it only hides it, so it is shown again,
+            // refilled from the monitor. A disposed window counts as closed.
+            if (m_SimulatorDialog == null || m_SimulatorDialog.IsDisposed)
+                m_SimulatorDialog = new RxDebugDialog();
+            m_SimulatorDialog.Connect();
             m_SimulatorDialog.Show(this);
         }
     }

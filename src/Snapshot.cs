@@ -67,7 +67,7 @@ namespace AlveLix
 		protected static Stream m_stream;				// binary reader from ZIP source read shapshot data from
 
 		private InfoTypeEnum m_DisplayType = InfoTypeEnum.NONE;		// initial presentation type
-		private MainMenu.PowerSourceType m_PowerSource = MainMenu.PowerSourceType.SINGLE;
+		private MainMenu.PowerSourceType m_PowerSource = MainMenu.GetPowerSource();
 
 		// Symmetrical components options.
 		private int m_SymmCompMode;                       
