@@ -21,7 +21,7 @@ namespace AlveLix.Tests
 
         public void Dispose()
         {
-            SnapshotTests.Halt(m_App.Port);
+            SnapshotTests.LeaveHalted(m_App);
             if (MainMenu.Connected())
                 Press("tspConnect");
             SetSimulatorFlag(0);

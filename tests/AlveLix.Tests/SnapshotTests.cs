@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using C1.Win.C1Chart;
 using Microsoft.Win32;
+using MonitorStandIn;
 using Xunit;
 
 namespace AlveLix.Tests
@@ -45,23 +46,25 @@ namespace AlveLix.Tests
 
         public void Dispose()
         {
-            Halt(m_App.Port);
+            LeaveHalted(m_App);
             SimulatorTests.ResetSignal(m_App.Port);
         }
 
         /// <summary>
         /// Halts the monitor and waits until the window knows, so that the next test's disconnect
-        /// does not meet the meter's poll adding to the charts.
+        /// does not meet the meter's poll adding to the charts; drops the live snapshot file that
+        /// Get leaves in the site's folder.
         /// </summary>
-        internal static void Halt(int port)
+        internal static void LeaveHalted(AppFixture app)
         {
             G3Client c = new G3Client("127.0.0.1");
-            c.SetPort(port);
+            c.SetPort(app.Port);
             c.Connect();
             new G3Commands().SetSampleState(c, 0);
             c.Disconnect();
             if (MainMenu.Connected())
                 WaitUntil(() => !MainMenu.Sampling());
+            File.Delete(app.Monitor.SiteFile(MonitorServer.SITE_ID, "ESX.lgd"));
         }
 
         [Fact]
@@ -137,7 +140,7 @@ namespace AlveLix.Tests
             DataTable notes = (DataTable)Field(MainForm.m_FieldNotesForm, "FieldNotesTable");
             DataRow note = Ui(() => notes.Rows.Cast<DataRow>().Last());
             Assert.Equal("stored by a test", note["FieldNote"]);
-            string file = m_App.Monitor.SiteFile(MonitorStandIn.MonitorServer.SITE_ID, "ES" + note["EventID"] + ".lgd");
+            string file = m_App.Monitor.SiteFile(MonitorServer.SITE_ID, "ES" + note["EventID"] + ".lgd");
             // The file holds the displayed data: the samples as imported, rotated by the shifts.
             object[] args = { file, null, null, null, null };
             Assert.Equal(0, typeof(Snapshot).GetMethod("ImportBinarySnapshot", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, args));
