@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -8,6 +10,7 @@ using System.Windows.Forms;
 using C1.Win.C1Chart;
 using Microsoft.Win32;
 using MonitorStandIn;
+using NorvoRoFunctions;
 using Xunit;
 
 namespace AlveLix.Tests
@@ -131,6 +134,61 @@ namespace AlveLix.Tests
         }
 
         [Fact]
+        public void DragZoomsTheChartBackForwardResetAndTheRulerAndAxisMenuWork()
+        {
+            StartSampling();
+            OnlyTick("chkChan4");
+            Assert.Null(Click("butSnapshot"));
+            C1Chart c = (C1Chart)Control("c1Chart1");
+            Func<double> min = () => Ui(() => c.ChartArea.AxisX.Min), max = () => Ui(() => c.ChartArea.AxisX.Max);
+            double full = max();
+            Point a = Ui(() => Pixel(c, 40, 0)), b = Ui(() => Pixel(c, 90, 0));
+            Ui(() => { Mouse(c, "OnMouseDown", MouseButtons.Left, a); Mouse(c, "OnMouseMove", MouseButtons.Left, b); Mouse(c, "OnMouseUp", MouseButtons.Left, b); });
+            // Within a pixel of the drag's ends.
+            Assert.InRange(min(), 39.6, 40.4);
+            Assert.InRange(max(), 89.6, 90.4);
+            Ui(() => ((Button)Control("butZoomBack")).PerformClick());
+            Assert.Equal(full, max());
+            Ui(() => ((Button)Control("butZoomForward")).PerformClick());
+            Assert.InRange(max(), 89.6, 90.4);
+            Ui(() => ((Button)Control("butResetZoom")).PerformClick());
+            Assert.Equal(0, min());
+            Assert.Equal(full, max());
+            Assert.False(Ui(() => Control("butZoomBack").Enabled));
+
+            // Ruler: started at one point and dragged to another, it shows the time between.
+            ContextMenuStrip menu = (ContextMenuStrip)Control("contextMenuStrip1");
+            Func<Point, string> rightClick = p => Ui(() => { Mouse(c, "OnMouseDown", MouseButtons.Right, p); return string.Join(",", menu.Items.Cast<ToolStripItem>().Select(i => i.Text)); });
+            Assert.Equal("Start Ruler", rightClick(a));
+            Ui(() => { menu.Items[0].PerformClick(); Mouse(c, "OnMouseMove", MouseButtons.None, b); });
+            Assert.InRange(double.Parse(((string)Field(m_Snap, "m_RulerVal")).Replace(" ms", "")), 49.5, 50.5);
+            Assert.Equal("End Ruler", rightClick(new Point((a.X + b.X) / 2, a.Y)));
+            Ui(() => menu.Items[0].PerformClick());
+            // On a ruler line, away from its label.
+            Assert.Equal("Delete Ruler", rightClick(new Point(a.X, Ui(() => c.ChartArea.PlotArea.Location.Y) + 5)));
+            Ui(() => menu.Items[0].PerformClick());
+            Assert.False((bool)Field(m_Snap, "m_DisplayRuler"));
+
+            // The volts axis menu sets a saved range and Auto goes back.
+            YAxisRangeMenu.RangeList ranges = (YAxisRangeMenu.RangeList)Field(m_Snap, "m_VoltsRangeList");
+            List<string> saved = ranges.list;
+            ranges.list = new List<string> { "-100/100" };
+            try
+            {
+                Point axis = Ui(() => new Point(c.ChartArea.PlotArea.Location.X - 10, a.Y));
+                Ui(() => { Mouse(c, "OnMouseDown", MouseButtons.Right, axis); menu.Show(c, axis); });
+                Ui(() => ((ToolStripComboBox)menu.Items[3]).SelectedIndex = 0);
+                Assert.Equal(100, Ui(() => c.ChartArea.AxisY.Max), 3);
+                Ui(() => { menu.Items[0].PerformClick(); menu.Close(); });
+                Assert.InRange(Ui(() => c.ChartArea.AxisY.Max), 120 * Math.Sqrt(2), 250);
+            }
+            finally
+            {
+                ranges.list = saved;
+            }
+        }
+
+        [Fact]
         public void StoreUploadsTheDisplayedSnapshotAndAddsItsFieldNote()
         {
             StartSampling();
@@ -238,7 +296,35 @@ namespace AlveLix.Tests
             }
         }
 
+        [Fact]
+        public void CaptureOfTheSnapshotAndPhasorViewsReachesTheClipboard()
+        {
+            StartSampling();
+            foreach (Form view in new Form[] { MainForm.m_SnapshotForm, MainForm.m_PhasorForm })
+            {
+                PictureButton button = (PictureButton)Field(view, "butCapture");
+                Ui(() => ((ToolStripItem)Field(button, "tsmiSaveToClipboard")).PerformClick());
+                Ui(() => { MainForm.Get().ActivateForm(view); view.Refresh(); });
+                Ui(() => Clipboard.Clear());
+                Ui(() => ((ToolStripSplitButton)Field(button, "tssb1")).PerformButtonClick());
+                Assert.True(Ui(() => Clipboard.ContainsImage()));
+            }
+        }
+
         // ---- helpers ----
+
+        static Point Pixel(C1Chart c, double x, double y)
+        {
+            int px = 0, py = 0;
+            c.ChartGroups[0].DataCoordToCoord(x, y, ref px, ref py);
+            return new Point(px, py);
+        }
+
+        static void Mouse(Control c, string what, MouseButtons b, Point p)
+        {
+            typeof(Control).GetMethod(what, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(c, new object[] { new MouseEventArgs(b, 1, p.X, p.Y, 0) });
+        }
 
         void StartSampling()
         {
