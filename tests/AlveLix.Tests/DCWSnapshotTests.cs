@@ -80,9 +80,13 @@ namespace AlveLix.Tests
             });
         }
 
-        void Click(string button)
+        /// <summary>
+        /// Clicks a button of the view; returns the caption of a message box it brought up (closed), or null.
+        /// </summary>
+        string Click(string button)
         {
-            Ui(() => ((Button)Field(m_View, button)).PerformClick());
+            m_App.Form.BeginInvoke((Action)(() => ((Button)Field(m_View, button)).PerformClick()));
+            return CloseBoxOrWaitIdle();
         }
 
         /// <summary>
@@ -121,7 +125,7 @@ namespace AlveLix.Tests
             DCWProbe a = Probe(3011), b = Probe(3012);
             a.Volts = 120F; a.VoltsRipple = 2F; a.Amps = 50F; a.AmpsRipple = 5F;
             b.Volts = 24F; b.VoltsRipple = 0.5F; b.Amps = 15F; b.AmpsRipple = 0.3F;
-            Click("butSnapshot");
+            Assert.Null(Click("butSnapshot"));
             object[][] rows = Rows();
             Assert.Equal(new object[] { "3011", "3012" }, rows.Select(r => r[0]));
             Assert.All(rows, r => Assert.Matches(@"^\d\d:\d\d:\d\d$", (string)r[2]));
@@ -161,7 +165,7 @@ namespace AlveLix.Tests
         {
             Open(3021, 3022);
             Probe(3022).Stop();
-            Click("butSnapshot");
+            Assert.Null(Click("butSnapshot"));
             Assert.Equal(MainForm.COMM_ERROR, Snap(3022, "error"));
             Assert.Equal(G3Commands.ReturnCodes.CONNECT_FAILED, Snap(3022, "retstat"));
             Assert.False((bool)Snap(3022, "ethactive"));
@@ -176,8 +180,7 @@ namespace AlveLix.Tests
             MainForm.m_MonIPAddr = "";
             try
             {
-                m_App.Form.BeginInvoke((Action)(() => ((Button)Field(m_View, "butSnapshot")).PerformClick()));
-                Assert.Equal("Error", CloseBoxOrWaitIdle());
+                Assert.Equal("Error", Click("butSnapshot"));
             }
             finally
             {
@@ -208,7 +211,7 @@ namespace AlveLix.Tests
         public void StoreKeepsEachSnapshotOnTheMonitorAndNotesIt()
         {
             Open(3051, 3052);
-            Click("butSnapshot");
+            Assert.Null(Click("butSnapshot"));
             string text = "dcw store " + DateTime.Now.Ticks;
             Ui(() => ((TextBox)Field(m_View, "txtFieldNote")).Text = text);
             Click("butStoreSnapshot");
@@ -237,7 +240,7 @@ namespace AlveLix.Tests
         public void ADragZoomsTheChartAndTheButtonsWalkBackAndForth()
         {
             Open(3071);
-            Click("butSnapshot");
+            Assert.Null(Click("butSnapshot"));
             C1Chart chart = (C1Chart)Field(m_View, "c1Chart1");
             Func<double[]> axis = () => Ui(() => new[] { chart.ChartArea.AxisX.Min, chart.ChartArea.AxisX.Max });
             try
@@ -268,7 +271,7 @@ namespace AlveLix.Tests
         public void TheRulerMenuDisposesTheYRangeMenuItShares()
         {
             Open(3081);
-            Click("butSnapshot");
+            Assert.Null(Click("butSnapshot"));
             C1Chart chart = (C1Chart)Field(m_View, "c1Chart1");
             ContextMenuStrip menu = (ContextMenuStrip)Field(m_View, "contextMenuStrip1");
             Ui(() =>
