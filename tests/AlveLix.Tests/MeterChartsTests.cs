@@ -53,7 +53,7 @@ namespace AlveLix.Tests
 
         static void Click(Form f, string button) { ProtocolTests.Call(Field(f, button), "PerformClick"); }
 
-        static void Mouse(Control c, string what, MouseButtons b, Point p)
+        internal static void Mouse(Control c, string what, MouseButtons b, Point p)
         {
             typeof(Control).GetMethod(what, BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(c, new object[] { new MouseEventArgs(b, 1, p.X, p.Y, 0) });

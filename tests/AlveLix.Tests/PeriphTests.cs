@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using C1.Win.C1Chart;
 using C1.Win.C1FlexGrid;
+using Microsoft.Win32;
 using Xunit;
 
 namespace AlveLix.Tests
@@ -38,7 +39,8 @@ namespace AlveLix.Tests
             m_App.Monitor.ConfigurePeriphs(probes);
             Connect();
             Dictionary<string, MeterForm.PERIPH_VALS> vals = null;
-            WaitUntil(() => (vals = MeterVals()).Count > 0 && vals.Values.All(v => v.ptype != PeriphType.NONE && v.vals[0] != 0));
+            // The poll that learns a probe's type reads it without comms; the next one has them.
+            WaitUntil(() => (vals = MeterVals()).Count > 0 && vals.Values.All(v => v.ptype != PeriphType.NONE && v.vals[0] != 0 && v.commsactive));
             return vals;
         }
 
@@ -137,10 +139,13 @@ namespace AlveLix.Tests
         [Fact]
         public void ChannelsClearsAllAndWritesAChangedNoteToTheMonitor()
         {
+            // Sampling from the connect on: a start seen later by the poll re-reads the
+            // peripheral config on its thread while OK writes the notes from it.
+            using (Client c = new Client(m_App.Port))
+                c.Cmds.SetSampleState(c.G3, 1);
             ConnectWithProbes("3007:7");
             PeriphsChart chart = MainForm.m_PeriphsChart;
             Press("tspPeripherals");
-            Press("tspStartStop");
             Form dlg = null;
             try
             {
@@ -168,6 +173,168 @@ namespace AlveLix.Tests
             {
                 Ui(() => dlg?.Close());
                 Press("tspStartStop");
+            }
+        }
+
+        /// <summary>
+        /// Shows the Peripherals chart on the given view once it plots; returns the plot rectangle.
+        /// </summary>
+        Rectangle ShowView(string view)
+        {
+            PeriphsChart chart = MainForm.m_PeriphsChart;
+            C1Chart c1 = (C1Chart)Field(chart, "c1Chart1");
+            ComboBox content = (ComboBox)Field(chart, "cmbContent");
+            WaitUntil(() => Ui(() => content.Items.Contains(view)));
+            Ui(() => content.Text = view);
+            WaitUntil(() => Ui(() => c1.ChartGroups[0].ChartData.SeriesList.Count > 0
+                && c1.ChartGroups[0].ChartData.SeriesList[0].Length > 2 && c1.ChartArea.PlotArea.Size.Width > 100));
+            return Ui(() => new Rectangle(c1.ChartArea.PlotArea.Location, c1.ChartArea.PlotArea.Size));
+        }
+
+        /// <summary>Right-clicks the chart at p and returns the context menu's item texts.</summary>
+        string[] RightClick(Point p)
+        {
+            PeriphsChart chart = MainForm.m_PeriphsChart;
+            ContextMenuStrip menu = (ContextMenuStrip)Field(chart, "contextMenuStrip1");
+            Ui(() => MeterChartsTests.Mouse((C1Chart)Field(chart, "c1Chart1"), "OnMouseDown", MouseButtons.Right, p));
+            return Ui(() => menu.Items.Cast<ToolStripItem>().Select(t => t.Text).ToArray());
+        }
+
+        ToolStripItem MenuItem(int i)
+        {
+            return Ui(() => ((ContextMenuStrip)Field(MainForm.m_PeriphsChart, "contextMenuStrip1")).Items[i]);
+        }
+
+        [Fact]
+        public void TheRippleAxisTakesARangeOfItsOwnThatTheViewKeeps()
+        {
+            ConnectWithProbes("1002:2,3009:9");
+            PeriphsChart chart = MainForm.m_PeriphsChart;
+            C1Chart c1 = (C1Chart)Field(chart, "c1Chart1");
+            YAxisRangeMenu.RangeList ripple = (YAxisRangeMenu.RangeList)Field(chart, "m_DCVRipRangeList");
+            List<string> saved = ripple.list;
+            ripple.list = new List<string> { "0/3" };
+            Press("tspPeripherals");
+            Press("tspStartStop");
+            try
+            {
+                Rectangle p = ShowView("DCV");
+                // Right of the plot is the ripple axis (Y2): its saved range applies there only.
+                RightClick(new Point(p.Right + 10, p.Y + p.Height / 2));
+                Ui(() => ((ToolStripComboBox)MenuItem(3)).SelectedIndex = 0);
+                Assert.Equal(3, Ui(() => c1.ChartArea.AxisY2.Max), 3);
+                Assert.Equal(0, Ui(() => c1.ChartArea.AxisY2.Min), 3);
+                Assert.InRange(Ui(() => c1.ChartArea.AxisY.Max), 48, 60);
+
+                ShowView("T/H");
+                ShowView("DCV");
+                Assert.Equal(3, Ui(() => c1.ChartArea.AxisY2.Max), 3);
+                RightClick(new Point(p.Right + 10, p.Y + p.Height / 2));
+                Ui(() => MenuItem(0).PerformClick());
+                Assert.InRange(Ui(() => c1.ChartArea.AxisY2.Max), 0.6, 2);  // ripple of 0.6 to 1.5 %
+            }
+            finally
+            {
+                ripple.list = saved;
+                Press("tspStartStop");
+            }
+        }
+
+        [Fact]
+        public void EachViewKeepsItsAnnotationsAndTheDCViewsShareHorizontalRulers()
+        {
+            ConnectWithProbes("1002:2,3009:9");
+            PeriphsChart chart = MainForm.m_PeriphsChart;
+            Func<string, List<SiteAnalyzer.Annotations.AnnotationItem>> annots = view =>
+                ((SiteAnalyzer.Annotations)Field(chart, "m_c1ChartAnnot" + view)).m_AnnotList;
+            Press("tspPeripherals");
+            Press("tspStartStop");
+            try
+            {
+                Rectangle p = ShowView("DCV");
+                Point at = new Point(p.X + p.Width / 3, p.Y + p.Height / 3);
+                Assert.Equal(new[] { "Drop Tooltip", "New Annotation", "Horiz Ruler", "Vert Ruler", "Regions" }, RightClick(at));
+                Ui(() => MenuItem(2).PerformClick());
+                Assert.Equal(new[] { "End Ruler", "Regions" }, RightClick(at + new Size(p.Width / 3, 0)));
+                Ui(() => MenuItem(0).PerformClick());
+                SiteAnalyzer.Annotations.AnnotationItem ruler = Assert.Single(annots("DCV"));
+
+                ShowView("DCI");
+                Assert.Same(ruler, Assert.Single(annots("DCI")));
+                ShowView("T/H");
+                Assert.Empty(annots("TH"));
+                // DC Watts has no colour regions.
+                ShowView("DC Watts");
+                Assert.Same(ruler, Assert.Single(annots("DCW")));
+                Assert.Equal(new[] { "Drop Tooltip", "New Annotation", "Horiz Ruler", "Vert Ruler" },
+                    RightClick(new Point(p.X + p.Width * 5 / 6, p.Y + p.Height * 5 / 6)));
+            }
+            finally
+            {
+                Press("tspStartStop");
+            }
+        }
+
+        [Fact]
+        public void RegionsFromThePlotMenuAreAddedDraggedIntoPlaceAndSavedOnOK()
+        {
+            ConnectWithProbes("1002:2");
+            PeriphsChart chart = MainForm.m_PeriphsChart;
+            List<ColorRegion> th = (List<ColorRegion>)Field(chart, "m_THRegionList");
+            string key = MainForm.ProgKey + "\\Regions\\Peripherals_TempHum\\";
+            Press("tspPeripherals");
+            Press("tspStartStop");
+            Form dlg = null;
+            Func<string, Button> button = name => (Button)Field(dlg, name);
+            Func<Form> open = () =>
+            {
+                Rectangle p = ShowView("T/H");
+                Assert.Equal("Regions", RightClick(new Point(p.X + p.Width / 2, p.Y + p.Height / 2)).Last());
+                m_App.Form.BeginInvoke((Action)(() => MenuItem(4).PerformClick()));
+                return dlg = WaitForForm(f => f is RegionsDialog);
+            };
+            try
+            {
+                open();
+                ListBox list = (ListBox)Field(dlg, "listRegions");
+                foreach (string name in new[] { "Warm", "Cool" })
+                    Ui(() =>
+                    {
+                        ((TextBox)Field(dlg, "txtAddRegionName")).Text = name;
+                        button("butAdd").PerformClick();
+                    });
+                // "Cool", added last, is dragged onto the first row.
+                Ui(() =>
+                {
+                    Rectangle from = list.GetItemRectangle(list.Items.Count - 1), to = list.GetItemRectangle(0);
+                    ProtocolTests.Call(dlg, "listRegions_MouseDown", list, new MouseEventArgs(MouseButtons.Left, 1, from.X + 5, from.Y + 2, 0));
+                    Point drop = list.PointToScreen(new Point(to.X + 5, to.Y + 2));
+                    DragEventArgs e = new DragEventArgs(new DataObject("Cool"), 1, drop.X, drop.Y, DragDropEffects.Move, DragDropEffects.None);
+                    ProtocolTests.Call(dlg, "listRegions_DragOver", list, e);
+                    ProtocolTests.Call(dlg, "listRegions_DragDrop", list, e);
+                });
+                Assert.Equal("Cool", Ui(() => list.Items[0]));
+                Assert.Equal(new[] { "Cool", "Warm" }, th.Select(r => r.name).Where(n => n == "Cool" || n == "Warm"));
+                Ui(() => button("butOK").PerformClick());
+                Assert.Equal(0, Registry.GetValue(key + "Cool", "orderidx", -1));
+                Assert.Equal(th.Count - 1, Registry.GetValue(key + "Warm", "orderidx", -1));
+
+                open();
+                foreach (string name in new[] { "Warm", "Cool" })
+                    Ui(() =>
+                    {
+                        ((ListBox)Field(dlg, "listRegions")).SelectedItem = name;
+                        button("butRemove").PerformClick();
+                    });
+                Ui(() => button("butOK").PerformClick());
+                Assert.Null(Registry.GetValue(key + "Cool", "orderidx", null));
+            }
+            finally
+            {
+                Ui(() => dlg?.Close());
+                Press("tspStartStop");
+                foreach (string name in new[] { "Warm", "Cool" })
+                    Registry.CurrentUser.DeleteSubKeyTree(@"Software\PrileVo.\LiveView\Regions\Peripherals_TempHum\" + name, false);
             }
         }
 
