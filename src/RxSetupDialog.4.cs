@@ -958,7 +958,7 @@ namespace AlveLix
             this.Cursor = Cursors.WaitCursor;
 
             bool iReturn = false;
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < 15; i++)
             {
                 if (AutoCalLFChannel(i) >= 0)
                 {

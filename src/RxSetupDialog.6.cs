@@ -166,10 +166,10 @@ namespace AlveLix
             }
 
             DateTime montime = Time_T2DateTime(gettimemsg.montime);
-            montime = comp_time.AddMilliseconds((double)gettimemsg.montimemillis);
+            montime = montime.AddMilliseconds((double)gettimemsg.montimemillis);
 
             DateTime dsptime = Time_T2DateTime(gettimemsg.dsptime);
-            dsptime = comp_time.AddMilliseconds((double)gettimemsg.dsptimemillis);
+            dsptime = dsptime.AddMilliseconds((double)gettimemsg.dsptimemillis);
 
             TimeSpan timediff = new TimeSpan();
             timediff = montime.Subtract(dsptime);

@@ -70,6 +70,12 @@ namespace MonitorStandIn
             cfg.ntpenable = 0;
             cfg.simulator = 0;
             cfg.acfreq = 60F;
+            // In range for the in-house setup's checks (RxSetupDialog.ValidateWriteSysConfig).
+            cfg.hfminevts = 2;
+            cfg.hfmaxevts = 8;
+            cfg.hftimelimit = 60;
+            cfg.autostart = 30;
+            cfg.snapshotdelay = 60;
             for (int i = 0; i < cfg.invertcurr.Length; i++)
                 cfg.invertcurr[i] = 1F;
             m_SysConfig = ToBytes(cfg);
@@ -88,8 +94,10 @@ namespace MonitorStandIn
         {
             int port = args.Length > 0 ? int.Parse(args[0]) : 6606;
             string dir = args.Length > 1 ? args[1] : Path.Combine(Path.GetTempPath(), "MonitorStandIn");
-            port = new MonitorServer(dir).Start(port);
+            MonitorServer monitor = new MonitorServer(dir);
+            port = monitor.Start(port);
             Console.WriteLine("Monitor stand-in listening on 127.0.0.1:" + port + ", data folder " + dir);
+            Bench.Start(monitor, port);
             Thread.Sleep(Timeout.Infinite);
             return 0;
         }
@@ -244,7 +252,7 @@ namespace MonitorStandIn
                 case G3Cmd.GetRevs: WriteStrings(w, REVS); break;
                 case G3Cmd.GetOSVersion: w.Write(OS_VERSION); break;
                 case G3Cmd.GetHWFailStatus: w.Write(0); break;
-                case G3Cmd.GetG6RaidStatus: WriteStruct(w, new MSG_G6RAIDSTATUS_RESP { status = RAID_OK }); break;
+                case G3Cmd.GetG6RaidStatus: WriteStruct(w, RaidStatus()); break;
                 case G3Cmd.GetCurrSiteID: w.Write(siteid); break;
                 case G3Cmd.GetSysConfigVer: w.Write(cfg.ver); break;
                 case G3Cmd.ReadSysConfig: WriteBytes(w, m_SysConfig); break;
@@ -393,11 +401,13 @@ namespace MonitorStandIn
                     WriteStrings(w, new string[] { DateTime.Now.ToString("MM/dd/yy HH:mm:ss", CultureInfo.InvariantCulture) });
                     break;
                 case G3Cmd.GetTimeVals:
-                    // One clock serves as both the monitor's and the DSP's; time_t is UTC seconds.
-                    DateTime utc = DateTime.UtcNow;
+                    // The monitor's clock is the PC's, the DSP's its own (DspClock); time_t is UTC seconds.
+                    DateTime utc = DateTime.UtcNow, dsp = DspClock(utc, cfg);
                     MSG_GET_TIME t = new MSG_GET_TIME();
-                    t.montime = t.dsptime = (uint)(utc - new DateTime(1970, 1, 1)).TotalSeconds;
-                    t.montimemillis = t.dsptimemillis = utc.Millisecond;
+                    t.montime = (uint)(utc - new DateTime(1970, 1, 1)).TotalSeconds;
+                    t.dsptime = (uint)(dsp - new DateTime(1970, 1, 1)).TotalSeconds;
+                    t.montimemillis = utc.Millisecond;
+                    t.dsptimemillis = dsp.Millisecond;
                     WriteStruct(w, t);
                     break;
                 default:

@@ -94,7 +94,11 @@ namespace AlveLix.Tests
             G3Client closed = new G3Client("127.0.0.1");
             closed.SetPort(FreePort());
             Assert.True(closed.Connect() < 0);
-            Assert.Equal(G3Commands.ReturnCodes.UNKNOWN_COMMAND, m_Cmds.Reboot(m_Client));
+            // A frame with a command code outside the list, and no payload.
+            byte[] reply = new byte[8];
+            Assert.Equal(4, m_Client.Write(new byte[] { 0xE7, 0x03, 0, 0 }, 4));
+            Assert.Equal(8, m_Client.Read(reply, 8));
+            Assert.Equal((int)G3Commands.ReturnCodes.UNKNOWN_COMMAND, BitConverter.ToInt32(reply, 4));
         }
 
         internal static object Call(object target, string name, params object[] args)
