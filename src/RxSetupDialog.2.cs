@@ -846,8 +846,8 @@ namespace AlveLix
          ushort val = 0;
          for (int j = 0; j < NUM_HF_SAMPLES; j++)
          {
-            // Only the low 13 bits are kept, so each sample ranges from 0 to 8191.
-            val = (ushort)(hfd.hfvals[j] & 0x1FFF);
+            // The sample bits are kept as in HFCalGetOffset: 14 on type 3, 13 on other types.
+            val = (ushort)(hfd.hfvals[j] & (MainMenu.GetSysType() == 3 ? 0x3FFF : 0x1FFF));
             sw.WriteLine(val.ToString());
          }
 

@@ -1,5 +1,6 @@
 // Stand-in for the AC test fixture (a programmable source, not available here): answers ACFixture's text requests by driving the monitor stand-in's inputs.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -128,7 +129,7 @@ namespace MonitorStandIn
             });
         }
 
-        private static bool Parse(System.Collections.Generic.IEnumerable<string> text, out float v)
+        private static bool Parse(IEnumerable<string> text, out float v)
         {
             return float.TryParse(text.FirstOrDefault(), NumberStyles.Float, CultureInfo.InvariantCulture, out v);
         }
