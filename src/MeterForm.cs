@@ -159,7 +159,7 @@ namespace AlveLix
             gridPower.AllowEditing = false;
             gridPower.AllowResizing = AllowResizingEnum.None;
             gridPower.AllowSorting = AllowSortingEnum.None;
-            gridPower.BorderStyle = C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum.Fixed3D;
+            gridPower.BorderStyle = C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum.FixedSingle;
 
             gridPower.Cols[0].Visible = false;
             for (int i = 0; i < PowerChansStr.Length; i++)
@@ -226,7 +226,7 @@ namespace AlveLix
             gridPeripherals.Clear();
             gridPeripherals.DataSource = PeriphTable;
             gridPeripherals.AllowEditing = false;
-			gridPeripherals.BorderStyle = C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum.Fixed3D;
+			gridPeripherals.BorderStyle = C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum.FixedSingle;
 
 			Font boldFont = new Font(gridVolts.Cols[0].StyleDisplay.Font, FontStyle.Bold);
             gridPeripherals.Rows[0].StyleDisplay.Font = boldFont;
@@ -1244,7 +1244,7 @@ namespace AlveLix
             gridVolts.Enabled = MainForm.m_InHouse;
             gridVolts.AllowResizing = AllowResizingEnum.None;
             gridVolts.AllowSorting = AllowSortingEnum.None;
-            gridVolts.BorderStyle = C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum.Fixed3D;
+            gridVolts.BorderStyle = C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum.FixedSingle;
 
             gridVolts.Cols[0].Visible = false;
             for (int i = 0; i < numcols; i++)
@@ -1333,7 +1333,7 @@ namespace AlveLix
             gridCurrent.Enabled = MainForm.m_InHouse;
             gridCurrent.AllowResizing = AllowResizingEnum.None;
             gridCurrent.AllowSorting = AllowSortingEnum.None;
-            gridCurrent.BorderStyle = C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum.Fixed3D;
+            gridCurrent.BorderStyle = C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum.FixedSingle;
 
             gridCurrent.Cols[0].Visible = false;
             for (int i = 0; i < numcols; i++)
@@ -2668,7 +2668,7 @@ namespace AlveLix
             {
                 e.Handled = true;
                 e.Graphics.FillRectangle(new SolidBrush(System.Drawing.Color.FromArgb(255, Color.FromArgb(PERIPH_BLUE))), e.Bounds);
-                e.DrawCell(DrawCellFlags.Background);
+                e.DrawCell(DrawCellFlags.Content);
                 e.DrawCell(DrawCellFlags.Border);
                 return;
             }
@@ -2693,7 +2693,7 @@ namespace AlveLix
                 {
                     e.Graphics.FillRectangle(new SolidBrush(System.Drawing.Color.White), e.Bounds);
                 }
-                e.DrawCell(DrawCellFlags.Background);
+                e.DrawCell(DrawCellFlags.Content);
                 e.DrawCell(DrawCellFlags.Border);
             }
             else if (m_PeriphVals[piind].ptype == PeriphType.DCVOLTS && m_PeriphVals[piind].battery)
@@ -2714,7 +2714,7 @@ namespace AlveLix
                 {
                     e.Graphics.FillRectangle(new SolidBrush(System.Drawing.Color.White), e.Bounds);
                 }
-                e.DrawCell(DrawCellFlags.Background);
+                e.DrawCell(DrawCellFlags.Content);
                 e.DrawCell(DrawCellFlags.Border);
             }
         }
@@ -2739,6 +2739,7 @@ namespace AlveLix
             }
 
             bool nully = false;
+            e.Handled = true;
 
             int coloff = 0;
             // DCVX rows have a single value, so any cell beyond column 5 is drawn blank.

@@ -26,7 +26,7 @@ namespace MonitorStandIn
         private const uint TEMPCMD_BCAST = 20001;
         private const uint TEMPCMD_SET_CONFIG = 20002;
         private const string VERSION = "TP 1.0";
-        private const float TEMP_C = 22.5F;     // the room the monitor stand-in sits in
+        private const float TEMP_C = 22.5F;     // the room the monitor stand-in sits in (72.5 F)
 
         public uint ProbeID;
         public uint BCast = 2000;

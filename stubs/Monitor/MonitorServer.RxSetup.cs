@@ -47,7 +47,7 @@ namespace MonitorStandIn
         public MSG_DISPVALS BenchReading()
         {
             MSG_DISPVALS d = OnInputs((s, now) => s.BenchReading(now));
-            d.temp = AMBIENT_C;
+            d.temp = AMBIENT_F;
             d.hum = AMBIENT_RH;
             return d;
         }
@@ -174,7 +174,7 @@ namespace MonitorStandIn
                 case G3Cmd.SetDebugVals: m_DebugVals = FromBytes<MSG_DEBUG_VALS>(ReadBytes(rq)); break;
                 case G3Cmd.GetG6DispVals:
                     // The battery gauge: on charge while the charger runs.
-                    WriteStruct(w, new MSG_G6_DISPVALS { ver = 2, batgagevolts = m_ChargeState != 0 ? 13.8F : 12.9F, batgageamps = m_ChargeState != 0 ? 1.5F : 0F, batgagetempc = AMBIENT_C });
+                    WriteStruct(w, new MSG_G6_DISPVALS { ver = 2, batgagevolts = m_ChargeState != 0 ? 13.8F : 12.9F, batgageamps = m_ChargeState != 0 ? 1.5F : 0F, batgagetempc = (AMBIENT_F - 32F) * 5F / 9F });
                     break;
                 case G3Cmd.RecoverG6Raid:
                     // A repair of a clean array resyncs it.

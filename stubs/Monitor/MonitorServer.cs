@@ -55,9 +55,6 @@ namespace MonitorStandIn
         private uint m_FieldNotesStatus = 1;
         private uint m_EventID;
         private double m_CaptureEnd = -1;   // waveform capture (swell) running until this clock time
-        // The room the simulated probes sit in.
-        private const float AMBIENT_C = 22.5F;
-        private const float AMBIENT_RH = 40F;
 
         public MonitorServer(string datadir)
         {
@@ -88,13 +85,16 @@ namespace MonitorStandIn
         }
 
         /// <summary>
-        /// Monitor.exe [port (6606)] [data folder (temp folder\MonitorStandIn)]; runs until killed.
+        /// Monitor.exe [port (6606)] [data folder (temp folder\MonitorStandIn)] [probes pid[:type],...];
+        /// runs until killed.
         /// </summary>
         public static int Main(string[] args)
         {
             int port = args.Length > 0 ? int.Parse(args[0]) : 6606;
             string dir = args.Length > 1 ? args[1] : Path.Combine(Path.GetTempPath(), "MonitorStandIn");
             MonitorServer monitor = new MonitorServer(dir);
+            if (args.Length > 2)
+                monitor.ConfigurePeriphs(args[2]);
             port = monitor.Start(port);
             Console.WriteLine("Monitor stand-in listening on 127.0.0.1:" + port + ", data folder " + dir);
             Bench.Start(monitor, port);
@@ -113,6 +113,7 @@ namespace MonitorStandIn
             new Thread(AcceptThread) { IsBackground = true }.Start();
             m_MeterThread = new Thread(MeterThread) { IsBackground = true };
             m_MeterThread.Start();
+            StartDiscovery();
             return ((IPEndPoint)m_Listener.LocalEndpoint).Port;
         }
 
@@ -120,6 +121,7 @@ namespace MonitorStandIn
         {
             m_Running = false;
             m_Listener.Stop();
+            StopDiscovery();
             lock (m_Clients)
             {
                 m_Clients.ForEach(c => c.Close());
@@ -203,6 +205,7 @@ namespace MonitorStandIn
                         if (Now() >= next)
                         {
                             m_Signal.Measure(next);
+                            LogWindow();
                             next += m_Signal.WindowSecs;
                         }
                         wait = next - Now();
@@ -243,6 +246,7 @@ namespace MonitorStandIn
             MSG_SYS_CONFIG cfg = FromBytes<MSG_SYS_CONFIG>(m_SysConfig);
             string epaid = string.IsNullOrEmpty(cfg.systemid) ? EPA_ID : cfg.systemid;
             string siteid = string.IsNullOrEmpty(cfg.siteid) ? SITE_ID : cfg.siteid;
+            LoadFieldNotes(cfg);
             switch (cmd)
             {
                 case G3Cmd.GetHeaderInfo:
@@ -317,6 +321,7 @@ namespace MonitorStandIn
                     {
                         m_Sampling = state == 1;
                         SysLog(MON_SYSLOG, m_Sampling ? "Sampling started" : "Sampling stopped");
+                        LogSampling(cfg);
                         m_Signal.Clear();
                         if (m_Sampling)
                             m_Signal.Measure(Now());
@@ -367,12 +372,14 @@ namespace MonitorStandIn
                         id = m_FieldNotes.Count == 0 ? 1 : m_FieldNotes.Keys.Max() + 1;
                     m_FieldNotes[id] = Tuple.Create(new DateTime(rq.ReadInt64()), rq.ReadInt32(), rq.ReadString());
                     m_FieldNotesStatus++;
+                    SaveFieldNotes(cfg);
                     w.Write(id);
                     break;
                 case G3Cmd.DeleteFieldNote:
                     if (!m_FieldNotes.Remove(rq.ReadInt32()))
                         return RC.COMMAND_FAILED;
                     m_FieldNotesStatus++;
+                    SaveFieldNotes(cfg);
                     break;
                 case G3Cmd.GetSwellState:
                     // Capture state (1 running) and the seconds it has left.
@@ -388,14 +395,6 @@ namespace MonitorStandIn
                     w.Write(m_Sampling ? 1 : -1);
                     w.Write(m_Sampling && start == 1 ? ++m_EventID : 0u);
                     w.Write(DateTime.Now.Ticks);
-                    break;
-                case G3Cmd.GetTempHumCache:
-                    // The wired probe is pid 1 when enabled; others are the configured T/H probes.
-                    uint pid = rq.ReadUInt32();
-                    bool found = pid == 1 ? cfg.enabletemphum != 0 : m_Periphs.Any(p => p.pid == pid && p.ptype == (int)PeriphType.TEMPHUM);
-                    w.Write(found ? AMBIENT_C : float.MaxValue);
-                    w.Write(found ? AMBIENT_RH : float.MaxValue);
-                    w.Write(found ? 1 : -1);
                     break;
                 case G3Cmd.GetTime:
                     WriteStrings(w, new string[] { DateTime.Now.ToString("MM/dd/yy HH:mm:ss", CultureInfo.InvariantCulture) });
