@@ -304,7 +304,7 @@ namespace AlveLix.Tests
                 Thread.Sleep(50);
                 box = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().DeclaringType == typeof(MessageBox)));
             }
-            Assert.NotNull(box);
+            Assert.True(box != null, "no message box; open: " + string.Join(", ", Ui(() => Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name).ToArray())));
             string s = Ui(() => box.Text + ": " + Field(box, "msgbox_text"));
             Ui(() => box.Close());
             return s;
