@@ -37,9 +37,12 @@ namespace AlveLix
             InitializeComponent();
         }
         
+        /// <summary>
+        /// True when the dialog closed without a valid ID: by Cancel or by the title-bar X.
+        /// </summary>
         public bool Canceled()
         {
-            return m_Canceled;
+            return m_Canceled || m_SiteID == "";
         }
 
         public string GetSiteID()
@@ -165,7 +168,6 @@ namespace AlveLix
         private void butCancel_Click(object sender, System.EventArgs e)
         {
             m_SiteID = "";
-            // Callers check Canceled() rather than an empty ID to tell Cancel from closing.
             m_Canceled = true;
             Close();
         }

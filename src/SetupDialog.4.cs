@@ -255,7 +255,8 @@ namespace AlveLix
                 {
                     if (m_SiteList[s].Replace("\0", "") == m_SiteID)
                     {
-                        lastDT = SiteAnalyzer.Utils.Time_T2DateTime(m_SiteInfoList[s].enddate);
+                        // A wall time of no kind: the callers convert it from the chosen zone.
+                        lastDT = DateTime.SpecifyKind(SiteAnalyzer.Utils.Time_T2DateTime(m_SiteInfoList[s].enddate), DateTimeKind.Unspecified);
                         break;
                     }
                 }

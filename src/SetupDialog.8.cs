@@ -792,7 +792,7 @@ namespace AlveLix
             {
                 string fileName = saveFileDialog1.FileName;
                 // Store the path
-                m_SetupPath = fileName.Substring(0, fileName.LastIndexOf('\\'));
+                m_SetupPath = System.IO.Path.GetDirectoryName(fileName);
                 Microsoft.Win32.Registry.SetValue(MainForm.ProgKey, SETUP_PATH, m_SetupPath);
                 // Writes the current system configuration buffer together with the alarm settings
                 // being edited.
@@ -810,14 +810,14 @@ namespace AlveLix
             if (openFileDialog1.ShowDialog(this) == DialogResult.OK)
             {
                 string fileName = openFileDialog1.FileName;
-                m_SetupPath = fileName.Substring(0, fileName.LastIndexOf("\\"));
+                m_SetupPath = System.IO.Path.GetDirectoryName(fileName);
                 // Store the path
                 Microsoft.Win32.Registry.SetValue(MainForm.ProgKey, SETUP_PATH, m_SetupPath);
 
                 SetupFile setup = new SetupFile(MainMenu.GetSysType());
-                // Loads into a fresh alarm struct, so a failed load (negative return) leaves the
-                // edited alarm settings untouched.
-                MSG_ALARM_CONFIG Alarm = new MSG_ALARM_CONFIG();
+                // Loads into a copy of the edited alarm config, whose version the file's alarm
+                // block is brought up to; a failed load (negative return) leaves it untouched.
+                MSG_ALARM_CONFIG Alarm = m_AlarmConfigNew;
                 if (setup.Load(fileName, ref m_SysConfigNew, ref Alarm) >= 0)
                 {
                     m_AlarmConfigNew = Alarm;

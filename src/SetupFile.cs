@@ -530,8 +530,7 @@ namespace AlveLix
                 {
                     lalarmcfg.emailsubject = "";
                 }
-                // Version is taken from SysConfig, not from AlarmConfig.ver.
-                lalarmcfg.ver = SysConfig.ver;
+                lalarmcfg.ver = AlarmConfig.ver;
             }
 
             // The whole alarm structure is replaced, unlike SysConfig, which is copied field by

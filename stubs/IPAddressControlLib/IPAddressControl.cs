@@ -21,8 +21,7 @@ namespace IPAddressControlLib
             {
                 TextBox field = new TextBox();
                 field.BorderStyle = BorderStyle.None;
-                field.MaxLength = 3;
-                field.TextAlign = HorizontalAlignment.Center;
+                field.MaxLength = 3;      // left aligned: a centred Mono TextBox can throw on a key after a click
                 field.KeyPress += Field_KeyPress;
                 field.Leave += Field_Leave;
                 m_Fields[i] = field;
@@ -148,7 +147,8 @@ namespace IPAddressControlLib
             }
         }
 
-        // A field holds 0 to 255: a larger number becomes 255, anything not a number is cleared.
+        // A field holds 0 to 255 without leading zeros: a larger number becomes 255, anything not
+        // a number is cleared.
         private void Field_Leave(object sender, EventArgs e)
         {
             TextBox field = (TextBox)sender;
@@ -157,9 +157,9 @@ namespace IPAddressControlLib
             {
                 field.Text = "";
             }
-            else if (val > 255)
+            else
             {
-                field.Text = "255";
+                field.Text = Math.Min(val, 255).ToString();
             }
         }
     }

@@ -27,8 +27,9 @@ namespace MonitorStandIn
         public const string VERSION = "1.0";
         public const string MODEL = "G6";
         public const string OS_VERSION = "Linux 4.19";
-        // MainMenu reads revs[3] as a number; above 128 would mean a G61.
-        public static readonly string[] REVS = { "1.0", "1.0", "1.0", "100", "1.0" };
+        // MainMenu reads revs[3] as a number; above 128 would mean a G61. SetupDialog shows
+        // revs[1] (the DSP's) up to its first space.
+        public static readonly string[] REVS = { "1.0", "1.0 stand-in", "1.0", "100", "1.0" };
         public const int SYSTYPE_G6 = 3;
         public const int CONFIG_VER = 58;       // the highest config version src/ tests (ver >= 58)
         public const int ALARM_VER = 3;         // the highest alarm config version src/ tests
@@ -72,9 +73,10 @@ namespace MonitorStandIn
             cfg.acfreq = 60F;
             for (int i = 0; i < cfg.invertcurr.Length; i++)
                 cfg.invertcurr[i] = 1F;
-            m_SysConfig = ToBytes(cfg);
             MSG_ALARM_CONFIG alarm = SimSignal.NewMsg<MSG_ALARM_CONFIG>();
             alarm.ver = ALARM_VER;
+            FactorySetup(ref cfg, ref alarm);
+            m_SysConfig = ToBytes(cfg);
             m_AlarmConfig = ToBytes(alarm);
             SiteDir(SITE_ID);
             SysLog(MON_SYSLOG, "Monitor started");
@@ -315,7 +317,7 @@ namespace MonitorStandIn
                     }
                     break;
                 case G3Cmd.GetNTPSyncState:
-                    w.Write(0);     // 0 = not syncing: the stand-in runs on the PC's clock
+                    w.Write(m_NTPSyncState);
                     break;
                 case G3Cmd.GetBytesFree:
                     long[] free = BytesFree();
@@ -390,11 +392,11 @@ namespace MonitorStandIn
                     w.Write(found ? 1 : -1);
                     break;
                 case G3Cmd.GetTime:
-                    WriteStrings(w, new string[] { DateTime.Now.ToString("MM/dd/yy HH:mm:ss", CultureInfo.InvariantCulture) });
+                    WriteStrings(w, new string[] { MonitorLocal(cfg).ToString("MM/dd/yy HH:mm:ss", CultureInfo.InvariantCulture) });
                     break;
                 case G3Cmd.GetTimeVals:
                     // One clock serves as both the monitor's and the DSP's; time_t is UTC seconds.
-                    DateTime utc = DateTime.UtcNow;
+                    DateTime utc = MonitorUtc();
                     MSG_GET_TIME t = new MSG_GET_TIME();
                     t.montime = t.dsptime = (uint)(utc - new DateTime(1970, 1, 1)).TotalSeconds;
                     t.montimemillis = t.dsptimemillis = utc.Millisecond;
