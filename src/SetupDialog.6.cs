@@ -144,7 +144,7 @@ namespace AlveLix
 				butRMSVI_MS.Text = "Secs";
 				secs = secs / 60;
 			}
-			m_SysConfigNew.rmsvlograte = secs;
+			m_SysConfigNew.rmsvlograte = m_SysConfigNew.rmsclograte = secs;
 			ValidateRMSVILogRate(m_SysConfigNew.rmsvlograte);
 			UpdateSurveyDuration();
 		}

@@ -530,7 +530,8 @@ namespace AlveLix
                 {
                     lalarmcfg.emailsubject = "";
                 }
-                lalarmcfg.ver = AlarmConfig.ver;
+                // Version is taken from SysConfig, not from AlarmConfig.ver.
+                lalarmcfg.ver = SysConfig.ver;
             }
 
             // The whole alarm structure is replaced, unlike SysConfig, which is copied field by
