@@ -142,8 +142,11 @@ namespace MonitorStandIn
                 case G3Cmd.ResetAutoStart:
                     break;      // the stand-in never starts sampling on its own, so no countdown runs
                 case G3Cmd.DeleteSite:
-                    // Done at once: stat 1 ends the client's polling.
-                    Directory.Delete(SiteDir(rq.ReadString()), true);
+                    // Done at once: stat 1 ends the client's polling. Its field notes go with it.
+                    string site = rq.ReadString();
+                    Directory.Delete(SiteDir(site), true);
+                    if (site == m_FieldNotesSite)
+                        m_FieldNotesSite = null;
                     SysLog(MON_SYSLOG, "Site deleted");
                     w.Write(1);
                     break;
