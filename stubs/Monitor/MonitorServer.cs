@@ -27,8 +27,9 @@ namespace MonitorStandIn
         public const string VERSION = "1.0";
         public const string MODEL = "G6";
         public const string OS_VERSION = "Linux 4.19";
-        // MainMenu reads revs[3] as a number; above 128 would mean a G61.
-        public static readonly string[] REVS = { "1.0", "1.0", "1.0", "100", "1.0" };
+        // MainMenu reads revs[3] as a number; above 128 would mean a G61. SetupDialog shows
+        // revs[1] (the DSP's) up to its first space.
+        public static readonly string[] REVS = { "1.0", "1.0 stand-in", "1.0", "100", "1.0" };
         public const int SYSTYPE_G6 = 3;
         public const int CONFIG_VER = 58;       // the highest config version src/ tests (ver >= 58)
         public const int ALARM_VER = 3;         // the highest alarm config version src/ tests
@@ -67,11 +68,17 @@ namespace MonitorStandIn
             cfg.ntpenable = 0;
             cfg.simulator = 0;
             cfg.acfreq = 60F;
+            // In range for the in-house setup's checks (RxSetupDialog.ValidateWriteSysConfig).
+            cfg.hfminevts = 2;
+            cfg.hfmaxevts = 8;
+            cfg.hftimelimit = 60;
+            cfg.autostart = 30;
             for (int i = 0; i < cfg.invertcurr.Length; i++)
                 cfg.invertcurr[i] = 1F;
-            m_SysConfig = ToBytes(cfg);
             MSG_ALARM_CONFIG alarm = SimSignal.NewMsg<MSG_ALARM_CONFIG>();
             alarm.ver = ALARM_VER;
+            FactorySetup(ref cfg, ref alarm);
+            m_SysConfig = ToBytes(cfg);
             m_AlarmConfig = ToBytes(alarm);
             SiteDir(SITE_ID);
             SysLog(MON_SYSLOG, "Monitor started");
@@ -92,6 +99,7 @@ namespace MonitorStandIn
             port = monitor.Start(port);
             DCWProbeStandIn.DCWProbe.At("127.0.0.4");     // the in-house DCW setup fixture (host dcwSetup)
             Console.WriteLine("Monitor stand-in listening on 127.0.0.1:" + port + ", data folder " + dir);
+            Bench.Start(monitor, port);
             Thread.Sleep(Timeout.Infinite);
             return 0;
         }
@@ -250,7 +258,7 @@ namespace MonitorStandIn
                 case G3Cmd.GetRevs: WriteStrings(w, REVS); break;
                 case G3Cmd.GetOSVersion: w.Write(OS_VERSION); break;
                 case G3Cmd.GetHWFailStatus: w.Write(0); break;
-                case G3Cmd.GetG6RaidStatus: WriteStruct(w, new MSG_G6RAIDSTATUS_RESP { status = RAID_OK }); break;
+                case G3Cmd.GetG6RaidStatus: WriteStruct(w, RaidStatus()); break;
                 case G3Cmd.GetCurrSiteID: w.Write(siteid); break;
                 case G3Cmd.GetSysConfigVer: w.Write(cfg.ver); break;
                 case G3Cmd.ReadSysConfig: WriteBytes(w, m_SysConfig); break;
@@ -322,7 +330,7 @@ namespace MonitorStandIn
                     }
                     break;
                 case G3Cmd.GetNTPSyncState:
-                    w.Write(0);     // 0 = not syncing: the stand-in runs on the PC's clock
+                    w.Write(m_NTPSyncState);
                     break;
                 case G3Cmd.GetBytesFree:
                     long[] free = BytesFree();
@@ -391,14 +399,16 @@ namespace MonitorStandIn
                     w.Write(DateTime.Now.Ticks);
                     break;
                 case G3Cmd.GetTime:
-                    WriteStrings(w, new string[] { DateTime.Now.ToString("MM/dd/yy HH:mm:ss", CultureInfo.InvariantCulture) });
+                    WriteStrings(w, new string[] { MonitorLocal(cfg).ToString("MM/dd/yy HH:mm:ss", CultureInfo.InvariantCulture) });
                     break;
                 case G3Cmd.GetTimeVals:
-                    // One clock serves as both the monitor's and the DSP's; time_t is UTC seconds.
-                    DateTime utc = DateTime.UtcNow;
+                    // The monitor's clock, and the DSP's own (DspClock); time_t is UTC seconds.
+                    DateTime utc = MonitorUtc(), dsp = DspClock(utc, cfg);
                     MSG_GET_TIME t = new MSG_GET_TIME();
-                    t.montime = t.dsptime = (uint)(utc - new DateTime(1970, 1, 1)).TotalSeconds;
-                    t.montimemillis = t.dsptimemillis = utc.Millisecond;
+                    t.montime = (uint)(utc - new DateTime(1970, 1, 1)).TotalSeconds;
+                    t.dsptime = (uint)(dsp - new DateTime(1970, 1, 1)).TotalSeconds;
+                    t.montimemillis = utc.Millisecond;
+                    t.dsptimemillis = dsp.Millisecond;
                     WriteStruct(w, t);
                     break;
                 default:
