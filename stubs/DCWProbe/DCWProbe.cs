@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -118,20 +119,8 @@ namespace DCWProbeStandIn
                         }
                         else
                         {
-                            double[] mean = new double[3], ac = new double[2];
-                            for (int i = 0; i < SAMPLES; i++)
-                            {
-                                mean[0] += s[0][i] / (double)SAMPLES;
-                                mean[1] += s[1][i] / (double)SAMPLES;
-                                mean[2] += s[0][i] * (double)s[1][i] / SAMPLES;
-                            }
-                            for (int i = 0; i < SAMPLES; i++)
-                            {
-                                ac[0] += Math.Pow(s[0][i] - mean[0], 2) / SAMPLES;
-                                ac[1] += Math.Pow(s[1][i] - mean[1], 2) / SAMPLES;
-                            }
-                            foreach (double v in new double[] { Math.Floor(s_Clock.Elapsed.TotalSeconds), mean[0], Math.Sqrt(ac[0]), mean[1], Math.Sqrt(ac[1]), mean[2] })
-                                w.Write((float)v);
+                            foreach (float v in DispVals(s))
+                                w.Write(v);
                         }
                         w.Flush();
                     }
@@ -141,6 +130,33 @@ namespace DCWProbeStandIn
                     // The client hung up.
                 }
             }
+        }
+
+        /// <summary>
+        /// The six display values of the last 200 ms, as 13012 answers them (the monitor's DCW
+        /// cache holds the same).
+        /// </summary>
+        public float[] DispVals()
+        {
+            return DispVals(Snapshot());
+        }
+
+        private static float[] DispVals(float[][] s)
+        {
+            double[] mean = new double[3], ac = new double[2];
+            for (int i = 0; i < SAMPLES; i++)
+            {
+                mean[0] += s[0][i] / (double)SAMPLES;
+                mean[1] += s[1][i] / (double)SAMPLES;
+                mean[2] += s[0][i] * (double)s[1][i] / SAMPLES;
+            }
+            for (int i = 0; i < SAMPLES; i++)
+            {
+                ac[0] += Math.Pow(s[0][i] - mean[0], 2) / SAMPLES;
+                ac[1] += Math.Pow(s[1][i] - mean[1], 2) / SAMPLES;
+            }
+            return new double[] { Math.Floor(s_Clock.Elapsed.TotalSeconds), mean[0], Math.Sqrt(ac[0]), mean[1], Math.Sqrt(ac[1]), mean[2] }
+                .Select(v => (float)v).ToArray();
         }
 
         /// <summary>

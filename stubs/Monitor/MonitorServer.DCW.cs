@@ -13,6 +13,11 @@ namespace MonitorStandIn
     /// </summary>
     public partial class MonitorServer
     {
+        private static string DCWAddr(uint pid)
+        {
+            return "127.1." + ((pid >> 8) & 0xFF) + "." + (pid & 0xFF);
+        }
+
         partial void AnswerDCW(G3Cmd cmd, BinaryReader rq, BinaryWriter w, MSG_SYS_CONFIG cfg, ref RC? rc)
         {
             switch (cmd)
@@ -22,7 +27,7 @@ namespace MonitorStandIn
                     uint pid = rq.ReadUInt32();
                     bool dcw = ProbeType(pid, cfg) == (int)PeriphType.DCW;
                     if (dcw)
-                        DCWProbe.At("127.1." + ((pid >> 8) & 0xFF) + "." + (pid & 0xFF));
+                        DCWProbe.At(DCWAddr(pid));
                     w.Write(dcw ? 127u | 1u << 8 | ((pid >> 8) & 0xFF) << 16 | (pid & 0xFF) << 24 : 0u);
                     w.Write(dcw ? 0 : -1);
                     rc = RC.OK;

@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Linq;
 using AlveLix;
+using DCWProbeStandIn;
 using RC = AlveLix.G3Commands.ReturnCodes;
 
 namespace MonitorStandIn
@@ -147,8 +148,8 @@ namespace MonitorStandIn
                 case PeriphType.HIGHTEMP: return new float[] { HIGHTEMP_F + drift(8, 10) };
                 case PeriphType.DCAMPS: return new float[] { PLANT_IDC + drift(4, 3) };
                 case PeriphType.DCW:
-                    float vdc = PLANT_VDC + drift(0.8, 5), idc = PLANT_IDC + drift(4, 3);
-                    return new float[] { (float)Math.Floor(Now()), vdc, 0.5F + drift(0.2, 2), idc, 0.8F + drift(0.3, 4), vdc * idc };
+                    // What the probe itself reads (stubs/DCWProbe).
+                    return pid == 0 ? new float[6] : DCWProbe.At(DCWAddr(pid)).DispVals();
                 default:
                     float[] vals = new float[DCVX_CHANS + 1];
                     for (int i = 0; i < DCVX_CHANS; i++)

@@ -69,7 +69,8 @@ namespace AlveLix.Tests
             float[] dcw = v["3009"].vals;
             Assert.Equal(7, dcw.Length);
             Assert.Equal(Math.Abs(dcw[1] / dcw[0]) * 100, dcw[2], 3);
-            Assert.Equal(dcw[0] * dcw[3] / 1000, dcw[6], 3);
+            // kW: the probe's mean of volts times amps, its ripples in phase.
+            Assert.Equal((dcw[0] * dcw[3] + dcw[1] * dcw[4]) / 1000, dcw[6], 3);
             Assert.All(Enumerable.Range(1, 10), j => Assert.InRange(v["50012-" + j.ToString("D2")].vals[0], 12F, 13F));
 
             // The DC tab lists the DC probes, with the DCW's seven columns.
