@@ -142,10 +142,23 @@ namespace AlveLix
                 f.Dock = DockStyle.Fill;
                 f.Visible = false;
                 pnlParking.Controls.Add(f);
+                CreateWindows(f);
             }
 
             SetSplitterMode(0);
             Application.AddMessageFilter(this);
+        }
+
+        /// <summary>
+        /// Makes the window of c and of each control in it, on the UI thread. Under Mono a control
+        /// without a window answers InvokeRequired with false, so the views' threads would otherwise
+        /// draw on their controls themselves.
+        /// </summary>
+        static void CreateWindows(Control c)
+        {
+            IntPtr handle = c.Handle;
+            foreach (Control child in c.Controls)
+                CreateWindows(child);
         }
 
         /// <summary>

@@ -1217,9 +1217,10 @@ namespace AlveLix
             ushort state = 1;
             if (m_Sampling)
             {
-                // The local flag is cleared before the command is sent. The next UpdateStates sets
-                // it again from the monitor's reported state.
+                // The local flag and a start still pending are cleared before the command is sent.
+                // The next UpdateStates sets it again from the monitor's reported state.
                 m_Sampling = false;
+                m_StartPending = false;
                 state = 0;
             }
             else
@@ -1390,3 +1391,4 @@ namespace AlveLix
         }
     }
 }
+

@@ -775,8 +775,10 @@ namespace AlveLix
 		{
 			bool res = false;
 			// The shared context menu is rebuilt on every press, because its items depend on what
-			// was clicked: label, ruler, or empty plot area.
-			this.contextMenuStrip1.Items.Clear();
+			// was clicked: label, ruler, or empty plot area. The Y-range menu's items are disposed too:
+			// a text box only removed from the menu is still painted.
+			while (this.contextMenuStrip1.Items.Count > 0)
+				this.contextMenuStrip1.Items[0].Dispose();
 			this.contextMenuStrip1.AutoSize = true;
 			this.contextMenuStrip1.ShowImageMargin = false;
 			this.contextMenuStrip1.ShowCheckMargin = false;

@@ -181,6 +181,10 @@ namespace AlveLix.Tests
                 Assert.Equal(100, Ui(() => c.ChartArea.AxisY.Max), 3);
                 Ui(() => { menu.Items[0].PerformClick(); menu.Close(); });
                 Assert.InRange(Ui(() => c.ChartArea.AxisY.Max), 120 * Math.Sqrt(2), 250);
+                // The ruler menu then disposes the axis menu's items that it clears.
+                ToolStripItem[] axisItems = Ui(() => menu.Items.Cast<ToolStripItem>().ToArray());
+                Assert.Equal("Start Ruler", rightClick(a));
+                Assert.All(axisItems, i => Assert.True(i.IsDisposed));
             }
             finally
             {
