@@ -215,12 +215,13 @@ namespace AlveLix.Tests
             string text = "dcw store " + DateTime.Now.Ticks;
             Ui(() => ((TextBox)Field(m_View, "txtFieldNote")).Text = text);
             Click("butStoreSnapshot");
-            DataRow[] notes = Ui(() => ((DataTable)Field(MainForm.m_FieldNotesForm, "FieldNotesTable")).Select("FieldNote = '" + text + "'"));
-            Assert.Equal(2, notes.Length);
+            // The field-notes view reloads its table on its own, so the event IDs are read on the UI thread.
+            object[] evids = Ui(() => ((DataTable)Field(MainForm.m_FieldNotesForm, "FieldNotesTable")).Select("FieldNote = '" + text + "'").Select(r => r["EventID"]).ToArray());
+            Assert.Equal(2, evids.Length);
             string dir = (string)Field(m_App.Monitor, "m_DataDir");
-            foreach (var (note, pid) in notes.Zip(new uint[] { 3051, 3052 }, (n, p) => (n, p)))
+            foreach (var (evid, pid) in evids.Zip(new uint[] { 3051, 3052 }, (n, p) => (n, p)))
             {
-                string file = Directory.GetFiles(dir, "DCW" + note["EventID"] + ".lgd", SearchOption.AllDirectories).Single();
+                string file = Directory.GetFiles(dir, "DCW" + evid + ".lgd", SearchOption.AllDirectories).Single();
                 using (BinaryReader r = new BinaryReader(File.OpenRead(file)))
                 {
                     Assert.Equal(pid, r.ReadUInt32());

@@ -101,6 +101,8 @@ namespace AlveLix.Tests
                 Ui(() => Ctl(dlg, "edHFAdjMin").Text = "11");
                 Click(dlg, "edHFAdjMin_Leave");
                 Assert.Equal(RANGE, Box());
+                // The handler marks the change after its message box returns.
+                WaitUntil(() => (bool)Field(dlg, "m_ConfigChanged"));
                 m_App.Form.BeginInvoke((Action)(() => dlg.Close()));
                 Assert.Equal(RANGE, Box());
                 Assert.StartsWith("Error: Invalid Setup.", Box());

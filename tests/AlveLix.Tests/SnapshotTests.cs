@@ -200,9 +200,10 @@ namespace AlveLix.Tests
             Ui(() => Control("txtFieldNote").Text = "stored by a test");
             Assert.Null(Click("butStoreSnapshot"));
             DataTable notes = (DataTable)Field(MainForm.m_FieldNotesForm, "FieldNotesTable");
-            DataRow note = Ui(() => notes.Rows.Cast<DataRow>().Last());
-            Assert.Equal("stored by a test", note["FieldNote"]);
-            string file = m_App.Monitor.SiteFile(MonitorServer.SITE_ID, "ES" + note["EventID"] + ".lgd");
+            // Read on the UI thread: the field-notes view reloads its table on its own.
+            var (text, evid) = Ui(() => { DataRow note = notes.Rows.Cast<DataRow>().Last(); return (note["FieldNote"], note["EventID"]); });
+            Assert.Equal("stored by a test", text);
+            string file = m_App.Monitor.SiteFile(MonitorServer.SITE_ID, "ES" + evid + ".lgd");
             // The file holds the displayed data: the samples as imported, rotated by the shifts.
             object[] args = { file, null, null, null, null };
             Assert.Equal(0, typeof(Snapshot).GetMethod("ImportBinarySnapshot", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, args));
