@@ -3,6 +3,7 @@
 # Program switches (/inhouse, /setup, /remote, /autostart) are passed on.
 set -euo pipefail
 cd "$(dirname "$0")"
+dotnet build src/AlveLix.csproj
 dotnet build stubs/Monitor/Monitor.csproj
 NS=$(bash scripts/netns.sh)
 ip netns exec "$NS" mono stubs/Monitor/bin/Debug/net48/Monitor.exe 6606 &
