@@ -17,7 +17,7 @@ namespace MonitorStandIn
     /// current low or high through all current inputs (MakeCurrent), an HF sine on one port
     /// (MainLoop sets it up, MakeHF switches it to a port); OffsetAll switches everything off.
     /// </summary>
-    public class ACFixtureDevice
+    public class ACFixtureDevice : TcpDevice
     {
         public const int PORT = 12345;
         private static readonly string[] LF_PORTS = { "L1", "L2", "L3", "N", "G" };
@@ -26,7 +26,6 @@ namespace MonitorStandIn
         private static readonly float[] CURRENT = { 500F, 500F, 500F, 500F, 19.4F };
 
         private readonly MonitorServer m_Monitor;
-        private TcpListener m_Listener;
 
         public ACFixtureDevice(MonitorServer monitor)
         {
@@ -35,9 +34,7 @@ namespace MonitorStandIn
 
         public void Start(IPAddress addr, int port)
         {
-            m_Listener = new TcpListener(addr, port);
-            m_Listener.Start();
-            new Thread(AcceptThread) { IsBackground = true }.Start();
+            Listen(addr, port);
         }
 
         public void Stop()
@@ -45,23 +42,7 @@ namespace MonitorStandIn
             m_Listener.Stop();
         }
 
-        private void AcceptThread()
-        {
-            try
-            {
-                while (true)
-                {
-                    TcpClient c = m_Listener.AcceptTcpClient();
-                    new Thread(() => Serve(c)) { IsBackground = true }.Start();
-                }
-            }
-            catch (Exception)
-            {
-                // The listener was stopped.
-            }
-        }
-
-        private void Serve(TcpClient c)
+        protected override void Serve(TcpClient c)
         {
             try
             {

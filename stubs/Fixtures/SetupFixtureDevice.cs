@@ -15,10 +15,9 @@ namespace MonitorStandIn
     /// five of the monitor's current inputs; GetDispVals is its own meter's reading of the volts
     /// and that current (current 5); GainTestGetCurr(4) one cycle of the current.
     /// </summary>
-    public class SetupFixtureDevice
+    public class SetupFixtureDevice : TcpDevice
     {
         private readonly MonitorServer m_Monitor;
-        private TcpListener m_Listener;
 
         public SetupFixtureDevice(MonitorServer monitor)
         {
@@ -27,9 +26,7 @@ namespace MonitorStandIn
 
         public void Start(IPAddress addr, int port)
         {
-            m_Listener = new TcpListener(addr, port);
-            m_Listener.Start();
-            new Thread(AcceptThread) { IsBackground = true }.Start();
+            Listen(addr, port);
         }
 
         public void Stop()
@@ -37,23 +34,7 @@ namespace MonitorStandIn
             m_Listener.Stop();
         }
 
-        private void AcceptThread()
-        {
-            try
-            {
-                while (true)
-                {
-                    TcpClient c = m_Listener.AcceptTcpClient();
-                    new Thread(() => Serve(c)) { IsBackground = true }.Start();
-                }
-            }
-            catch (Exception)
-            {
-                // The listener was stopped.
-            }
-        }
-
-        private void Serve(TcpClient c)
+        protected override void Serve(TcpClient c)
         {
             try
             {

@@ -17,7 +17,7 @@ namespace MonitorStandIn
     /// settings (version, probe ID, BCast), 20002 writes probe ID and BCast; the reply is
     /// {cmd, size, data}.
     /// </summary>
-    public class TempProbeDevice
+    public class TempProbeDevice : TcpDevice
     {
         public static readonly IPAddress ADDRESS = IPAddress.Parse("127.0.0.5");     // its own, beside the monitor's 127.0.0.1
         public const int BCAST_PORT = 5770;
@@ -30,7 +30,6 @@ namespace MonitorStandIn
 
         public uint ProbeID;
         public uint BCast = 2000;
-        private TcpListener m_Listener;
         private UdpClient m_Udp;
         private volatile bool m_Running;
 
@@ -41,11 +40,9 @@ namespace MonitorStandIn
 
         public void Start(IPAddress addr)
         {
-            m_Listener = new TcpListener(addr, CONFIG_PORT);
-            m_Listener.Start();
             m_Udp = new UdpClient(new IPEndPoint(addr, 0)) { EnableBroadcast = true };
             m_Running = true;
-            new Thread(AcceptThread) { IsBackground = true }.Start();
+            Listen(addr, CONFIG_PORT);
             new Thread(BroadcastThread) { IsBackground = true }.Start();
         }
 
@@ -81,23 +78,7 @@ namespace MonitorStandIn
             }
         }
 
-        private void AcceptThread()
-        {
-            try
-            {
-                while (true)
-                {
-                    TcpClient c = m_Listener.AcceptTcpClient();
-                    new Thread(() => Serve(c)) { IsBackground = true }.Start();
-                }
-            }
-            catch (Exception)
-            {
-                // The listener was stopped.
-            }
-        }
-
-        private void Serve(TcpClient c)
+        protected override void Serve(TcpClient c)
         {
             try
             {
