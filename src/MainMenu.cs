@@ -1391,4 +1391,3 @@ namespace AlveLix
         }
     }
 }
-

@@ -24,16 +24,6 @@ namespace MonitorStandIn
             m_Monitor = monitor;
         }
 
-        public void Start(IPAddress addr, int port)
-        {
-            Listen(addr, port);
-        }
-
-        public void Stop()
-        {
-            m_Listener.Stop();
-        }
-
         protected override void Serve(TcpClient c)
         {
             try

@@ -8,9 +8,9 @@ namespace MonitorStandIn
 {
     public abstract class TcpDevice
     {
-        protected TcpListener m_Listener;
+        private TcpListener m_Listener;
 
-        protected void Listen(IPAddress addr, int port)
+        public void Start(IPAddress addr, int port)
         {
             m_Listener = new TcpListener(addr, port);
             m_Listener.Start();
@@ -29,7 +29,7 @@ namespace MonitorStandIn
             }
             catch (Exception)
             {
-                // The listener was stopped.
+                // The listener failed.
             }
         }
 

@@ -31,7 +31,6 @@ namespace MonitorStandIn
         public uint ProbeID;
         public uint BCast = 2000;
         private UdpClient m_Udp;
-        private volatile bool m_Running;
 
         public TempProbeDevice(uint probeid)
         {
@@ -41,23 +40,15 @@ namespace MonitorStandIn
         public void Start(IPAddress addr)
         {
             m_Udp = new UdpClient(new IPEndPoint(addr, 0)) { EnableBroadcast = true };
-            m_Running = true;
-            Listen(addr, CONFIG_PORT);
+            Start(addr, CONFIG_PORT);
             new Thread(BroadcastThread) { IsBackground = true }.Start();
-        }
-
-        public void Stop()
-        {
-            m_Running = false;
-            m_Listener.Stop();
-            m_Udp.Close();
         }
 
         private void BroadcastThread()
         {
             try
             {
-                while (m_Running)
+                while (true)
                 {
                     MemoryStream ms = new MemoryStream();
                     BinaryWriter w = new BinaryWriter(ms);
@@ -74,7 +65,7 @@ namespace MonitorStandIn
             }
             catch (Exception)
             {
-                // Stopped.
+                // A send failed; the probe goes quiet.
             }
         }
 
