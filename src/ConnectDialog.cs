@@ -11,6 +11,7 @@ using System.Net;
 using System.Net.Sockets;
 using Microsoft.Win32;
 using C1.Win.C1FlexGrid;
+using Renci.SshNet.Sftp;
 using RxSSHLauncher;
 using SiteAnalyzer;
 

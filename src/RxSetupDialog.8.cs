@@ -5,6 +5,7 @@ using System.Drawing.Drawing2D;
 using System.Data;
 using System.Xml.Serialization;
 using Renci.SshNet;
+using Renci.SshNet.Sftp;
 using IPAddressControlLib;
 using System.Windows;
 
@@ -43,7 +44,6 @@ namespace AlveLix
         }
         static string[] VChanLabels = new string[] { "L1-L2", "L3-L1", "L1-N", "L1-G",
                                         "L2-L3", "L2-N", "L2-G", "L3-N", "L3-G", "N-G" };
-
 
         public static string KEY_GAINTESTLIMIT_V = "GainTestLimitV";
         public static string KEY_GAINTESTLIMIT_I = "GainTestLimitI";
@@ -90,9 +90,5 @@ namespace AlveLix
         {
             public Int32 status;
         }
-        /// <summary>
-        /// Worker threads cannot touch controls directly, so these delegates let them marshal their
-        /// updates onto the UI thread.
-        /// </summary>
     }
 }
