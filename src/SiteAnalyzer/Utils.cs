@@ -24,8 +24,8 @@ namespace SiteAnalyzer
 
         /// <summary>
         /// Format string that shows val with digs significant digits, for example 3 gives "0"
-        /// for 123.4, "0.00" for 1.234 and "0.000" for 0.1234. Zero and non-finite values count
-        /// as one whole digit.
+        /// for 123.4, "0.00" for 1.234 and "0.000" for 0.1234, never more than digs decimals.
+        /// Zero and non-finite values count as one whole digit.
         /// </summary>
         public static string NumFmt(float val, int digs)
         {
@@ -33,7 +33,7 @@ namespace SiteAnalyzer
             int whole = 1;
             if (a > 0 && !double.IsInfinity(a) && !double.IsNaN(a))
                 whole = (int)Math.Floor(Math.Log10(a)) + 1;
-            int decs = digs - whole;
+            int decs = Math.Min(digs, digs - whole);
             return decs > 0 ? "0." + new string('0', decs) : "0";
         }
 

@@ -96,6 +96,9 @@ namespace AlveLix.Tests
                 Assert.Equal("1.20", Cell("PowerTable", 0, 1));     // kVA L1
                 Assert.Equal("3.60", Cell("PowerTable", 0, 4));     // kVA total
                 Assert.Equal("1.000", Cell("PowerTable", 4, 4));    // PF total
+                // KVAR in phase: a float rest of a few millionths shows no more than 3 decimals.
+                for (int c = 1; c <= 4; c++)
+                    Assert.Matches(@"^-?0\.000?$", Cell("PowerTable", 2, c));
             });
             // Delta takes the line-to-line slots: 208 V x 10 A.
             Ui(() => Combo("cmbSource").Text = "Delta");
