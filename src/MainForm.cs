@@ -142,8 +142,9 @@ namespace AlveLix
                 f.Dock = DockStyle.Fill;
                 f.Visible = false;
                 pnlParking.Controls.Add(f);
-                CreateWindows(f);
             }
+            // From the main window down, so a parked view's window lies in the hidden parking panel's.
+            CreateWindows(this);
 
             SetSplitterMode(0);
             Application.AddMessageFilter(this);

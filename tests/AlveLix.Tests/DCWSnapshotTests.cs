@@ -97,6 +97,18 @@ namespace AlveLix.Tests
             return Ui(() => ((DataTable)Field(m_View, "DCWSnapshotValsTable")).Rows.Cast<DataRow>().Select(r => r.ItemArray).ToArray());
         }
 
+        /// <summary>
+        /// The outermost native window that holds c's, in Mono's window tree.
+        /// </summary>
+        static IntPtr TopWindow(Control c)
+        {
+            Type hwnd = typeof(Control).Assembly.GetType("System.Windows.Forms.Hwnd");
+            object w = hwnd.GetMethod("ObjectFromHandle", BindingFlags.Static | BindingFlags.Public).Invoke(null, new object[] { c.Handle });
+            for (object p; (p = hwnd.GetProperty("Parent").GetValue(w)) != null; )
+                w = p;
+            return (IntPtr)hwnd.GetProperty("Handle").GetValue(w);
+        }
+
         object Snap(uint pid, string field)
         {
             object item = ((IEnumerable)Field(m_View, "m_DCWSnapshotList")).Cast<object>().First(i => (uint)Field(i, "pid") == pid);
@@ -109,6 +121,9 @@ namespace AlveLix.Tests
             Configure(3001, 3002);
             Connect();
             Assert.True(Ui(() => Item("tspSnapshot2").Available && !Item("tspSnapshot").Available));
+            // The DCW mode makes the view Visible; parked, its window still lies in the main window's.
+            Ui(() => Assert.All(((Control)Field(m_App.Form, "pnlParking")).Controls.Cast<Control>().Concat(new[] { m_View }),
+                v => Assert.Equal(m_App.Form.Handle, TopWindow(v))));
             Press("tspDCWSnapshot");
             Assert.True(Ui(() => ActiveForm() == m_View));
             Assert.Equal(new[] { "3001", "3002" }, Ui(() => ((ListBox)Field(m_View, "listDCWPeriphs")).Items.Cast<string>().ToArray()));
