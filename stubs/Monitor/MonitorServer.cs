@@ -97,9 +97,20 @@ namespace MonitorStandIn
             if (args.Length > 2)
                 monitor.ConfigurePeriphs(args[2]);
             port = monitor.Start(port);
-            DCWProbeStandIn.DCWProbe.At("127.0.0.4");     // the in-house DCW setup fixture (host dcwSetup)
+            bool bench = true;
+            try
+            {
+                DCWProbeStandIn.DCWProbe.At("127.0.0.4");     // the in-house DCW setup fixture (host dcwSetup)
+            }
+            catch (SocketException e) when (e.SocketErrorCode == SocketError.AddressAlreadyInUse)
+            {
+                // The bench devices belong to the first Monitor.exe of the namespace.
+                bench = false;
+                Console.Error.WriteLine("Bench devices are another Monitor.exe's: this one runs without them");
+            }
             Console.WriteLine("Monitor stand-in listening on 127.0.0.1:" + port + ", data folder " + dir);
-            Bench.Start(monitor, port);
+            if (bench)
+                Bench.Start(monitor, port);
             Thread.Sleep(Timeout.Infinite);
             return 0;
         }
@@ -337,7 +348,13 @@ namespace MonitorStandIn
                     w.Write(free[0]);
                     w.Write(free[1]);
                     break;
-                case G3Cmd.GetDispVals: WriteStruct(w, m_Signal.DispVals); break;
+                case G3Cmd.GetDispVals:
+                    // The monitor's own sensor reads the room it sits in, sampling or not.
+                    MSG_DISPVALS disp = m_Signal.DispVals;
+                    disp.temp = AMBIENT_F;
+                    disp.hum = AMBIENT_RH;
+                    WriteStruct(w, disp);
+                    break;
                 case G3Cmd.GetPowerDispVals: WriteStruct(w, m_Signal.PowerDispVals); break;
                 case G3Cmd.GetPowerDispVals2: WriteStruct(w, m_Signal.PowerDispVals2); break;
                 case G3Cmd.GetFundDispVals: WriteStruct(w, m_Signal.FundDispVals); break;

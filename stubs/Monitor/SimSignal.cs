@@ -87,13 +87,14 @@ namespace MonitorStandIn
         }
 
         /// <summary>
-        /// 0 (MeterForm's volts button) restarts the voltage min/max (volts, frequency, voltage
-        /// THD) from the present values, 2 (currents button) the current ones, other values both.
+        /// 0 (MeterForm's one Reset Min/Max button) restarts every min/max the Meter shows (volts,
+        /// frequency, THD and currents) from the present values, 2 (the first commit's currents
+        /// button) the current ones alone; any other value restarts them all.
         /// </summary>
         public void ResetMinMax(int which)
         {
             if (!m_Fresh)
-                Track(m_Disp, m_Power, m_Power2, which != 2, which != 0);
+                Track(m_Disp, m_Power, m_Power2, which != 2, true);
         }
 
         /// <summary>

@@ -115,16 +115,24 @@ namespace AlveLix.Tests
             try
             {
                 using (RxDebugDialog dlg = new RxDebugDialog())
+                {
                     ProtocolTests.Call(dlg, "SetVMag", new float[] { 130F, 120F, 120F, 0F, 0F });
-                WaitUntil(() => Ui(() => Cell("VoltsTable", 2, 1)) == "130");
+                    ProtocolTests.Call(dlg, "SetIMag", new float[] { 12F, 10F, 10F, 0F, 0F });
+                }
+                WaitUntil(() => Ui(() => Cell("VoltsTable", 2, 1) == "130" && Cell("CurrentTable", 2, 1) == "12"));
                 Assert.Equal("120", Ui(() => Cell("VoltsTable", 1, 1)));
+                Assert.Equal("10", Ui(() => Cell("CurrentTable", 1, 1)));
+                // The one button restarts the currents' min/max too.
                 Ui(() => Click(MainForm.m_MeterForm, "butResetVMinMax"));
-                WaitUntil(() => Ui(() => Cell("VoltsTable", 1, 1)) == "130");
+                WaitUntil(() => Ui(() => Cell("VoltsTable", 1, 1) == "130" && Cell("CurrentTable", 1, 1) == "12"));
             }
             finally
             {
                 using (RxDebugDialog dlg = new RxDebugDialog())
+                {
                     ProtocolTests.Call(dlg, "SetVMag", new float[] { 120F, 120F, 120F, 0F, 0F });
+                    ProtocolTests.Call(dlg, "SetIMag", new float[] { 10F, 10F, 10F, 0F, 0F });
+                }
             }
         }
 

@@ -184,6 +184,9 @@ namespace AlveLix.Tests
             Assert.Equal(5F, gtr.fixturermscurr, 1);
             Assert.All(gtr.rmscurr, i => Assert.Equal(gtr.fixturermscurr, i, 1));
             Assert.All(gtr.currptdiffvals, d => Assert.InRange(d, 0F, 0.5F));
+            // The monitor and the fixture read the same room.
+            Assert.Equal(gtr.fixturetemp, gtr.temp);
+            Assert.Equal(gtr.fixturehum, gtr.hum);
         }
 
         [Fact]
