@@ -97,20 +97,17 @@ namespace MonitorStandIn
             if (args.Length > 2)
                 monitor.ConfigurePeriphs(args[2]);
             port = monitor.Start(port);
-            bool bench = true;
+            Console.WriteLine("Monitor stand-in listening on 127.0.0.1:" + port + ", data folder " + dir);
             try
             {
                 DCWProbeStandIn.DCWProbe.At("127.0.0.4");     // the in-house DCW setup fixture (host dcwSetup)
+                Bench.Start(monitor, port);
             }
             catch (SocketException e) when (e.SocketErrorCode == SocketError.AddressAlreadyInUse)
             {
                 // The bench devices belong to the first Monitor.exe of the namespace.
-                bench = false;
                 Console.Error.WriteLine("Bench devices are another Monitor.exe's: this one runs without them");
             }
-            Console.WriteLine("Monitor stand-in listening on 127.0.0.1:" + port + ", data folder " + dir);
-            if (bench)
-                Bench.Start(monitor, port);
             Thread.Sleep(Timeout.Infinite);
             return 0;
         }
