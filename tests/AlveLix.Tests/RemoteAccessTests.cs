@@ -38,7 +38,7 @@ namespace AlveLix.Tests
             int pid = Process.GetCurrentProcess().Id;
             Addr = "127.22." + ((pid >> 8) & 255) + "." + (pid & 255);
             m_Dir = Path.Combine(Path.GetTempPath(), "alvelix-gateway-" + pid);
-            string root = AppDomain.CurrentDomain.BaseDirectory;
+            string root = Path.GetDirectoryName(typeof(Gateway).Assembly.Location);
             while (!File.Exists(Path.Combine(root, "scripts", "gateway.sh")))
                 root = Path.GetDirectoryName(root.TrimEnd('/'));
             m_Sshd = Process.Start(new ProcessStartInfo("bash", string.Join(" ", "scripts/gateway.sh", Addr, "'" + m_Dir + "'", USER, PASS, MONID, STALE_MONID))
