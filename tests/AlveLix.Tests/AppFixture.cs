@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -20,6 +21,9 @@ namespace AlveLix.Tests
         public readonly int Port;
         public MainForm Form;
         readonly Thread m_Ui;
+        readonly Stopwatch m_Clock = Stopwatch.StartNew();
+        long m_PollRan = -1;
+        volatile bool m_Done;
 
         public AppFixture()
         {
@@ -35,10 +39,38 @@ namespace AlveLix.Tests
             m_Ui.IsBackground = true;
             m_Ui.Start();
             Assert.True(shown.WaitOne(60000));
+            // Notes when the Meter's display thread was last seen outside a wait, so that tests
+            // know how long it has slept since its last poll. A poll runs in short bursts between
+            // waits: when one is due, about 750 ms after the last, it is watched without pause.
+            Thread poll = (Thread)typeof(MeterForm).GetField("m_thread", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            new Thread(() =>
+            {
+                while (!m_Done)
+                {
+                    if ((poll.ThreadState & System.Threading.ThreadState.WaitSleepJoin) == 0)
+                        Interlocked.Exchange(ref m_PollRan, m_Clock.ElapsedMilliseconds);
+                    long asleep = PollAsleepMs();
+                    if (MainMenu.Connected() && asleep >= 700 && asleep < 2000)
+                        Thread.Yield();
+                    else
+                        Thread.Sleep(1);
+                }
+            }) { IsBackground = true }.Start();
+        }
+
+        /// <summary>
+        /// How long the Meter's display thread has waited since it was last seen running (0 while it
+        /// runs, -1 before it is first seen).
+        /// </summary>
+        public long PollAsleepMs()
+        {
+            long ran = Interlocked.Read(ref m_PollRan);
+            return ran < 0 ? -1 : m_Clock.ElapsedMilliseconds - ran;
         }
 
         public void Dispose()
         {
+            m_Done = true;
             Form.BeginInvoke((Action)(() => Form.Close()));
             bool ended = m_Ui.Join(30000);
             Monitor.Stop();
@@ -67,8 +99,7 @@ namespace AlveLix.Tests
             m_App = app;
             m_Menu = MainForm.m_MainMenu;
             m_App.Monitor.LogsFullBytes = 1024 * 1024;
-            if (MainMenu.Connected())
-                Press("tspConnect");
+            Disconnect();
             Assert.False(MainMenu.Connected());
             using (Client c = new Client(m_App.Port))
                 c.Cmds.SetSampleState(c.G3, 0);
@@ -107,6 +138,36 @@ namespace AlveLix.Tests
             G3Client.SetDefaultPort(m_App.Port);
             Ui(() => m_Menu.Connect("127.0.0.1"));
             Assert.True(MainMenu.Connected());
+        }
+
+        /// <summary>
+        /// Disconnects once the Meter's last poll has landed: a poll in flight across the
+        /// disconnect would put its values back into the views that the disconnect empties.
+        /// </summary>
+        protected void Disconnect()
+        {
+            if (!MainMenu.Connected())
+                return;
+            WaitForPollToLand();
+            Press("tspConnect");
+        }
+
+        /// <summary>
+        /// Waits until the Meter's display thread has slept 150 to 600 ms since its last poll: that
+        /// poll has landed and the next one is at least 150 ms away.
+        /// </summary>
+        protected void WaitForPollToLand()
+        {
+            Stopwatch all = Stopwatch.StartNew();
+            long asleep;
+            do
+            {
+                Assert.True(all.ElapsedMilliseconds < 15000, "the Meter's display thread never slept");
+                Ui(() => { });  // a call the poll waits on in the window has run
+                Thread.Sleep(2);
+                asleep = m_App.PollAsleepMs();
+            }
+            while (asleep < 150 || asleep > 600);
         }
 
         /// <summary>

@@ -26,8 +26,7 @@ namespace AlveLix.Tests
 
         public void Dispose()
         {
-            if (MainMenu.Connected())
-                Press("tspConnect");
+            Disconnect();
             Configure();
         }
 

@@ -184,7 +184,7 @@ namespace AlveLix.Tests
         {
             // Disconnected after a sampling connect: the charts still take points, and only these.
             ConnectSampling();
-            Press("tspConnect");
+            Disconnect();
             ACFreqChart chart = MainForm.m_ACFreqChart;
             ChartDataSeries s = Series(chart)[0];
             DateTime limit = MainForm.m_DateTimeLimit;

@@ -25,8 +25,7 @@ namespace AlveLix.Tests
 
         public void Dispose()
         {
-            if (MainMenu.Connected())
-                Press("tspConnect");
+            Disconnect();
             m_App.Monitor.ConfigurePeriphs("");
         }
 
@@ -159,6 +158,8 @@ namespace AlveLix.Tests
                 Ui(() => ((Button)Field(dlg, "butClearAll")).PerformClick());
                 Assert.False(Ui(() => (bool)grid[1, 3]));
                 Ui(() => grid[1, 1] = "Battery room");
+                // A poll landing between OK and the dialog's return would put the old note back.
+                WaitForPollToLand();
                 Ui(() => ((Button)Field(dlg, "butOK")).PerformClick());
                 WaitUntil(() => !Ui(() => dlg.Visible));
                 Assert.Equal(0, Ui(() => ((C1Chart)Field(chart, "c1Chart1")).ChartGroups[0].ChartData.SeriesList.Count));

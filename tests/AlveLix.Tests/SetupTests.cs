@@ -41,8 +41,7 @@ namespace AlveLix.Tests
         public void Dispose()
         {
             m_Cl.Dispose();
-            if (MainMenu.Connected())
-                Press("tspConnect");
+            Disconnect();
             G3Client.SetDefaultPort(m_App.Port);
             m_Mon.Stop();
         }

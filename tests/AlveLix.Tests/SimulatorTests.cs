@@ -22,8 +22,7 @@ namespace AlveLix.Tests
         public void Dispose()
         {
             SnapshotTests.LeaveHalted(m_App);
-            if (MainMenu.Connected())
-                Press("tspConnect");
+            Disconnect();
             SetSimulatorFlag(0);
             ResetSignal(m_App.Port);
         }
