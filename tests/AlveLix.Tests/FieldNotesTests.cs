@@ -123,13 +123,17 @@ namespace AlveLix.Tests
             MainForm.SetConfigVer(40);
             try
             {
-                // A sync pass that began in record mode ends first.
+                // A sync pass that began in record mode ends first, and so does the upload of a
+                // change made then. The monitor's file is read only once no upload is writing it.
                 Thread.Sleep(200);
                 Ui(() => { });
+                Func<bool> uploaded = () => !(bool)Field(m_Form, "m_SaveFile");
+                WaitUntil(uploaded);
                 Ui(() => m_Form.AddFieldNote(dt, 3, "kept in the file"));
                 // The whole file goes up; no note is written on its own, so none gets an ID.
+                WaitUntil(uploaded);
                 string lgd = m_App.Monitor.SiteFile(MainForm.m_SiteID, FieldNotesForm.FIELDNOTES_FNAME);
-                WaitUntil(() => FileNotes(lgd).Any(f => f.fieldnote == "kept in the file"));
+                Assert.Contains("kept in the file", FileNotes(lgd).Select(f => f.fieldnote));
                 Assert.Equal(-1, Ui(() => m_Grid[1, 3]));
                 Assert.True(Ui(() => m_Form.Connect()));
                 Assert.Equal(new[] { "kept in the file" }, GridTexts());
