@@ -201,14 +201,14 @@ namespace AlveLix.Tests
         {
             for (int i = 0; i < 600; i++)
             {
-                Form box = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && !(f is ConnectDialog)));
+                Form box = OpenForms().FirstOrDefault(f => f.Modal && !(f is ConnectDialog));
                 if (box != null)
                 {
                     string caption = Ui(() => box.Text);
                     Ui(() => box.Close());
                     return caption;
                 }
-                bool idle = Ui(() => !Application.OpenForms.Cast<Form>().Any(f => f.Modal));
+                bool idle = !OpenForms().Any(f => f.Modal);
                 if (idle && i > 10)
                     return null;
                 Thread.Sleep(50);
@@ -219,8 +219,19 @@ namespace AlveLix.Tests
         protected Form WaitForForm(Func<Form, bool> match)
         {
             Form found = null;
-            WaitUntil(() => (found = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(match))) != null);
+            WaitUntil(() => (found = OpenForms().FirstOrDefault(f => Ui(() => match(f)))) != null);
             return found;
+        }
+
+        /// <summary>
+        /// The open forms, read on the UI thread. The program opens some dialogs and message boxes
+        /// on its worker threads, so the list is read under the lock that Mono adds and removes
+        /// forms under.
+        /// </summary>
+        protected Form[] OpenForms()
+        {
+            FormCollection forms = Application.OpenForms;
+            return Ui(() => { lock (forms) return forms.Cast<Form>().ToArray(); });
         }
 
         protected static void WaitUntil(Func<bool> cond)

@@ -138,7 +138,7 @@ namespace AlveLix.Tests
                 Press("tspConnect");
                 Assert.True(MainMenu.Connected());
                 Assert.Equal("127.0.0.1", MainForm.m_MonIPAddr);
-                Assert.Empty(Ui(() => Application.OpenForms.OfType<ConnectDialog>().ToArray()));
+                Assert.Empty(OpenForms().OfType<ConnectDialog>());
             }
             finally
             {

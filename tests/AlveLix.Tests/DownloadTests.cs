@@ -33,7 +33,7 @@ namespace AlveLix.Tests
 
         public void Dispose()
         {
-            foreach (Form f in Ui(() => Application.OpenForms.Cast<Form>().Where(x => x.Modal).Reverse().ToList()))
+            foreach (Form f in OpenForms().Where(x => x.Modal).Reverse())
                 Ui(() => f.Close());
         }
 

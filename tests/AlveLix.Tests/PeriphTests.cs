@@ -150,7 +150,7 @@ namespace AlveLix.Tests
             try
             {
                 WaitUntil(() => Ui(() => ((ComboBox)Field(chart, "cmbContent")).Text) == "DCI");
-                m_App.Form.BeginInvoke((Action)(() => ((Button)Field(chart, "butChannels")).PerformClick()));
+                IAsyncResult channels = m_App.Form.BeginInvoke((Action)(() => ((Button)Field(chart, "butChannels")).PerformClick()));
                 dlg = WaitForForm(f => f is PeriphChansDialog);
                 C1FlexGrid grid = (C1FlexGrid)Field(dlg, "gridPeriphs");
                 Assert.Equal(new[] { "Serial #", "Note", "Mult", "IDC" }, Ui(() => Enumerable.Range(0, grid.Cols.Count).Select(c => grid.Cols[c].Caption).ToArray()));
@@ -161,7 +161,8 @@ namespace AlveLix.Tests
                 // A poll landing between OK and the dialog's return would put the old note back.
                 WaitForPollToLand();
                 Ui(() => ((Button)Field(dlg, "butOK")).PerformClick());
-                WaitUntil(() => !Ui(() => dlg.Visible));
+                // The dialog hides at once; the click ends once OK has written the notes.
+                Assert.True(channels.AsyncWaitHandle.WaitOne(15000));
                 Assert.Equal(0, Ui(() => ((C1Chart)Field(chart, "c1Chart1")).ChartGroups[0].ChartData.SeriesList.Count));
 
                 // OK wrote the note through MainMenu.WritePeriphNotes.

@@ -307,9 +307,9 @@ namespace AlveLix.Tests
             for (int i = 0; i < secs * 20 && box == null; i++)
             {
                 Thread.Sleep(50);
-                box = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().DeclaringType == typeof(MessageBox)));
+                box = OpenForms().FirstOrDefault(f => f.GetType().DeclaringType == typeof(MessageBox));
             }
-            Assert.True(box != null, "no message box; open: " + string.Join(", ", Ui(() => Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name).ToArray())));
+            Assert.True(box != null, "no message box; open: " + string.Join(", ", OpenForms().Select(f => f.GetType().Name)));
             string s = Ui(() => box.Text + ": " + Field(box, "msgbox_text"));
             Ui(() => box.Close());
             return s;

@@ -382,7 +382,7 @@ namespace AlveLix.Tests
         List<string> Close(SetupDialog d)
         {
             List<string> boxes = Do(() => Click(d, "butOK"));
-            WaitUntil(() => Ui(() => !Application.OpenForms.Cast<Form>().Any(f => f is SetupDialog || f.Modal)));
+            WaitUntil(() => !OpenForms().Any(f => f is SetupDialog || f.Modal));
             return boxes;
         }
 
@@ -468,7 +468,7 @@ namespace AlveLix.Tests
             List<string> boxes = new List<string>();
             for (int i = 0; i < 1200 && !done(); i++)
             {
-                Form box = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && (f.GetType().Name == "MessageBoxForm" || f.GetType().Name == "DialogForm")));
+                Form box = OpenForms().FirstOrDefault(f => f.Visible && (f.GetType().Name == "MessageBoxForm" || f.GetType().Name == "DialogForm"));
                 if (box == null)
                     Thread.Sleep(50);
                 else if (box.GetType().Name == "DialogForm")
