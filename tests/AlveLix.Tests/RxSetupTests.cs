@@ -72,7 +72,8 @@ namespace AlveLix.Tests
         {
             string dest = Path.Combine(Path.GetTempPath(), "alvelix-ui", "FPGAAnalog.rbf");
             File.Delete(dest);
-            string src = Path.Combine(Path.GetTempPath(), "rxsetup.rbf");
+            // A file of its own: the refused update leaves it open until the stream is finalized.
+            string src = Path.Combine(Path.GetTempPath(), "rxsetup-refused.rbf");
             File.WriteAllBytes(src, new byte[100]);
             RxSetupDialog dlg = Open();
             try
