@@ -82,7 +82,9 @@ namespace AlveLix.Tests
             });
             Assert.Equal("Disable", Text(dlg, "butHarm1Enable"));
             Press("tspSnapshot");
-            // Start drops a snapshot in flight until the view's thread next passes.
+            // The poll that saw the start told the view, which then drops a snapshot in flight
+            // until its thread next passes.
+            WaitForPollToLand();
             WaitUntil(() => !(bool)Field(MainForm.m_SnapshotForm, "m_cancel"));
             m_App.Form.BeginInvoke((Action)(() => ((Button)Field(MainForm.m_SnapshotForm, "butSnapshot")).PerformClick()));
             Assert.Null(CloseBoxOrWaitIdle());

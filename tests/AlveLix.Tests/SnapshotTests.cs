@@ -336,8 +336,11 @@ namespace AlveLix.Tests
             Connect();
             Press("tspStartStop");
             Press("tspSnapshot");
-            // Start drops a snapshot in flight until the view's thread next passes.
-            WaitUntil(() => MainMenu.Sampling() && Ui(() => Control("butSnapshot").Enabled) && !(bool)Field(m_Snap, "m_cancel"));
+            // The poll that sees the start tells the view, which then drops a snapshot in flight
+            // until its thread next passes.
+            WaitUntil(() => MainMenu.Sampling());
+            WaitForPollToLand();
+            WaitUntil(() => Ui(() => Control("butSnapshot").Enabled) && !(bool)Field(m_Snap, "m_cancel"));
         }
 
         Control Control(string name) { return (Control)Field(m_Snap, name); }
