@@ -41,6 +41,7 @@ namespace AlveLix
         private string m_YAxisMax = "";
 
         private bool m_YRangeInvalid = false;
+        private bool m_YRangeErrShown = false;
 
         private float m_ACFreqLoVal = float.MaxValue;
         private float m_ACFreqHiVal = float.MinValue;
@@ -516,7 +517,11 @@ namespace AlveLix
                 catch (Exception exc)
                 {
                     Console.WriteLine(exc);
-                    MessageBox.Show("Invalid Number");
+                    if (!m_YRangeErrShown)
+                    {
+                        m_YRangeErrShown = true;
+                        MessageBox.Show("Invalid Number");
+                    }
                 }
             }
         }
@@ -638,6 +643,7 @@ namespace AlveLix
             // Y-range settings are reread from the menu each fill, so menu edits apply on the next
             // FillChart.
             m_YAxisRangeMenu.GetValues(0, ref m_YAxisAuto, ref m_YAxisMin, ref m_YAxisMax);
+            m_YRangeErrShown = false;
             GetLoHIVals();
             SetXRange();
             SetYRange();
@@ -966,6 +972,9 @@ namespace AlveLix
         {
             DateTime dtStart = dtZoomStart.Value;
             DateTime dtEnd = dtZoomEnd.Value;
+            // A blank end picker means no end limit.
+            if (dtZoomEnd.CustomFormat == " ")
+                dtEnd = DateTime.MaxValue;
             if (dtStart > dtEnd)
             {
                 MessageBox.Show("The End Date/Time must occur after the Start.", "Error");

@@ -248,10 +248,19 @@ namespace AlveLix.Tests
             Assert.Equal(DateTime.MinValue, start());
             Assert.Equal(1, ((IList)Field(chart, "ZoomList")).Count);
 
+            // Set Zoom with the end picker still blank leaves the end open; a click on it gives it a value.
             Ui(() =>
             {
                 ((DateTimePicker)Field(chart, "dtZoomStart")).Value = a;
                 ((DateTimePicker)Field(chart, "dtZoomEnd")).Value = b;
+                Click(chart, "butSetZoom");
+            });
+            Assert.Equal(DateTime.MaxValue, end());
+            Ui(() =>
+            {
+                DateTimePicker picker = (DateTimePicker)Field(chart, "dtZoomEnd");
+                Mouse(picker, "OnMouseDown", MouseButtons.Left, Point.Empty);
+                picker.Value = b;
                 Click(chart, "butSetZoom");
             });
             Assert.Equal(b, end());
