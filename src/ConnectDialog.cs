@@ -544,7 +544,10 @@ namespace AlveLix
                     {
                         if (m_UDPClientList[i].Available > 0)
                         {
-                            MONSTATUS_RESP r = GetObject<MONSTATUS_RESP>(m_UDPClientList[i].Receive(ref mc)); // receive the datagram
+                            byte[] dgram = m_UDPClientList[i].Receive(ref mc); // receive the datagram
+                            if (dgram.Length < Marshal.SizeOf(typeof(MONSTATUS_RESP)))
+                                continue;
+                            MONSTATUS_RESP r = GetObject<MONSTATUS_RESP>(dgram);
                             long ipaddr = Utils.IP2Long(mc.Address.ToString());
                             AddLocMonitor(r.monid, ipaddr, r.siteid, r.status);
                         }
