@@ -70,6 +70,7 @@ namespace AlveLix
     private static string m_LastError = "";
     private static bool gosnapshot = false;
     private static List<DCWSnapshotItem> m_DCWSnapshotList = new List<DCWSnapshotItem>();
+    private static readonly object m_ListLock = new object();
     private class ZoomLoc
       {
       public int start;
@@ -412,7 +413,10 @@ namespace AlveLix
       labDateTime.Text = "";
 
       listDCWPeriphs.Items.Clear();
-      m_DCWSnapshotList.Clear();
+      lock (m_ListLock)
+        {
+        m_DCWSnapshotList.Clear();
+        }
       }
 
     //.................................................................
@@ -572,7 +576,10 @@ namespace AlveLix
             dcw.note = "";
             }
           dcw.connected = false;
-          m_DCWSnapshotList.Add(dcw);
+          lock (m_ListLock)
+            {
+            m_DCWSnapshotList.Add(dcw);
+            }
           }
         else
           {
@@ -1092,20 +1099,25 @@ namespace AlveLix
 
       // Kick off each getting thread
       gosnapshot = false;
-      for (var i = 0; i < m_DCWSnapshotList.Count; i++)
+      List<DCWSnapshotItem> snaplist;
+      lock (m_ListLock)
+        {
+        snaplist = new List<DCWSnapshotItem>(m_DCWSnapshotList);
+        }
+      for (var i = 0; i < snaplist.Count; i++)
         {
         int stat = 0;
-        GetPerIPAddr(m_DCWSnapshotList[i].pid, ref m_DCWSnapshotList[i].ipaddr, ref stat);
-        if (m_DCWSnapshotList[i].selected)
+        GetPerIPAddr(snaplist[i].pid, ref snaplist[i].ipaddr, ref stat);
+        if (snaplist[i].selected)
           {
-          m_DCWSnapshotList[i].complete = false;
-          m_DCWSnapshotList[i].thread = new Thread(TakeSnapshotThread);
-          m_DCWSnapshotList[i].thread.Start(m_DCWSnapshotList[i]);
-          m_DCWSnapshotList[i].dt = SiteAnalyzer.Utils.Time_T2DateTime(gt.montime);
+          snaplist[i].complete = false;
+          snaplist[i].thread = new Thread(TakeSnapshotThread);
+          snaplist[i].thread.Start(snaplist[i]);
+          snaplist[i].dt = SiteAnalyzer.Utils.Time_T2DateTime(gt.montime);
           }
         else
           {
-          m_DCWSnapshotList[i].complete = true;
+          snaplist[i].complete = true;
           }
         }
 
@@ -1113,11 +1125,11 @@ namespace AlveLix
       while (true)
         {
         bool allconnected = true;
-        for (var i = 0; i < m_DCWSnapshotList.Count; i++)
+        for (var i = 0; i < snaplist.Count; i++)
           {
-          if (m_DCWSnapshotList[i].selected)
+          if (snaplist[i].selected)
             {
-            if (!m_DCWSnapshotList[i].connected && !m_DCWSnapshotList[i].complete)
+            if (!snaplist[i].connected && !snaplist[i].complete)
               {
               allconnected = false;
               }
@@ -1137,18 +1149,18 @@ namespace AlveLix
       while (true)
         {
         bool allcomplete = true;
-        for (var i = 0; i < m_DCWSnapshotList.Count; i++)
+        for (var i = 0; i < snaplist.Count; i++)
           {
-          if (m_DCWSnapshotList[i].thread != null)
+          if (snaplist[i].thread != null)
             {
-            if (!m_DCWSnapshotList[i].complete)
+            if (!snaplist[i].complete)
               {
               allcomplete = false;
               break;
               }
             else
               {
-              m_DCWSnapshotList[i].thread = null;
+              snaplist[i].thread = null;
               }
             }
           }
