@@ -177,7 +177,17 @@ namespace AlveLix
 			if (this.InvokeRequired)
 			{
 				UpdateSiteListComboBoxCallback callback = new UpdateSiteListComboBoxCallback(UpdateSiteListComboBox);
-				this.Invoke(callback);
+				try
+				{
+					this.Invoke(callback);
+				}
+				catch (ObjectDisposedException)
+				{
+				}
+				catch (InvalidOperationException)
+				{
+					if (this.IsHandleCreated) throw;
+				}
 				return;
 			}
 
