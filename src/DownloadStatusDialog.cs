@@ -327,11 +327,15 @@ namespace AlveLix
                 catch (UnauthorizedAccessException ex) {
                     System.Console.WriteLine(ex);
                     MessageBox.Show("You do not have access to create the directory:\n" + m_DestPath, "Create Directory Failed", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    m_Failed = true;
+                    DownloadComplete();
                     return;
                 }
                 catch (System.IO.IOException ex) {
                     System.Console.WriteLine(ex);
                     MessageBox.Show("I/O Exception creating folder:\n" + m_DestPath, "Create Directory Failed", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    m_Failed = true;
+                    DownloadComplete();
                     return;
                 }
 
@@ -347,11 +351,15 @@ namespace AlveLix
                 catch (UnauthorizedAccessException ex) {
                     System.Console.WriteLine(ex);
                     MessageBox.Show("You do not have access to create the directory:\n" + m_DestPath, "Create Directory Failed", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    m_Failed = true;
+                    DownloadComplete();
                     return;
                 }
                 catch (System.IO.IOException ex) {
                     System.Console.WriteLine(ex);
                     MessageBox.Show("I/O Exception creating folder:\n" + m_DestPath, "Create Directory Failed", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    m_Failed = true;
+                    DownloadComplete();
                     return;
                 }
             }
@@ -663,8 +671,20 @@ namespace AlveLix
                     // CreateFromDirectory throws if the archive exists, which is why the old file
                     // is deleted first. Deleting the Temp folder removes the downloaded copies, so
                     // the zip is the only copy left.
-                    System.IO.Compression.ZipFile.CreateFromDirectory(m_DestPath, m_ZipFPath);
-                    System.IO.Directory.Delete(m_DestPath, true);
+                    try {
+                        System.IO.Compression.ZipFile.CreateFromDirectory(m_DestPath, m_ZipFPath);
+                        System.IO.Directory.Delete(m_DestPath, true);
+                    }
+                    catch (UnauthorizedAccessException ex) {
+                        m_Failed = true;
+                        System.Console.WriteLine(ex);
+                        MessageBox.Show("You do not have access to create the zip file.\r\n" + m_ZipFPath, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
+                    catch (System.IO.IOException ex) {
+                        m_Failed = true;
+                        System.Console.WriteLine(ex);
+                        MessageBox.Show("Unable to create the zip file.\r\n" + m_ZipFPath, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
                 }
             }
             DownloadComplete();

@@ -73,6 +73,15 @@ namespace AlveLix.Tests
             string data = Path.GetDirectoryName(Path.GetDirectoryName(site));
             foreach (string log in new[] { MonitorServer.DSP_SYSLOG, MonitorServer.MON_SYSLOG })
                 Assert.Equal(File.ReadAllText(Path.Combine(data, log)), File.ReadAllText(Path.Combine(m_Dest, log)));
+
+            // A destination folder that cannot be made ends the download as failed.
+            Ui(() => status.Close());
+            File.WriteAllText(Path.Combine(m_Dest, "x"), "");
+            Ui(() => ((TextBox)Field(dlg, "edDestination")).Text = Path.Combine(m_Dest, "x", "sub"));
+            dlg.BeginInvoke((Action)(() => ((Button)Field(dlg, "butDownload")).PerformClick()));
+            Answer("Create Destination Directory?", "OK");
+            Answer("Create Directory Failed", "OK");
+            Assert.Equal("Download - Failed", Heading(Finish()));
         }
 
         [Fact]
