@@ -74,10 +74,9 @@ namespace AlveLix
                 m_datasz = 0;
             }
             else {
-                // SetData(object) relies on m_datasz having been set by the constructor to
-                // Marshal.SizeOf(t) before it runs. Called directly with a different type, the
-                // buffer can be the wrong size.
-                m_data = new byte[m_datasz];
+                // The buffer is sized from Marshal.SizeOf(t), and m_datasz follows its length.
+                m_data = new byte[Marshal.SizeOf(t)];
+                m_datasz = (ushort)m_data.Length;
                 // The buffer is pinned so that StructureToPtr can write into it in place, and it
                 // is freed right after.
                 var ptr = GCHandle.Alloc(m_data, GCHandleType.Pinned);
