@@ -615,6 +615,7 @@ namespace AlveLix
                 catch (Exception e)
                 {
                     Console.WriteLine(e);
+                    MainMenu.Disconnect(ref g3c);
                 }
                 return 1;
             }
@@ -711,6 +712,11 @@ namespace AlveLix
             // pass.
             if (m_SaveFile)
             {
+                if (label1.InvokeRequired)
+                {
+                    Invoke(new ExportCallback(Export));
+                    return;
+                }
 
                 string fpath = System.IO.Path.GetTempFileName();
 
