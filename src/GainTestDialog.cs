@@ -444,12 +444,14 @@ namespace AlveLix
 
             for (int i = 0; i < 5; i++)
             {
-                // This logs the signed RMS difference, taken from gtr.rmscurr in plain index order
-                // with no 0/2 swap, while each line is labelled from IChanLabels[i]. The dialog
-                // swaps those two rows, so the log and the dialog only agree on rows 1, 3 and 4.
-                float rmsdiff = gtr.rmscurr[i] - gtr.fixturermscurr;
-                sw.WriteLine((i + 1).ToString() + " " + GainTestDialog.IChanLabels[i] + "\t" + gtr.rmscurr[i].ToString("0.0") + "\t" +
-                    rmsdiff.ToString("0.0") + "\t" + gtr.currptdiffvals[i].ToString("0.0"));
+                // This logs the signed RMS difference, labelled from IChanLabels[i]. Indices 0 and 2
+                // are swapped the same way as in DrawCurrentListBox, so the log matches the dialog.
+                int index = i;
+                if (index == 0) index = 2;
+                else if (index == 2) index = 0;
+                float rmsdiff = gtr.rmscurr[index] - gtr.fixturermscurr;
+                sw.WriteLine((i + 1).ToString() + " " + GainTestDialog.IChanLabels[i] + "\t" + gtr.rmscurr[index].ToString("0.0") + "\t" +
+                    rmsdiff.ToString("0.0") + "\t" + gtr.currptdiffvals[index].ToString("0.0"));
             }
 
             sw.WriteLine("TempHum\tTemp\tHum");
