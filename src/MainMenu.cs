@@ -348,6 +348,7 @@ namespace AlveLix
                     return false;
                 }
 
+                Disconnect(ref g3c);
                 if (retstat < 0)
                 {
                     MessageBox.Show("Unable to read the Peripheral Configuration.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
@@ -444,6 +445,7 @@ namespace AlveLix
                 return false;
             }
 
+            Disconnect(ref g3c);
             if (retstat < 0)
             {
                 MessageBox.Show("Unable to read the Peripheral Notes.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
@@ -1228,7 +1230,7 @@ namespace AlveLix
                 m_StartPending = true;
                 // With NTP enabled, a start first shows "Time Sync..." until polling reports the
                 // sync finished.
-                if (m_SysConfig.ver >= 45 && m_SysConfig.ntpenable > 0)
+                if (m_SysConfig.ver >= 45 && m_SysConfig.ntpenable > 0 && GetSysType() != MainMenu.SYSTYPE_EPA1500)
                 {
                     m_NTPSyncing = true;
                 }
