@@ -8,7 +8,6 @@ namespace NorvoRoFunctions {
 
 		private SaveType _st = SaveType.SaveToClipBoard;
 		private System.Windows.Forms.AutoSizeMode _asm = System.Windows.Forms.AutoSizeMode.GrowOnly;
-		private string _buttontext = "";
 		//-------------------------------------------------------------
 		public class PictureButtonEventArgs : System.EventArgs {
 			//---------------------------------------------------------
@@ -65,10 +64,10 @@ namespace NorvoRoFunctions {
 		[System.ComponentModel.Browsable( false )]
 		public string ButtonText {
 			get {
-				return _buttontext;
+				return tssb1.Text;
 			}
 			set {
-				_buttontext= value;
+				tssb1.Text = value;
 			}
 		}
 		//-------------------------------------------------------------
