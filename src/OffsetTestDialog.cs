@@ -280,7 +280,7 @@ namespace AlveLix
             if (col==5 && row < 10)
             {
                 // With m_G61Sys set, the cell is forced green even though it displays N/A.
-                if ((Math.Abs(m_HFOffset[row] - m_NormalHFOffset) > m_MaxHFOffsetDiff) && (!m_G61Sys))
+                if ((!m_G61Sys) && (Math.Abs(m_HFOffset[row] - m_NormalHFOffset) > m_MaxHFOffsetDiff))
                 {
                     e.Style.BackColor = Color.Red;
                     m_OffsetFailed = true;
@@ -291,9 +291,8 @@ namespace AlveLix
 
             if (col == 6 && row < 10)
             {
-                // This check does not look at m_G61Sys, so on G61 systems hfnoise still needs real
-                // values for rows 0-9.
-                if (m_HFNoise[row] > m_MaxHFNoise)
+                // With m_G61Sys set, the cell is forced green even though it displays N/A.
+                if ((!m_G61Sys) && (m_HFNoise[row] > m_MaxHFNoise))
                 {
                     e.Style.BackColor = Color.Red;
                     m_OffsetFailed = true;
