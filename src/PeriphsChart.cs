@@ -121,7 +121,7 @@ namespace AlveLix
         PERIPH_DATA_TYPE m_PeriphDataType = PERIPH_DATA_TYPE.TH;
         bool m_DispDCV = false, m_DispDCVRMS = false, m_DispDCVRip = false;
         bool m_DispDCI = false, m_DispDCIRMS = false, m_DispDCIRip = false;
-        bool m_YRangeInvalid = false, m_Y2RangeInvalid = false;
+        bool m_YRangeInvalid = false, m_Y2RangeInvalid = false, m_YRangeErrShown = false;
         int m_ColorIdx = 0;
         int m_TempMode = 0;
         bool m_ClearContentCombo = false;
@@ -595,7 +595,11 @@ namespace AlveLix
                 catch (Exception e)
                 {
                     Console.WriteLine(e);  //Ignore error
-                    System.Windows.Forms.MessageBox.Show("Invalid Number");
+                    if (!m_YRangeErrShown)
+                    {
+                        m_YRangeErrShown = true;
+                        System.Windows.Forms.MessageBox.Show("Invalid Number");
+                    }
                 }
             }
         }
@@ -668,7 +672,11 @@ namespace AlveLix
                 catch (Exception e)
                 {
                     Console.WriteLine(e);  //Ignore error
-                    System.Windows.Forms.MessageBox.Show("Invalid Number");
+                    if (!m_YRangeErrShown)
+                    {
+                        m_YRangeErrShown = true;
+                        System.Windows.Forms.MessageBox.Show("Invalid Number");
+                    }
                 }
             }
         }
@@ -1277,6 +1285,7 @@ namespace AlveLix
             }
 
             m_YAxisRangeMenu.GetValues(0, ref m_YAxisAuto, ref m_YAxisMin, ref m_YAxisMax);
+            m_YRangeErrShown = false;
             if (m_YAxisRangeMenu.GetY2Active())
             {
                 m_YAxisRangeMenu.GetValues(1, ref m_Y2AxisAuto, ref m_Y2AxisMin, ref m_Y2AxisMax);
@@ -2065,6 +2074,10 @@ namespace AlveLix
         {
             DateTime dtstart = this.dtZoomStart.Value;
             DateTime dtend = this.dtZoomEnd.Value;
+            if (dtZoomEnd.CustomFormat == " ")
+            {
+                dtend = DateTime.MaxValue;
+            }
             if (dtstart > dtend)
             {
                 MessageBox.Show("The End Date/Time must occur after the Start.", "Error");
@@ -2497,7 +2510,7 @@ namespace AlveLix
             d.m_PeriphType = GetPeriphDataType();
             d.ShowDialog();
             int newtempmode = d.m_TempMode;
-            SaveTempMode(m_TempMode);
+            SaveTempMode(newtempmode);
             if (newtempmode != m_TempMode)
             {
                 ChangeTempMode(newtempmode);
