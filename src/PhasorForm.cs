@@ -462,6 +462,10 @@ namespace AlveLix
             Rectangle r = new Rectangle(m_PhasorLoc, m_PhasorSize);
             // The bitmap holds the square diagram plus the footer below it, so its height is
             // m_PhasorSize.Height + m_FooterHeight.
+            if (m_bmp != null)
+            {
+                m_bmp.Dispose();
+            }
             m_bmp = new Bitmap(m_PhasorSize.Width, m_PhasorSize.Height + m_FooterHeight);
             Graphics g = Graphics.FromImage((Image)m_bmp);
             SolidBrush myBrush = new SolidBrush(System.Drawing.Color.White);
