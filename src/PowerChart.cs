@@ -36,6 +36,7 @@ namespace AlveLix
         /// </summary>
         String[] POWERCHAN_LABELS = { "L1", "L2", "L3", "Tot", "Tot", "L1", "L2", "L3", "Tot"};
         bool m_YRangeInvalid = false;
+        bool m_YRangeErrShown = false;
 
 
         int m_SelectedChan = 1;
@@ -776,7 +777,11 @@ namespace AlveLix
                 catch (Exception e)
                 {
                     Console.WriteLine(e);
-                    MessageBox.Show("Invalid Number");
+                    if (!m_YRangeErrShown)
+                    {
+                        m_YRangeErrShown = true;
+                        MessageBox.Show("Invalid Number");
+                    }
                 }
             }
         }
@@ -1012,6 +1017,7 @@ namespace AlveLix
 
             // Picks up any range the user chose in the context menu before SetYRange runs.
             m_YAxisRangeMenu.GetValues(0, ref m_YAxisAuto, ref m_YAxisMin, ref m_YAxisMax);
+            m_YRangeErrShown = false;
 
             GetLoHiVals();
 
@@ -1394,6 +1400,11 @@ namespace AlveLix
         {
              DateTime dtStart = dtZoomStart.Value;
              DateTime dtEnd = dtZoomEnd.Value;
+
+             if (dtZoomEnd.CustomFormat == " ")
+             {
+                 dtEnd = DateTime.MaxValue;
+             }
 
              if (dtStart > dtEnd)
              {
