@@ -36,6 +36,7 @@ namespace AlveLix
         private YAxisRangeMenu.AxisRange[] m_AxisRanges = new YAxisRangeMenu.AxisRange[9];
         private YAxisRangeMenu.RangeList m_RangeList = new YAxisRangeMenu.RangeList();
         private bool m_YRangeInvalid;
+        private bool m_YRangeErrShown;
         private bool m_YAxisAuto = true;
         private string m_YAxisMin = "";
         private string m_YAxisMax = "";
@@ -531,7 +532,11 @@ namespace AlveLix
                 catch (Exception ex)
                 {
                     Console.WriteLine(ex);
-                    MessageBox.Show("Invalid Number");
+                    if (!m_YRangeErrShown)
+                    {
+                        m_YRangeErrShown = true;
+                        MessageBox.Show("Invalid Number");
+                    }
                 }
             }
         }
@@ -693,6 +698,7 @@ namespace AlveLix
             }
 
             m_YAxisRangeMenu.GetValues(0, ref m_YAxisAuto, ref m_YAxisMin, ref m_YAxisMax);
+            m_YRangeErrShown = false;
             GetLoHIVals();
             SetXRange();
             SetYRange();
@@ -815,6 +821,8 @@ namespace AlveLix
         {
             DateTime dtStart = dtZoomStart.Value;
             DateTime dtEnd = dtZoomEnd.Value;
+            if (dtZoomEnd.CustomFormat == " ")
+                dtEnd = DateTime.MaxValue;
             if (dtStart > dtEnd)
             {
                 MessageBox.Show("The End Date/Time must occur after the Start.", "Error");
