@@ -35,6 +35,7 @@ namespace AlveLix
         private string m_YAxisMin = "";
         private string m_YAxisMax = "";
         private bool m_YRangeInvalid = false;
+        private bool m_YRangeErrShown = false;
         private float m_RMSVoltsLoVal = Single.MaxValue;  // equals Single.MaxValue if all vals are Single.MaxValue
         private float m_RMSVoltsHiVal = Single.MinValue;  // equals Single.MinValue if all vals are Single.MinValue
         private float m_VImbLoVal = Single.MaxValue;  // equals Single.MaxValue if all vals are Single.MaxValue
@@ -400,9 +401,9 @@ namespace AlveLix
                                 dv = Math.Abs(volts[4] - v);
                                 if (dv > max)
                                     max = dv;
-                                // The float division does not throw when v is 0; the result is
-                                // stored as is.
-                                float phsVimb = max / v * 100; // voltage imbalance as a percentage
+                                // Below IMBALANCE_VOLTAGE_MIN the imbalance is stored as a
+                                // Single.MaxValue gap.
+                                float phsVimb = (v < IMBALANCE_VOLTAGE_MIN) ? Single.MaxValue : max / v * 100; // voltage imbalance as a percentage
 
                                 // line-to-line
                                 v = (volts[2] + volts[5] + volts[7]) / 3;
@@ -413,7 +414,7 @@ namespace AlveLix
                                 dv = Math.Abs(volts[7] - v);
                                 if (dv > max)
                                     max = dv;
-                                float lineVimb = max / v * 100; // voltage imbalance as a percentage
+                                float lineVimb = (v < IMBALANCE_VOLTAGE_MIN) ? Single.MaxValue : max / v * 100; // voltage imbalance as a percentage
 
                                 // add the voltage imbalance values to the dataset and to the chart dataset
                                 m_ChartData[10].Y.Add(phsVimb);
@@ -663,7 +664,11 @@ namespace AlveLix
                 catch (Exception e)
                 {
                     Console.WriteLine(e);
-                    MessageBox.Show("Invalid Number");
+                    if (!m_YRangeErrShown)
+                    {
+                        m_YRangeErrShown = true;
+                        MessageBox.Show("Invalid Number");
+                    }
                 }
             }
         }
@@ -835,6 +840,7 @@ namespace AlveLix
 
             // The Y-axis settings are read from the menu before SetYRange uses them.
             m_YAxisRangeMenu.GetValues(0, ref m_YAxisAuto, ref m_YAxisMin, ref m_YAxisMax);
+            m_YRangeErrShown = false;
 
             GetLoHIVals();
             SetXRange();
@@ -1187,6 +1193,9 @@ namespace AlveLix
         {
             DateTime dtStart = dtZoomStart.Value;
             DateTime dtEnd = dtZoomEnd.Value;
+            // A blank end picker means no end limit.
+            if (dtZoomEnd.CustomFormat == " ")
+                dtEnd = DateTime.MaxValue;
             if (dtStart > dtEnd)
             {
                 MessageBox.Show("The End Date/Time must occur after the Start.", "Error");
