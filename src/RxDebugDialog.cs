@@ -326,9 +326,10 @@ namespace AlveLix
           if (ret != G3Commands.ReturnCodes.NO_ERROR)
           {
             error = true;
-            MessageBox.Show(G3Commands.GetErrString(ret), "Error",
-                MessageBoxButtons.RetryCancel, MessageBoxIcon.Hand);
-            return true ;
+            if (MessageBox.Show(G3Commands.GetErrString(ret), "Error",
+                MessageBoxButtons.RetryCancel, MessageBoxIcon.Hand) == DialogResult.Retry)
+              return SendReceiveDebugData(inbuff, out outbuff) ;
+            return false ;
           }
           return true;
         }
