@@ -63,7 +63,12 @@ namespace RxSSHLauncher
 			Console.WriteLine( DateTime.Now.ToString() + " ::: Destructor SSHConnection()" );
 			// clean up all our SSh resources.
 			//
-			DestroyConnection();
+			try
+			{
+				DestroyConnection();
+			} catch (Exception)
+			{
+			}
 		}
 		//-----------------------------------------------------------
 		public void MakeConnection ()
@@ -300,7 +305,7 @@ namespace RxSSHLauncher
 						fileDateString = DateTime.UtcNow.Year.ToString() + "-";
 						// An unknown month name leaves 0, giving "00", which makes the parse fail.
 						fileDateString += monthIDX.ToString().PadLeft(2, '0') + "-";
-						fileDateString += daySlot + " ";
+						fileDateString += daySlot.PadLeft(2, '0') + " ";
 						fileDateString += timeSlot2 + ":00";
 
 					} // if ... full time string... 

@@ -117,5 +117,13 @@ namespace AlveLix.Tests
             MainForm.GetPFP("LAB-7", ref local, ref remote);
             Assert.Equal(30123u, local);
         }
+
+        [Fact]
+        public void AShortGatewayListingGivesEachFileItsDate()
+        {
+            // A gateway without --full-time pads a day below 10 with a space.
+            RxSSHLauncher.SSHFile file = RxSSHLauncher.SSHConnection.ParseLS("-rw-r--r-- 1 gw gw 10 Feb  3 21:31 EPA00042\n", false)[0];
+            Assert.Equal(new DateTime(DateTime.UtcNow.Year, 2, 3, 21, 31, 0), file.Modified.ToUniversalTime());
+        }
     }
 }
