@@ -375,6 +375,12 @@ namespace AlveLix
             Console.WriteLine(e);
             ThreadMessageBox("Unauthorized Access to FPGA file.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
          }
+         catch (ArgumentException e)
+         {
+            iserr = true;
+            Console.WriteLine(e);
+            ThreadMessageBox("Unable to open FPGA file.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+         }
          if (iserr)
          {
             m_ProgressDialog.SetFailed();
@@ -455,6 +461,10 @@ namespace AlveLix
             // the Complete below still runs.
             if (m_ProgressDialog.Canceled())
             {
+               if (!iserr)
+               {
+                  MainMenu.Disconnect(ref g3c);
+               }
                iserr = true;
                break;
             }
@@ -470,6 +480,7 @@ namespace AlveLix
             // dialog instead.
             if (count >= numBytes)
             {
+               MainMenu.Disconnect(ref g3c);
                break;
             }
 
@@ -580,6 +591,12 @@ namespace AlveLix
             Console.WriteLine(e);
             ThreadMessageBox("Unauthorized Access to DSP file", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
          }
+         catch (ArgumentException e)
+         {
+            iserr = true;
+            Console.WriteLine(e);
+            ThreadMessageBox("Unable to open DSP file", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+         }
          if (iserr)
          {
             m_ProgressDialog.SetFailed();
@@ -634,6 +651,7 @@ namespace AlveLix
 
             if (m_ProgressDialog.Canceled())
             {
+               MainMenu.Disconnect(ref g3c);
                iserr = true;
                break;
             }
@@ -703,6 +721,7 @@ namespace AlveLix
 
             if (m_ProgressDialog.Canceled())
             {
+               MainMenu.Disconnect(ref g3c);
                iserr = true;
                break;
             }
@@ -710,6 +729,7 @@ namespace AlveLix
             count += nb;
             if (count >= numBytes)
             {
+               MainMenu.Disconnect(ref g3c);
                break;
             }
 
@@ -973,9 +993,11 @@ namespace AlveLix
       private int HFCalGetGain(G3Client g3c, int chan, ref ushort hfmin, ref ushort hfmax)
       {
          ushort offset = (ushort)Math.Abs(m_HFLFCal.hfcal[chan].offset);
-         // If the offset is 0, offset - 1 wraps to 65535 as a ushort. The trigger result is not
-         // checked here.
-         SetHFTrigVals(g3c, (ushort)chan, (ushort)(offset - 1), (ushort)(offset + 1));
+         // If the offset is 0, offset - 1 wraps to 65535 as a ushort.
+         if (SetHFTrigVals(g3c, (ushort)chan, (ushort)(offset - 1), (ushort)(offset + 1)) < 0)
+         {
+            return -1;
+         }
 
          HFDataValsType hfd = new HFDataValsType();
          G3Commands g3cmds = new G3Commands();
@@ -984,6 +1006,11 @@ namespace AlveLix
          {
             MessageBox.Show(G3Commands.GetErrString(ret), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             return -2;
+         }
+         else if (hfd.retval < 0)
+         {
+            MessageBox.Show("HF Channel " + (chan + 1) + " did not trigger.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            return -3;
          }
 
          string ftemp = "GAIN_HFC" + (chan + 1) + ".dat";
@@ -1006,13 +1033,20 @@ namespace AlveLix
 
          // Get the maximum and the minimum
          hfmax = 0;
-         hfmin = 10000;
+         hfmin = ushort.MaxValue;
          ushort val = 0;
          for (int j = 0; j < NUM_HF_SAMPLES; j++)
          {
-            // No bit mask is applied here, unlike the offset path, so the flag bits above the
-            // sample bits are included in the min and max.
-            val = hfd.hfvals[j];
+            // The same bit mask as the offset path keeps the flag bits above the sample bits out
+            // of the min and max.
+            if (MainMenu.GetSysType() == 3)
+            {
+               val = (ushort)(hfd.hfvals[j] & 0x3FFF);
+            }
+            else
+            {
+               val = (ushort)(hfd.hfvals[j] & 0x1FFF);
+            }
             if (val > hfmax)
             {
                hfmax = val;

@@ -60,6 +60,11 @@ namespace AlveLix.Tests
                 Click(dlg, "butUpdateFPGA_Click");
                 CloseProgress();
                 Assert.Equal(image, File.ReadAllBytes(Path.Combine(Path.GetTempPath(), "alvelix-ui", "FPGADigital.rbf")));
+                // An empty path, the first run's, is refused with a message and ends the update.
+                Ui(() => Ctl(dlg, "txtFPGAPath").Text = "");
+                Click(dlg, "butUpdateFPGA_Click");
+                Assert.Equal("Error: Unable to open FPGA file.", Box());
+                CloseProgress();
             }
             finally
             {
