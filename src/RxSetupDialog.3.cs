@@ -736,6 +736,7 @@ namespace AlveLix
             {
                 MessageBox.Show(MainForm.COMM_ERROR, "Error",
                                 MessageBoxButtons.OK, MessageBoxIcon.Error);
+                if (usedtimer) sf.GainEnable(0);
                 return -1;
             }
 
@@ -748,6 +749,7 @@ namespace AlveLix
                 MessageBox.Show(G3Commands.GetErrString(g3rc), "Error",
                                 MessageBoxButtons.OK, MessageBoxIcon.Error);
                 MainMenu.Disconnect(ref g3c);
+                if (usedtimer) sf.GainEnable(0);
                 return -2;
             }
 
@@ -756,6 +758,7 @@ namespace AlveLix
                 MessageBox.Show("Cannot perform GainTest while sampling.", "Warning",
                     MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 MainMenu.Disconnect(ref g3c);
+                if (usedtimer) sf.GainEnable(0);
                 return -3;
             }
 
@@ -772,6 +775,7 @@ namespace AlveLix
                     MessageBox.Show(G3Commands.GetErrString(g3rc), "Error",
                                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                     MainMenu.Disconnect(ref g3c);
+                    if (usedtimer) sf.GainEnable(0);
                     return -4;
                 }
                 if (retval == 0)
@@ -800,6 +804,8 @@ namespace AlveLix
             {
                 MessageBox.Show("Unable to communicate with the Setup Fixture.", "Error",
                                 MessageBoxButtons.OK, MessageBoxIcon.Error);
+                sf.GainEnable(0);
+                MainMenu.Disconnect(ref g3c);
                 return -5;
             }
 
@@ -810,6 +816,7 @@ namespace AlveLix
             {
                 MessageBox.Show(G3Commands.GetErrString(g3rc), "Error",
                                 MessageBoxButtons.OK, MessageBoxIcon.Error);
+                sf.GainEnable(0);
                 MainMenu.Disconnect(ref g3c);
                 return -6;
             }
@@ -821,6 +828,8 @@ namespace AlveLix
             {
                 MessageBox.Show("Unable to communicate with the Test Fixture.", "Error",
                                 MessageBoxButtons.OK, MessageBoxIcon.Error);
+                sf.GainEnable(0);
+                MainMenu.Disconnect(ref g3c);
                 return -7;
             }
 
