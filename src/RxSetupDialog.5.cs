@@ -459,6 +459,8 @@ namespace AlveLix
                 if (allOK)
                     allOK = ValidateRTCOffset(m_SysConfigNew.rtcoffset);
                 if (allOK)
+                    allOK = ValidateDSPAdj(m_SysConfigNew.dspclockadj);
+                if (allOK)
                     allOK = ValidateGainTestLimit(m_GainTestLimitV);
                 if (allOK)
                     allOK = ValidateGainTestLimit(m_GainTestLimitI);
