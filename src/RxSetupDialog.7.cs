@@ -139,6 +139,8 @@ namespace AlveLix
             return;
 			}
 
+         MainMenu.Disconnect(ref g3Client);
+
          // Check for error
          if (iChargeState < 0)
          {
