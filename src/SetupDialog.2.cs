@@ -825,9 +825,9 @@ namespace AlveLix
             bool bPIDMatch = false;
             for (int ii = 1; ii < gridPeriphs.Rows.Count; ii++)
             {
-                string sPID = gridPeriphs.Rows[ii][2].ToString();
-                string sNote = gridPeriphs.Rows[ii][3].ToString();
-                string sBadPacket = gridPeriphs.Rows[ii][4].ToString();
+                string sPID = Convert.ToString(gridPeriphs.Rows[ii][2]);
+                string sNote = Convert.ToString(gridPeriphs.Rows[ii][3]);
+                string sBadPacket = Convert.ToString(gridPeriphs.Rows[ii][4]);
                 // The match runs before the "-bat" filter. A selected "-bat" ID is therefore still
                 // restored even though it is not offered in the list.
                 if (!bPIDMatch && sText == sPID)
