@@ -288,13 +288,15 @@ namespace AlveLix
 			m_KillUpdateSiteList = false;
 			bool abort = false;
 			G3Client client = new G3Client();
-			int rval = MainMenu.Connect(ref client);
-			// A failed connect followed by Retry does not reconnect; the loop below then runs with
-			// the unconnected client.
-			if ((rval < 0) && (MessageBox.Show(MainForm.COMM_ERROR, "Error", MessageBoxButtons.RetryCancel, System.Windows.Forms.MessageBoxIcon.Error) == DialogResult.Cancel))
+			int rval;
+			// A failed connect is tried again on Retry; Cancel ends the thread.
+			while ((rval = MainMenu.Connect(ref client)) < 0)
 			{
-				m_UpdateSiteListActive = false;
-				return;
+				if (MessageBox.Show(MainForm.COMM_ERROR, "Error", MessageBoxButtons.RetryCancel, System.Windows.Forms.MessageBoxIcon.Error) == DialogResult.Cancel)
+				{
+					m_UpdateSiteListActive = false;
+					return;
+				}
 			}
 
 			// get the site infor for the sitelist
