@@ -43,12 +43,12 @@ namespace AlveLix
                 G3Commands.ReturnCodes errcode = commands.SetWiFiConfig(client, m_WiFiConfig, ref response);
                 MainMenu.Disconnect(ref client);
 
-                // If Retry is chosen after a command error, execution falls through to return 1
-                // and the changed flag is cleared, even though the write did not succeed.
+                // If Retry is chosen after a command error, the whole write is attempted again.
                 if (errcode != G3Commands.ReturnCodes.RC_OK)
                 {
                     if (MessageBox.Show(G3Commands.GetErrString(errcode), "Error", MessageBoxButtons.RetryCancel, MessageBoxIcon.Hand) == DialogResult.Cancel)
                         return -1;
+                    return ValidateWriteWiFiConfig();
                 }
                 else if (response != 0)
                 {
@@ -493,31 +493,32 @@ namespace AlveLix
                     abortSave = true;
             }
 
-            // Network time is always restarted with enable set to 1 here, whatever ntpenable
-            // holds. This re-arms network time that butSetTime_Click may have paused.
+            // Network time is restarted here with the user's ntpenable setting. This re-arms
+            // network time that butSetTime_Click may have paused.
             if ((m_SysConfig.ver >= 45) && (MainMenu.GetSysType() != 0))
             {
                 G3Client client = new G3Client();
-                if (MainMenu.Connect(ref client) < 0)
+                bool cancelled = false;
+                while (!cancelled && MainMenu.Connect(ref client) < 0)
                 {
                     if (MessageBox.Show(MainForm.COMM_ERROR, "Error", MessageBoxButtons.RetryCancel, MessageBoxIcon.Hand) == DialogResult.Cancel)
-                        abortSave = true;
+                        abortSave = cancelled = true;
                 }
-                else
+                if (!cancelled)
                 {
                     int response = 0;
                     G3Commands commands = new G3Commands();
                     String ntpserver = m_SysConfig.ntpserver;
-                    G3Commands.ReturnCodes errcode = commands.NTPStart(client, 1, ntpserver, ref response);
+                    G3Commands.ReturnCodes errcode = commands.NTPStart(client, m_SysConfigNew.ntpenable, ntpserver, ref response);
                     if (errcode != G3Commands.ReturnCodes.RC_OK)
                     {
                         MainMenu.Disconnect(ref client);
                         MessageBox.Show(G3Commands.GetErrString(errcode), "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                        // This return skips the later config writes, the sort-state save and the
-                        // site-list wait.
-                        return;
+                        // Saving continues with the later config writes, the sort-state save and
+                        // the site-list wait.
                     }
-                    MainMenu.Disconnect(ref client);
+                    else
+                        MainMenu.Disconnect(ref client);
                 }
             }
 

@@ -253,6 +253,13 @@ namespace AlveLix.Tests
             Assert.Equal(new object[] { 0, "10.1.2.50", "255.255.255.0", "10.1.2.1" }, new object[] { net.autoip, net.ipaddress, net.subnetmask, net.gateway });
             MSG_SYS_CONFIG cfg = Config();
             Assert.Equal(new object[] { 1, "time.example", 1, "fielduser" }, new object[] { cfg.ntpenable, cfg.ntpserver, cfg.remoteaccess, cfg.rauser });
+            // Network time switched off stays off on the monitor.
+            d = Open();
+            Ui(() => Get<CheckBox>(d, "chkNTPEnable").Checked = false);
+            Close(d);
+            int sync = 1;
+            m_Cl.Cmds.GetNTPSyncState(m_Cl.G3, ref sync);
+            Assert.Equal(new[] { 0, 0 }, new[] { Config().ntpenable, sync });
         }
 
         [Fact]
