@@ -463,6 +463,7 @@ namespace AlveLix
 
             if (ret != G3Commands.ReturnCodes.CR_SUCCESS)
             {
+                MainMenu.Disconnect(ref g3Client);
                 MessageBox.Show(G3Commands.GetErrString(ret), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
@@ -486,6 +487,7 @@ namespace AlveLix
 
             if (ret != G3Commands.ReturnCodes.CR_SUCCESS)
             {
+                MainMenu.Disconnect(ref g3Client);
                 MessageBox.Show(G3Commands.GetErrString(ret), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
@@ -509,6 +511,7 @@ namespace AlveLix
 
             if (ret != G3Commands.ReturnCodes.CR_SUCCESS)
             {
+                MainMenu.Disconnect(ref g3Client);
                 MessageBox.Show(G3Commands.GetErrString(ret), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
@@ -532,6 +535,7 @@ namespace AlveLix
 
             if (ret != G3Commands.ReturnCodes.CR_SUCCESS)
             {
+                MainMenu.Disconnect(ref g3Client);
                 MessageBox.Show(G3Commands.GetErrString(ret), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
@@ -555,6 +559,7 @@ namespace AlveLix
 
             if (ret != G3Commands.ReturnCodes.CR_SUCCESS)
             {
+                MainMenu.Disconnect(ref g3Client);
                 MessageBox.Show(G3Commands.GetErrString(ret), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
@@ -578,6 +583,7 @@ namespace AlveLix
 
             if (ret != G3Commands.ReturnCodes.CR_SUCCESS)
             {
+                MainMenu.Disconnect(ref g3Client);
                 MessageBox.Show(G3Commands.GetErrString(ret), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
@@ -600,6 +606,7 @@ namespace AlveLix
 
             if (ret != G3Commands.ReturnCodes.CR_SUCCESS)
             {
+                MainMenu.Disconnect(ref g3Client);
                 MessageBox.Show(G3Commands.GetErrString(ret), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
@@ -1001,7 +1008,14 @@ namespace AlveLix
                     retry = true;
                     if (MessageBox.Show(MainForm.COMM_ERROR, "Error", MessageBoxButtons.RetryCancel, MessageBoxIcon.Error) == System.Windows.Forms.DialogResult.Cancel)
                         return -1;
-                    break;
+                    g3Client = new G3Client();
+                    while (MainMenu.Connect(ref g3Client) < 0)
+                    {
+                        if (MessageBox.Show(MainForm.COMM_ERROR, "Error", MessageBoxButtons.RetryCancel, MessageBoxIcon.Error) == System.Windows.Forms.DialogResult.Cancel)
+                            return -1;
+                        g3Client = new G3Client();
+                    }
+                    continue;
                 }
 
                 if (ret == 1)
