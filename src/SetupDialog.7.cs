@@ -466,8 +466,8 @@ namespace AlveLix
         /// \brief Called after grid editing has finished to validate new value.
         private void gridPeriphs_ValidateEdit(object sender, ValidateEditEventArgs e)
         {
-            // Empty cells are ignored and do not mark the configuration as changed.
-            if (gridPeriphs.Rows[e.Row][e.Col] == null)
+            // Empty cells left empty are ignored and do not mark the configuration as changed.
+            if (gridPeriphs.Rows[e.Row][e.Col] == null && gridPeriphs.Editor.Text.Length == 0)
                 return;
 
             m_ConfigChanged = true;
