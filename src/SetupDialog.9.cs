@@ -228,8 +228,7 @@ namespace AlveLix
 			// the user reads it.
 			MainMenu.Disconnect(ref client);
 
-			// Retry here only shows the message; a flush failure is not retried, and choosing
-			// Retry still returns 1.
+			// Choosing Retry runs the whole connect and flush again; Cancel returns -1.
 			if (ret != G3Commands.ReturnCodes.OK)
 			{
 				retry = true;
@@ -240,6 +239,7 @@ namespace AlveLix
 					MainMenu.Disconnect(ref client);
 					return -1;
 				}
+				return FlushCaches();
 			}
 
 			MainMenu.Disconnect(ref client);
@@ -809,9 +809,9 @@ namespace AlveLix
 
 			int retCode = 0;
 			G3Commands g = new G3Commands();
-			// Always sends enable (1) with the current server, whatever the checkbox state; the
+			// Sends the checkbox state (enable or disable) with the current server; the
 			// result is not checked.
-			g.NTPStart(client, 1, server, ref retCode);
+			g.NTPStart(client, m_SysConfigNew.ntpenable, server, ref retCode);
 
 			MainMenu.Disconnect(ref client);
 		}
