@@ -162,44 +162,55 @@ namespace AlveLix
 
             // BinaryReader.ReadString expects a length prefix, matching the
             // BinaryWriter.Write(string) used in WriteFile.
-            string hdr = br.ReadString();
-            if (hdr != @"RxSetupFile")
+            try
             {
+                string hdr = br.ReadString();
+                if (hdr != @"RxSetupFile")
+                {
+                    br.Close();
+                    fs.Close();
+                    MessageBox.Show(@"File " + fpath + @" not a valid setup file.", @"Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return false;
+                }
+
+                // The header version is read only to advance the stream; the per-structure ver fields
+                // decide compatibility.
+                var ver = br.ReadInt32();
+                int sz1 = br.ReadInt32();
+                databuf = ReadBlock(br, sz1, Marshal.SizeOf(typeof(MSG_SYS_CONFIG)));
+                if (databuf == null)
+                {
+                    br.Close();
+                    fs.Close();
+                    MessageBox.Show(@"File " + fpath + @" not a valid setup file.", @"Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return false;
+                }
+                // Fields past sz1 bytes come from the zero padding.
+                syscfg = ByteArray2SysConfig(databuf);
+
+                int sz2 = br.ReadInt32();
+                databuf = ReadBlock(br, sz2, Marshal.SizeOf(typeof(MSG_ALARM_CONFIG)));
+                if (databuf == null)
+                {
+                    br.Close();
+                    fs.Close();
+                    MessageBox.Show(@"File " + fpath + @" not a valid setup file.", @"Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return false;
+                }
+                alarmcfg = ByteArray2AlarmConfig(databuf);
+
+                br.Close();
+                fs.Close();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex);
                 br.Close();
                 fs.Close();
                 MessageBox.Show(@"File " + fpath + @" not a valid setup file.", @"Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
-
-            // The header version is read only to advance the stream; the per-structure ver fields
-            // decide compatibility.
-            var ver = br.ReadInt32();
-            int sz1 = br.ReadInt32();
-            databuf = ReadBlock(br, sz1, Marshal.SizeOf(typeof(MSG_SYS_CONFIG)));
-            if (databuf == null)
-            {
-                br.Close();
-                fs.Close();
-                MessageBox.Show(@"File " + fpath + @" not a valid setup file.", @"Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                return false;
-            }
-            // Fields past sz1 bytes come from the zero padding.
-            syscfg = ByteArray2SysConfig(databuf);
-
-            int sz2 = br.ReadInt32();
-            databuf = ReadBlock(br, sz2, Marshal.SizeOf(typeof(MSG_ALARM_CONFIG)));
-            if (databuf == null)
-            {
-                br.Close();
-                fs.Close();
-                MessageBox.Show(@"File " + fpath + @" not a valid setup file.", @"Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                return false;
-            }
-            alarmcfg = ByteArray2AlarmConfig(databuf);
-
-            br.Close();
-            fs.Close();
-            return true;
         }
 
         /// <summary>
@@ -530,8 +541,8 @@ namespace AlveLix
                 {
                     lalarmcfg.emailsubject = "";
                 }
-                // Version is taken from SysConfig, not from AlarmConfig.ver.
-                lalarmcfg.ver = SysConfig.ver;
+                // Version is taken from AlarmConfig.ver.
+                lalarmcfg.ver = AlarmConfig.ver;
             }
 
             // The whole alarm structure is replaced, unlike SysConfig, which is copied field by

@@ -301,6 +301,9 @@ namespace AlveLix.Tests
             Assert.Equal(new object[] { saved.rmsvlograte, saved.sagstart, saved.swellmaxdur, saved.acfreqmode, 3 },
                 new object[] { loaded.rmsvlograte, loaded.sagstart, loaded.swellmaxdur, loaded.acfreqmode, alarm.ver });
             Assert.True((bool)Field(d, "m_ConfigChanged") && (bool)Field(d, "m_AlarmConfigChanged"));
+            // A file cut short inside its header is refused with a message.
+            File.WriteAllBytes(path, File.ReadAllBytes(path).Take(14).ToArray());
+            Assert.Equal(new[] { "File " + path + " not a valid setup file." }, Do(() => Click(d, "butLoadSetup"), DialogResult.OK, path));
             Close(d);
             File.Delete(path);
         }
