@@ -452,7 +452,7 @@ namespace SiteAnalyzer
 			{
 				// A ruler's text box shows only the body, after the first "\r\n", so only that
 				// part is restored here. Without a separator the box is emptied.
-				if (m_AnnotList[m_AnnotEditID].type == AnnotType.HORIZ_RULER)
+				if (m_AnnotList[m_AnnotEditID].type == AnnotType.HORIZ_RULER || m_AnnotList[m_AnnotEditID].type == AnnotType.VERT_RULER)
 				{
 					//	Field has the vert ruler label
 					int split = m_OrigAnnot.IndexOf("\r\n");
