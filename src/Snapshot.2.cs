@@ -506,6 +506,7 @@ namespace AlveLix
             {
                 // Step back over the two bytes read as a marker so that the first sample row is
                 // read in full.
+                m_SnapshotFileVer = 0;
                 m_stream.Seek(-2, SeekOrigin.Current);
             }
 
