@@ -903,6 +903,8 @@ namespace AlveLix
                     disp_vvalues[0][i] = vval;
                     symm_cvalues[0][i] = CurrVals[0][m_CShift + i * csamplesskip];
                     rmsTmp[0] += (vval * vval);
+                    if (crestfactTmp[0] < Math.Abs(vval))
+                        crestfactTmp[0] = Math.Abs(vval);
 
                     if (CChanInv[0])
                         symm_cvalues[0][i] *= -1;

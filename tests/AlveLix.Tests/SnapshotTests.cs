@@ -86,6 +86,13 @@ namespace AlveLix.Tests
             Assert.Equal("10", Text("txtRMSI2"));
             Assert.Equal("1.20", Text("txtKW1"));
             Assert.Equal("3.60", Text("txtTotalKVA"));
+            // A single-phase source, which the in-house start offers.
+            Ui(() => Combo("cmbSource").Items.Add("Single"));
+            Ui(() => Combo("cmbSource").Text = "Single");
+            Assert.Null(Click("butSnapshot"));
+            Assert.Equal("1.4", Text("txtCFV1"));       // a sine's crest factor
+            Ui(() => Combo("cmbSource").Text = "Wye");
+            Ui(() => Combo("cmbSource").Items.Remove("Single"));
             Ui(() => Control("cmbDisplayInfo").Text = "Symm Comp");
             Assert.Equal("120.0", Text("txtV1Mag"));
             Assert.Equal("0.0", Text("txtV2Mag"));
