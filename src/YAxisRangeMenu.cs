@@ -216,7 +216,7 @@ namespace AlveLix
                 return false;
             }
 
-            if (min > max)
+            if (minstr.IndexOf('%') <= 0 && maxstr.IndexOf('%') <= 0 && min > max)
             {
                 System.Windows.Forms.MessageBox.Show("The Min value needs to be less than the Max value.",
                     "Error", MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
