@@ -17,7 +17,7 @@ namespace MonitorStandIn
     {
         private const int SPC = 256;
         // The ten voltage channels as source pairs: L1-L2, L3-L1, L1-N, L1-G, L2-L3, L2-N, L2-G,
-        // L3-N, L3-G, N-G (Snapshot.5.cs chkChan1..10, MeterForm.VChans).
+        // L3-N, L3-G, N-G (Snapshot.Designer.cs chkChan1..10, MeterForm.VChans).
         private static readonly int[,] VPAIRS = { { 0, 1 }, { 2, 0 }, { 0, 3 }, { 0, 4 }, { 1, 2 }, { 1, 3 }, { 1, 4 }, { 2, 3 }, { 2, 4 }, { 3, 4 } };
         // Power slots (MeterForm.PowerVChans): wye L1..L3, single phase, delta L1..L3.
         private static readonly int[] SLOTV = { 3, 6, 8, 0, 0, 4, 1 };
