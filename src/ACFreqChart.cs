@@ -22,7 +22,7 @@ namespace AlveLix
         private bool m_ZoomActive;
         private int m_ZoomStartX, m_ZoomEndX;
         private DateTime m_ZoomStart = DateTime.MinValue;
-        private DateTime m_ZoomStartt = DateTime.MinValue;
+        private DateTime m_DragZoomStart = DateTime.MinValue;
         private DateTime m_ZoomEnd = DateTime.MaxValue;
 
         private int m_SelectedChan = 1;
@@ -794,7 +794,7 @@ namespace AlveLix
                 x = x2;
             if (c1Chart1.ChartGroups[0].CoordToDataCoord(x, 0, ref v1, ref v2))
             {
-                m_ZoomStartt = DateTime.FromOADate(v1);
+                m_DragZoomStart = DateTime.FromOADate(v1);
                 m_ZoomActive = true;
                 m_ZoomStartX = x;
                 m_ZoomEndX = x;
@@ -843,9 +843,9 @@ namespace AlveLix
             int x1 = c1Chart1.ChartArea.PlotArea.Location.X - 1;
             int x2 = x1 + c1Chart1.ChartArea.PlotArea.Size.Width + 1;
 
-            // m_ZoomStartt holds the date under the mouse-down point. m_ZoomStart is set only when
+            // m_DragZoomStart holds the date under the mouse-down point. m_ZoomStart is set only when
             // a zoom is committed.
-            DateTime dt1 = m_ZoomStartt;
+            DateTime dt1 = m_DragZoomStart;
             DateTime dt2;
             double v1 = 0.0;
             double v2 = 0.0;

@@ -870,32 +870,32 @@ namespace AlveLix
       dcwsnap.ac = new float[] { 0.0f, 0.0f };
       dcwsnap.dc = new float[] { 0.0f, 0.0f };
       dcwsnap.ripple = new float[] { 0.0f, 0.0f };
-      double[] dack = { 0.0, 0.0 };
+      double[] dcsum = { 0.0, 0.0 };
       double kwatt = 0.0;
-      double[] diff2acck = { 0.0, 0.0 };
+      double[] acsumsq = { 0.0, 0.0 };
 
       int count = dcwsnap.dcwvals.Length;
 
       for (int i = 0; i < count; i++)
         {
         var v = (double)dcwsnap.dcwvals[i].dcv;
-        dack[0] += v;
+        dcsum[0] += v;
         var i1 = (double)dcwsnap.dcwvals[i].dci;
-        dack[1] += i1;
+        dcsum[1] += i1;
         kwatt += Math.Abs(v * i1);
         }
-      dcwsnap.dc[0] = (float)(dack[0] / count);
-      dcwsnap.dc[1] = (float)(dack[1] / count);
+      dcwsnap.dc[0] = (float)(dcsum[0] / count);
+      dcwsnap.dc[1] = (float)(dcsum[1] / count);
       dcwsnap.kwatt = ((float)(kwatt / count)) / 1000.0f;
       for (int i = 0; i < count; i++)
         {
         var diffk0 = (double)dcwsnap.dcwvals[i].dcv - dcwsnap.dc[0];
-        diff2acck[0] += diffk0 * diffk0;
+        acsumsq[0] += diffk0 * diffk0;
         var diffk1 = (double)dcwsnap.dcwvals[i].dci - dcwsnap.dc[1];
-        diff2acck[1] += diffk1 * diffk1;
+        acsumsq[1] += diffk1 * diffk1;
         }
-        dcwsnap.ac[0] = (float)Math.Sqrt(diff2acck[0] / count);
-        dcwsnap.ac[1] = (float)Math.Sqrt(diff2acck[1] / count);
+        dcwsnap.ac[0] = (float)Math.Sqrt(acsumsq[0] / count);
+        dcwsnap.ac[1] = (float)Math.Sqrt(acsumsq[1] / count);
       if (Math.Abs(dcwsnap.dc[0]) > MeterForm.RIPPLE_DCVAVG_MIN)
         {
         dcwsnap.ripple[0] = (float)(Math.Abs(dcwsnap.ac[0] / dcwsnap.dc[0]) * 100.0);

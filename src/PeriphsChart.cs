@@ -47,7 +47,7 @@ namespace AlveLix
 
         static public string[] m_DCWChanLabels = new string[] { "VDC", "VAC", "VRip", "IDC", "IAC", "IRip", "kWatt" };
         private DateTime m_ZoomStart = DateTime.MinValue;
-        private DateTime m_ZoomStartt = DateTime.MinValue;
+        private DateTime m_DragZoomStart = DateTime.MinValue;
         private DateTime m_ZoomEnd = DateTime.MaxValue;
         private DateTime m_DataStart = DateTime.MaxValue;
         private List<ZoomLoc> ZoomList = new List<ZoomLoc>();
@@ -2168,22 +2168,22 @@ namespace AlveLix
             {
                 return;
             }
-            int fggXStart = c1Chart1.ChartArea.PlotArea.Location.X - 1;
-            int fggXEnd = fggXStart + c1Chart1.ChartArea.PlotArea.Size.Width + 1;
+            int plotXStart = c1Chart1.ChartArea.PlotArea.Location.X - 1;
+            int plotXEnd = plotXStart + c1Chart1.ChartArea.PlotArea.Size.Width + 1;
 
             double xt = 0, yt = 0;
             int X = e.X;
-            if (X < fggXStart)
+            if (X < plotXStart)
             {
-                X = fggXStart;
+                X = plotXStart;
             }
-            if (X > fggXEnd)
+            if (X > plotXEnd)
             {
-                X = fggXEnd;
+                X = plotXEnd;
             }
             if (c1Chart1.ChartGroups[0].CoordToDataCoord(X, 0, ref xt, ref yt))
             {
-                m_ZoomStartt = DateTime.FromOADate(xt);
+                m_DragZoomStart = DateTime.FromOADate(xt);
                 m_ZoomActive = true;
                 m_ZoomStartX = X;
                 m_ZoomEndX = X;
@@ -2199,15 +2199,15 @@ namespace AlveLix
                 return;
             if (m_ZoomActive)
             {
-                int fggXStart = c1Chart1.ChartArea.PlotArea.Location.X;
-                int fggXEnd = fggXStart + c1Chart1.ChartArea.PlotArea.Size.Width;
-                if (e.X < fggXStart)
+                int plotXStart = c1Chart1.ChartArea.PlotArea.Location.X;
+                int plotXEnd = plotXStart + c1Chart1.ChartArea.PlotArea.Size.Width;
+                if (e.X < plotXStart)
                 {
-                    m_ZoomEndX = fggXStart;
+                    m_ZoomEndX = plotXStart;
                 }
-                else if (e.X > fggXEnd)
+                else if (e.X > plotXEnd)
                 {
-                    m_ZoomEndX = fggXEnd;
+                    m_ZoomEndX = plotXEnd;
                 }
                 else
                 {
@@ -2240,23 +2240,23 @@ namespace AlveLix
             }
             m_ZoomActive = false;
 
-            int fggXStart = c1Chart1.ChartArea.PlotArea.Location.X - 1;
-            int fggXEnd = fggXStart + c1Chart1.ChartArea.PlotArea.Size.Width + 1;
+            int plotXStart = c1Chart1.ChartArea.PlotArea.Location.X - 1;
+            int plotXEnd = plotXStart + c1Chart1.ChartArea.PlotArea.Size.Width + 1;
 
-            DateTime start = m_ZoomStartt;
+            DateTime start = m_DragZoomStart;
             DateTime end;
             double xt = 0;
             double yt = 0;
             int X = e.X;
-            if (X > fggXEnd)
+            if (X > plotXEnd)
             {
                 end = m_ZoomEnd;
             }
             else
             {
-                if (X < fggXStart)
+                if (X < plotXStart)
                 {
-                    X = fggXStart;
+                    X = plotXStart;
                 }
                 if (!c1Chart1.ChartGroups[0].CoordToDataCoord(X, 0, ref xt, ref yt))
                 {

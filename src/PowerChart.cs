@@ -27,7 +27,7 @@ namespace AlveLix
         int m_ZoomStartX = 0;
         int m_ZoomEndX = 0;
         DateTime m_ZoomStart = DateTime.MinValue;
-        DateTime m_ZoomStartt = DateTime.MinValue;
+        DateTime m_DragZoomStart = DateTime.MinValue;
         DateTime m_ZoomEnd = DateTime.MaxValue;
         
         /// <summary>
@@ -647,8 +647,7 @@ namespace AlveLix
             // Leaves room below the plot for the legend, which is then placed directly under the
             // chart area.
             c1Chart1.ChartArea.Size = new Size(c1Chart1.Size.Width, c1Chart1.Size.Height - c1Chart1.Legend.Size.Height - 8);
-            int lefal = c1Chart1.Legend.Location.X;
-            c1Chart1.Legend.Location = new Point(lefal, c1Chart1.ChartArea.Location.Y + c1Chart1.ChartArea.Size.Height);
+            c1Chart1.Legend.Location = new Point(c1Chart1.Legend.Location.X, c1Chart1.ChartArea.Location.Y + c1Chart1.ChartArea.Size.Height);
 
             Utils.CalcYMajorUnit(c1Chart1, c1Chart1.ChartArea.AxisY);
             Utils.CalcXMajorUnit(c1Chart1, c1Chart1.ChartArea.AxisX);
@@ -1185,7 +1184,7 @@ namespace AlveLix
 
             if (c1Chart1.ChartGroups[0].CoordToDataCoord(x, 0, ref xval, ref yval) == true)
             {
-                m_ZoomStartt = DateTime.FromOADate(xval);
+                m_DragZoomStart = DateTime.FromOADate(xval);
                 m_ZoomActive = true;
 
                 m_ZoomStartX = x;
@@ -1250,7 +1249,7 @@ namespace AlveLix
 
             int left = c1Chart1.ChartArea.PlotArea.Location.X - 1;
             int right = left + c1Chart1.ChartArea.PlotArea.Size.Width + 1;
-            DateTime dtstart = m_ZoomStartt;
+            DateTime dtstart = m_DragZoomStart;
             DateTime dtend;
             double yval = 0.0;
             double xval = 0.0;

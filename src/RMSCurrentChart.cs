@@ -19,7 +19,7 @@ namespace AlveLix
         /// </summary>
         private Color[] SeriesColorTable = new Color[] { Color.Red, Color.Black, Color.Blue, Color.DarkKhaki, Color.DarkMagenta, Color.DarkOliveGreen, Color.DarkOrange, Color.DarkOrchid, Color.DarkRed, Color.DarkSalmon, Color.DarkSeaGreen, Color.DarkSlateBlue, Color.DarkTurquoise, Color.GreenYellow, Color.DeepPink, Color.DarkGoldenrod };
         private DateTime m_ZoomStart = DateTime.MinValue;
-        private DateTime m_ZoomStartt = DateTime.MinValue;
+        private DateTime m_DragZoomStart = DateTime.MinValue;
         private DateTime m_ZoomEnd = DateTime.MaxValue;
         private bool m_ZoomActive;
         private int m_ZoomStartX;
@@ -891,7 +891,7 @@ namespace AlveLix
             if (posX > right) posX = right;
             if (c1Chart1.ChartGroups[0].CoordToDataCoord(posX, 0, ref x, ref y))
             {
-                m_ZoomStartt = DateTime.FromOADate(x);
+                m_DragZoomStart = DateTime.FromOADate(x);
                 m_ZoomActive = true;
                 m_ZoomStartX = posX;
                 m_ZoomEndX = posX;
@@ -939,7 +939,7 @@ namespace AlveLix
             m_ZoomActive = false;
             int left = c1Chart1.ChartArea.PlotArea.Location.X - 1;
             int right = left + c1Chart1.ChartArea.PlotArea.Size.Width + 1;
-            DateTime dtStart = m_ZoomStartt;
+            DateTime dtStart = m_DragZoomStart;
             DateTime dtEnd;
             double x = 0;
             double y = 0;

@@ -20,7 +20,7 @@ namespace AlveLix
         private bool[] m_MultiChart = new bool[12];
 
         private DateTime m_ZoomStart = DateTime.MinValue;
-        private DateTime m_ZoomStartt = DateTime.MinValue;
+        private DateTime m_DragZoomStart = DateTime.MinValue;
         private DateTime m_ZoomEnd = DateTime.MaxValue;
         private bool m_ZoomActive;
         private int m_ZoomStartX;
@@ -931,7 +931,7 @@ namespace AlveLix
                 xval = xval2;
             if (c1Chart1.ChartGroups[0].CoordToDataCoord(xval, 0, ref rval1, ref rval2))
             {
-                m_ZoomStartt = DateTime.FromOADate(rval1);
+                m_DragZoomStart = DateTime.FromOADate(rval1);
                 m_ZoomActive = true;
                 m_ZoomStartX = xval; // which pixel on the screen to start the zoom
                 m_ZoomEndX = xval;
@@ -1019,7 +1019,7 @@ namespace AlveLix
             // get the datetime val
             int xval1 = c1Chart1.ChartArea.PlotArea.Location.X - 1;
             int xval2 = xval1 + c1Chart1.ChartArea.PlotArea.Size.Width + 1;
-            DateTime start = m_ZoomStartt;
+            DateTime start = m_DragZoomStart;
             DateTime end;
 
             double rval1 = 0;

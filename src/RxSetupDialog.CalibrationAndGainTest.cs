@@ -706,15 +706,15 @@ namespace AlveLix
         /// </summary>
         public static int PerformGainTest(GainTestResults gtr, int fixturedelayms)
         {
-            float durplimit_v = 0.0f;
+            float limitpercent = 0.0f;
             // The first run writes the default limit of 4 percent, so later runs read a value that
             // can be edited in the registry.
             if (Registry.GetValue(MainForm.ProgKey, RxSetupDialog.KEY_GAINTESTLIMIT_V, 4.0f) == null)
                 Registry.SetValue(MainForm.ProgKey, RxSetupDialog.KEY_GAINTESTLIMIT_V, 4.0f);
 
-            try { durplimit_v = Convert.ToSingle(Registry.GetValue(MainForm.ProgKey,
+            try { limitpercent = Convert.ToSingle(Registry.GetValue(MainForm.ProgKey,
                     RxSetupDialog.KEY_GAINTESTLIMIT_V, 4.0f)); }
-            catch { durplimit_v = 4.0f; }
+            catch { limitpercent = 4.0f; }
 
             SetupFixture sf = new SetupFixture();
             
@@ -867,7 +867,7 @@ namespace AlveLix
             }
 
             //Check vector rule
-            float gaintestrulelimit = maxrmsvolts * (durplimit_v / 100.0f);
+            float gaintestrulelimit = maxrmsvolts * (limitpercent / 100.0f);
             int i2 = 0;
             string dispstring = "Gain Test FAILED.\n\nMake sure the unit was properly setup and retest.\nIf Gain Test fails again, something is wrong with at least one\nof the voltage channels.";
 

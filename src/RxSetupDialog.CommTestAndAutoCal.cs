@@ -363,7 +363,7 @@ namespace AlveLix
         private int ValidateLFGain(int chan)
         {
             float cgain = VOLTS_GAIN_DEFAULT;
-            float chime = 0.02F;
+            float clim = 0.02F;
             float coff = OFFSET_DEFAULT;
             float cofflim = OFFSET_LIMIT;
             float ngain = NG_VOLTS_GAIN_DEFAULT;
@@ -377,7 +377,7 @@ namespace AlveLix
             if (MainMenu.GetSysType() == (int)MainForm.SystemTypes.G30_FLEX)
             {
                 cgain = VOLTS_GAIN_DEFAULT_FLEX;
-                chime = 0.02F;
+                clim = 0.02F;
                 coff = OFFSET_DEFAULT_FLEX;
                 cofflim = OFFSET_LIMIT_FLEX;
                 ngain = NG_VOLTS_GAIN_DEFAULT_FLEX;
@@ -401,7 +401,7 @@ namespace AlveLix
                 case 6:
                 case 7:
                 case 8:
-                    if (Math.Abs(m_HFLFCal.lfcal[chan].gain - cgain) > chime)
+                    if (Math.Abs(m_HFLFCal.lfcal[chan].gain - cgain) > clim)
                     {
                         MessageBox.Show("Voltage Channel " + ((int)(chan + 1)).ToString() + " Gain out of Spec.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return -1;

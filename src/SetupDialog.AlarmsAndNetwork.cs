@@ -837,7 +837,7 @@ namespace AlveLix
 			if(m_SysConfig.ver < 40)
 			{
 				float prevmult = m_SysConfigNew.currmult;
-				int preddigint = m_SysConfigNew.digint;
+				int prevdigint = m_SysConfigNew.digint;
 				m_SysConfigNew.digint = 0;
 
 				if(cmbCurrMult.Text == CURRSTR_3000AMP)
@@ -856,7 +856,7 @@ namespace AlveLix
 
 				// The config is marked changed only when the multiplier or integrator flag
 				// actually differs, so reselecting the same probe writes nothing.
-				if((prevmult != m_SysConfigNew.currmult) || (preddigint != m_SysConfigNew.digint))
+				if((prevmult != m_SysConfigNew.currmult) || (prevdigint != m_SysConfigNew.digint))
 					m_ConfigChanged = true;
 			}
 			else

@@ -328,13 +328,13 @@ namespace AlveLix
                 ValidateWriteSysConfig();
             }
 
-            TimeZoneInformation tziVarible = new TimeZoneInformation();
-            GetTimeZoneInformation(ref tziVarible);
+            TimeZoneInformation tzinfo = new TimeZoneInformation();
+            GetTimeZoneInformation(ref tzinfo);
             // The time is sent as Unix seconds. Milliseconds are passed separately, so sub-second
             // precision is kept without changing the time_t format.
             ulong unixTime = SiteAnalyzer.Utils.DateTime2Time_T(DateTime.Now.ToUniversalTime());
 
-            errcode = commands.SetTime(client, unixTime, tziVarible, DateTime.Now.Millisecond);
+            errcode = commands.SetTime(client, unixTime, tzinfo, DateTime.Now.Millisecond);
             if (errcode != G3Commands.ReturnCodes.RC_OK)
             {
                 MainMenu.Disconnect(ref client);

@@ -643,8 +643,8 @@ namespace AlveLix
 
                     if (!retry)
                     {
-                        G3Commands erorHandle = new G3Commands();
-                        var ret = erorHandle.GetBytesFree(g3Client, ref m_BytesFree, ref m_TotalBytes);
+                        G3Commands errHandle = new G3Commands();
+                        var ret = errHandle.GetBytesFree(g3Client, ref m_BytesFree, ref m_TotalBytes);
 
                         MainMenu.Disconnect(ref g3Client);
                         if (ret == G3Commands.ReturnCodes.CR_SUCCESS)
@@ -975,7 +975,7 @@ namespace AlveLix
         private int DeleteSite(string siteid)
         {
             G3Client g3Client;
-            G3Commands erorHandle;
+            G3Commands errHandle;
             int ret;
             bool retry;
 
@@ -997,11 +997,11 @@ namespace AlveLix
                 }
             } while (retry);
 
-            erorHandle = new G3Commands();
+            errHandle = new G3Commands();
             while (true)
             {
                 //and make the call
-                if (erorHandle.DeleteSite(g3Client, siteid, ref ret) != G3Commands.ReturnCodes.CR_SUCCESS)
+                if (errHandle.DeleteSite(g3Client, siteid, ref ret) != G3Commands.ReturnCodes.CR_SUCCESS)
                 {
                     MainMenu.Disconnect(ref g3Client);
 

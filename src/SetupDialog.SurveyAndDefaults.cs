@@ -136,17 +136,17 @@ namespace AlveLix
             // Base bytes per power snapshot. From firmware 49, a snapshotspc of 512 doubles it to
             // 92160 and 1024 quadruples it to 184320. Any other value, including the 0 stored for
             // "256/128", keeps 46080.
-            float wavelength = 46080;
+            float snapshotbytes = 46080;
 
             if (m_SysConfigNew.ver >= 49)
             {
                 if (m_SysConfigNew.snapshotspc == 512)
                 {
-                    wavelength *= 2;
+                    snapshotbytes *= 2;
                 }
                 else if (m_SysConfigNew.snapshotspc == 1024)
                 {
-                    wavelength *= 4;
+                    snapshotbytes *= 4;
                 }
             }
 
@@ -155,7 +155,7 @@ namespace AlveLix
             {
                 // Here the factor is 60 over psnapshottime, not 3600, so psnapshottime (1-60 when
                 // enabled) is scaled differently from the other rates.
-                spanSecs += (60f / m_SysConfigNew.psnapshottime) * wavelength;       // 46k bytes
+                spanSecs += (60f / m_SysConfigNew.psnapshottime) * snapshotbytes;       // 46k bytes
             }
 
             // If PA log enabled...
@@ -193,10 +193,10 @@ namespace AlveLix
             // Bytes per captured transient. For example, wcspc = 128 gives 15 × 128 = 1920 samples
             // and 7680 bytes.
             float wccycles = 15 * (float)m_SysConfigNew.wcspc;
-            float pertr = wccycles * 4;
+            float transbytes = wccycles * 4;
             // Waveform budget is count × swellmaxdur × bytes per transient. For example, 20
             // events, a duration of 10 and 7680 bytes give 1536000 bytes.
-            float bytesPerDay = count * m_SysConfigNew.swellmaxdur * pertr;
+            float bytesPerDay = count * m_SysConfigNew.swellmaxdur * transbytes;
             // Hours left once the waveform budget is taken out of the 80% share.
             float waveformHours = (m_BytesFree * 0.8f - bytesPerDay) / spanSecs;
             float waveformSpace = bytesPerDay / (m_BytesFree * 0.8f);
@@ -207,7 +207,7 @@ namespace AlveLix
             if (waveformHours < 0)
             {
                 waveformSpace = .99f;
-                waveformHours = (m_BytesFree * 0.8f) / (spanSecs + pertr * 60 * 60 * 60);
+                waveformHours = (m_BytesFree * 0.8f) / (spanSecs + transbytes * 60 * 60 * 60);
             }
 
             string text;

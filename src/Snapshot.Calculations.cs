@@ -319,10 +319,10 @@ namespace AlveLix
 
             if (numseries > 0)
             {
-                bool compMinit = false;
+                bool useauto = false;
 
                 // A manual range is used only when GetRangeValues reports success. Otherwise
-                // compMinit falls through to the auto range below.
+                // useauto falls through to the auto range below.
                 if (!m_AxisRanges[(int) AxisNumberEnum.Y].auto)
                 {
                     float min = float.MaxValue;
@@ -343,11 +343,11 @@ namespace AlveLix
                     }
                     else
                     {
-                        compMinit = true;
+                        useauto = true;
                     }
                 }
 
-                if (m_AxisRanges[(int) AxisNumberEnum.Y].auto || compMinit)
+                if (m_AxisRanges[(int) AxisNumberEnum.Y].auto || useauto)
                 {
                     if (onlydc && VChans[10])
                     {
@@ -367,7 +367,7 @@ namespace AlveLix
 
             if (numaxis > 0)
             {
-                bool compMinit = false;
+                bool useauto = false;
 
                 if (!m_AxisRanges[(int) AxisNumberEnum.Y2].auto)
                 {
@@ -396,11 +396,11 @@ namespace AlveLix
                     }
                     else
                     {
-                        compMinit = true;
+                        useauto = true;
                     }
                 }
 
-                if (m_AxisRanges[(int) AxisNumberEnum.Y2].auto || compMinit)
+                if (m_AxisRanges[(int) AxisNumberEnum.Y2].auto || useauto)
                 {
                     if (onlydcneu && CChans[(int)NeutralCurrIdxEnum.DCNEU] && dcneu)
                     {
