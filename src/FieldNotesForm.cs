@@ -1071,7 +1071,7 @@ namespace AlveLix
         /// </summary>
         public static bool FieldNotesRecordFeature()
         {
-            if (MainForm.GetConfigVer() < 50 || MainMenu.GetSysType() == 0)
+            if (MainForm.GetConfigVer() < 50 || MainMenu.GetSysType() == MainMenu.SYSTYPE_EPA1500)
                 return false;
             return true;
         }

@@ -205,7 +205,7 @@ namespace AlveLix
             m_MaxHFNoise = maxhfnoise;
             m_NormalHFOffset = 0x0800;
             // System type 3 uses the G6 normal HF offset. Any other type uses 0x0800.
-            if (MainMenu.GetSysType() == 3)
+            if (MainMenu.GetSysType() == MainMenu.SYSTYPE_G6)
                 m_NormalHFOffset = 0x1FE7;
             labInfo.Text = "Offset must be within " + m_MaxOffsetDiff.ToString() +
                 " counts of " + m_NormalOffset.ToString() + ".\nNoise must be less than than " +

@@ -192,7 +192,7 @@ namespace AlveLix
         public bool Connect()
         {
           // Returning true here means the caller cannot tell whether anything was read.
-          if ((MainMenu.GetSysConfig().ver < 49) || (MainMenu.GetSysType() != 3))
+          if ((MainMenu.GetSysConfig().ver < 49) || (MainMenu.GetSysType() != MainMenu.SYSTYPE_G6))
             return true ;
           
           float fval = 0F ;

@@ -143,13 +143,13 @@ namespace AlveLix
             {
                 normal_offset = RxSetupDialog.FLEX_NORMAL_OFFSET;
                 max_offset_diff = RxSetupDialog.FLEX_MAX_OFFSET_DIFF;
-                max_offset_range = 30;
+                max_offset_range = RxSetupDialog.FLEX_MAX_OFFSET_RANGE;
             }
             else
             {
-                normal_offset = 2048;
-                max_offset_diff = 40;
-                max_offset_range = 10;
+                normal_offset = RxSetupDialog.NORMAL_OFFSET;
+                max_offset_diff = RxSetupDialog.MAX_OFFSET_DIFF;
+                max_offset_range = RxSetupDialog.MAX_OFFSET_RANGE;
             }
 
             // Set when the HF offset test fails. In that case the hfoffsets shown in the dialog
@@ -166,7 +166,7 @@ namespace AlveLix
 
             OffsetTestDialog od = new OffsetTestDialog();
             od.m_G61Sys = MainForm.m_G61_SYS;
-            od.SetTestLimits(normal_offset, max_offset_diff, max_offset_range, 40, 20);
+            od.SetTestLimits(normal_offset, max_offset_diff, max_offset_range, HF_OFFSET_LIMIT, HF_NOISE_LIMIT);
             od.SetTestResults(lfoffsets, curloffsets, lfoffsetnoises, hfoffsets, hfoffsetnoises);
             od.ShowDialog();
 
@@ -709,12 +709,12 @@ namespace AlveLix
             float limitpercent = 0.0f;
             // The first run writes the default limit of 4 percent, so later runs read a value that
             // can be edited in the registry.
-            if (Registry.GetValue(MainForm.ProgKey, RxSetupDialog.KEY_GAINTESTLIMIT_V, 4.0f) == null)
-                Registry.SetValue(MainForm.ProgKey, RxSetupDialog.KEY_GAINTESTLIMIT_V, 4.0f);
+            if (Registry.GetValue(MainForm.ProgKey, RxSetupDialog.KEY_GAINTESTLIMIT_V, DEFAULT_GAINTESTLIMITV) == null)
+                Registry.SetValue(MainForm.ProgKey, RxSetupDialog.KEY_GAINTESTLIMIT_V, DEFAULT_GAINTESTLIMITV);
 
             try { limitpercent = Convert.ToSingle(Registry.GetValue(MainForm.ProgKey,
-                    RxSetupDialog.KEY_GAINTESTLIMIT_V, 4.0f)); }
-            catch { limitpercent = 4.0f; }
+                    RxSetupDialog.KEY_GAINTESTLIMIT_V, DEFAULT_GAINTESTLIMITV)); }
+            catch { limitpercent = DEFAULT_GAINTESTLIMITV; }
 
             SetupFixture sf = new SetupFixture();
             

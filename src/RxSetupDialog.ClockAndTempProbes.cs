@@ -43,7 +43,7 @@ namespace AlveLix
 
             string filePath;
 
-            if ((MainMenu.GetSysType() == 1) || (MainMenu.GetSysType() == 3))
+            if ((MainMenu.GetSysType() == MainMenu.SYSTYPE_FLEX) || (MainMenu.GetSysType() == MainMenu.SYSTYPE_G6))
             {
                 filePath = "/mnt/NAND/NorvoRo/RxCalCert.pdf";
             }
@@ -391,7 +391,7 @@ namespace AlveLix
             }
             else
             {
-                if ((MainMenu.GetSysType() != 3) || (m_SysConfig.ver < 52))
+                if ((MainMenu.GetSysType() != MainMenu.SYSTYPE_G6) || (m_SysConfig.ver < 52))
                 {
                     labG6RaidStateVal.Text = "No Raid";
                     labG6RaidProgressVal.Text = "";
@@ -444,7 +444,7 @@ namespace AlveLix
         {
             UpdateG6RaidDisplay();
 
-            if ((MainMenu.GetSysType() != 3) || (m_SysConfig.ver < 52))
+            if ((MainMenu.GetSysType() != MainMenu.SYSTYPE_G6) || (m_SysConfig.ver < 52))
             {
                 m_G6RaidStatusThread = null;
                 return;

@@ -363,13 +363,13 @@ namespace AlveLix
         private int ValidateLFGain(int chan)
         {
             float cgain = VOLTS_GAIN_DEFAULT;
-            float clim = 0.02F;
+            float clim = VOLTS_GAIN_LIMIT;
             float coff = OFFSET_DEFAULT;
             float cofflim = OFFSET_LIMIT;
             float ngain = NG_VOLTS_GAIN_DEFAULT;
             float nglim = NG_VOLTS_GAIN_LIMIT;
             float curr_gain = CURR_GAIN_DEFAULT;
-            float curr_lim = 0.02F;
+            float curr_lim = CURR_GAIN_LIMIT;
             float gcurr_gain = G_CURR_GAIN_DEFAULT;
             float gcurr_lim = G_CURR_GAIN_LIMIT;
             // On G30_FLEX systems every reference value and limit is replaced, and the limits for
@@ -377,13 +377,13 @@ namespace AlveLix
             if (MainMenu.GetSysType() == (int)MainForm.SystemTypes.G30_FLEX)
             {
                 cgain = VOLTS_GAIN_DEFAULT_FLEX;
-                clim = 0.02F;
+                clim = VOLTS_GAIN_LIMIT_FLEX;
                 coff = OFFSET_DEFAULT_FLEX;
                 cofflim = OFFSET_LIMIT_FLEX;
                 ngain = NG_VOLTS_GAIN_DEFAULT_FLEX;
-                nglim = 0.002F;
+                nglim = NG_VOLTS_GAIN_LIMIT_FLEX;
                 curr_gain = CURR_GAIN_DEFAULT_FLEX;
-                curr_lim = 0.002F;
+                curr_lim = CURR_GAIN_LIMIT_FLEX;
                 gcurr_gain = G_CURR_GAIN_DEFAULT_FLEX;
                 gcurr_lim = G_CURR_GAIN_LIMIT_FLEX;
             }
@@ -501,18 +501,18 @@ namespace AlveLix
                 if (MainForm.m_G61_SYS == false)
                 {
                     // The offset must be within 40 counts of G6_HF_DEFAULT_OFFSET.
-                    if (Math.Abs(offset - G6_HF_DEFAULT_OFFSET) > 40)
+                    if (Math.Abs(offset - G6_HF_DEFAULT_OFFSET) > G6_HF_OFFSET_LIMIT)
                     {
                         System.Windows.Forms.MessageBox.Show("HF Channel " + ((int)(chan + 1)).ToString() + " - " + VChanLabels[chan] + ".\n" +
-                           "Offset value is out of specification.\n" + "Must be within " + 40.ToString() +
+                           "Offset value is out of specification.\n" + "Must be within " + G6_HF_OFFSET_LIMIT.ToString() +
                            " counts of " + G6_HF_DEFAULT_OFFSET.ToString() + ".", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         iReturn = -1;
                     }
-                    if (noise > 20)
+                    if (noise > G6_HF_NOISE_LIMIT)
                     {
                         System.Windows.Forms.MessageBox.Show("HF Channel " + ((int)(chan + 1)).ToString() + " - " + VChanLabels[chan] + ".\n" +
                             "Offset noise of " + noise.ToString() + " out of specification.\n" + "Must be less than " +
-                            20.ToString() + ".", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            G6_HF_NOISE_LIMIT.ToString() + ".", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         iReturn = -2;
                     }
                 }
@@ -521,18 +521,18 @@ namespace AlveLix
             {
                 // Other systems center the offset at 2048, with the same 40-count window and noise
                 // limit of 20.
-                if (Math.Abs(offset - 2048) > 40)
+                if (Math.Abs(offset - HF_DEFAULT_OFFSET) > HF_OFFSET_LIMIT)
                 {
                     System.Windows.Forms.MessageBox.Show("HF Channel " + ((int)(chan + 1)).ToString() + " - " + VChanLabels[chan] + ".\n" +
-                       "Offset value is out of specification.\n" + "Must be within " + 40.ToString() +
-                       " counts of " + 2048.ToString() + ".", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                       "Offset value is out of specification.\n" + "Must be within " + HF_OFFSET_LIMIT.ToString() +
+                       " counts of " + HF_DEFAULT_OFFSET.ToString() + ".", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     iReturn = -1;
                 }
-                if (noise > 20)
+                if (noise > HF_NOISE_LIMIT)
                 {
                     System.Windows.Forms.MessageBox.Show("HF Channel " + ((int)(chan + 1)).ToString() + " - " + VChanLabels[chan] + ".\n" +
                         "Offset noise of " + noise.ToString() + " out of specification.\n" + "Must be less than " +
-                        20.ToString() + ".", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        HF_NOISE_LIMIT.ToString() + ".", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     iReturn = -2;
                 }
             }

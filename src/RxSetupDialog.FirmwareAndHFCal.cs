@@ -54,33 +54,33 @@ namespace AlveLix
 
 
          // Get AC Test Settings
-         if (Registry.GetValue(MainForm.ProgKey, KEY_AC_RANGE_VOLTS, 700f) == null)
+         if (Registry.GetValue(MainForm.ProgKey, KEY_AC_RANGE_VOLTS, AC_DEFRANGE_VOLTS) == null)
          {
             // SaveRegistryVals stores floats as six-decimal strings, so the default is seeded in
             // the same string form. For example, 700 is stored as "700.000000".
-            Registry.SetValue(MainForm.ProgKey, KEY_AC_RANGE_VOLTS, 700f.ToString("0.000000"));
+            Registry.SetValue(MainForm.ProgKey, KEY_AC_RANGE_VOLTS, AC_DEFRANGE_VOLTS.ToString("0.000000"));
          }
          try
          {
             // Convert.ToSingle parses a stored string using the current culture. A string that
             // fails to parse lands in the catch and falls back to the default.
-            m_LFRangeVolts = Convert.ToSingle(Registry.GetValue(MainForm.ProgKey, KEY_AC_RANGE_VOLTS, 700f));
+            m_LFRangeVolts = Convert.ToSingle(Registry.GetValue(MainForm.ProgKey, KEY_AC_RANGE_VOLTS, AC_DEFRANGE_VOLTS));
          }
          catch
          {
-            m_LFRangeVolts = 700f;
+            m_LFRangeVolts = AC_DEFRANGE_VOLTS;
          }
-         if (Registry.GetValue(MainForm.ProgKey, KEY_AC_RANGE_NGVOLTS, 78.8f) == null)
+         if (Registry.GetValue(MainForm.ProgKey, KEY_AC_RANGE_NGVOLTS, AC_DEFRANGE_NGVOLTS) == null)
          {
-            Registry.SetValue(MainForm.ProgKey, KEY_AC_RANGE_NGVOLTS, 78.8f.ToString("0.000000"));
+            Registry.SetValue(MainForm.ProgKey, KEY_AC_RANGE_NGVOLTS, AC_DEFRANGE_NGVOLTS.ToString("0.000000"));
          }
          try
          {
-            m_LFRangeNGVolts = Convert.ToSingle(Registry.GetValue(MainForm.ProgKey, KEY_AC_RANGE_NGVOLTS, 78.8f));
+            m_LFRangeNGVolts = Convert.ToSingle(Registry.GetValue(MainForm.ProgKey, KEY_AC_RANGE_NGVOLTS, AC_DEFRANGE_NGVOLTS));
          }
          catch
          {
-            m_LFRangeNGVolts = 78.8f;
+            m_LFRangeNGVolts = AC_DEFRANGE_NGVOLTS;
          }
 
          if (Registry.GetValue(MainForm.ProgKey, KEY_AC_RANGE_CURR, AC_DEFRANGE_CURR) == null)
@@ -95,45 +95,45 @@ namespace AlveLix
          {
             m_LFRangeCurr = AC_DEFRANGE_CURR;
          }
-         if (Registry.GetValue(MainForm.ProgKey, KEY_AC_RANGE_GCURR, 38.8f) == null)
+         if (Registry.GetValue(MainForm.ProgKey, KEY_AC_RANGE_GCURR, AC_DEFRANGE_GCURR) == null)
          {
             // This value is seeded as a number rather than a string. SaveRegistryVals later
             // rewrites it as a string, and both forms convert back to a float.
-            Registry.SetValue(MainForm.ProgKey, KEY_AC_RANGE_GCURR, 38.8f);
+            Registry.SetValue(MainForm.ProgKey, KEY_AC_RANGE_GCURR, AC_DEFRANGE_GCURR);
          }
          try
          {
-            m_LFRangeGCurr = Convert.ToSingle(Registry.GetValue(MainForm.ProgKey, KEY_AC_RANGE_GCURR, 38.8f));
+            m_LFRangeGCurr = Convert.ToSingle(Registry.GetValue(MainForm.ProgKey, KEY_AC_RANGE_GCURR, AC_DEFRANGE_GCURR));
          }
          catch
          {
-            m_LFRangeGCurr = 38.8f;
+            m_LFRangeGCurr = AC_DEFRANGE_GCURR;
          }
 
          // Get HF AC Test Settings
-         if (Registry.GetValue(MainForm.ProgKey, KEY_AC_HFRANGE_VOLTS, 150f) == null)
+         if (Registry.GetValue(MainForm.ProgKey, KEY_AC_HFRANGE_VOLTS, AC_DEFRANGE_HFVOLTS) == null)
          {
-            Registry.SetValue(MainForm.ProgKey, KEY_AC_HFRANGE_VOLTS, 150f);
+            Registry.SetValue(MainForm.ProgKey, KEY_AC_HFRANGE_VOLTS, AC_DEFRANGE_HFVOLTS);
          }
          try
          {
-            m_HFRangeVolts = Convert.ToSingle(Registry.GetValue(MainForm.ProgKey, KEY_AC_HFRANGE_VOLTS, 150f));
+            m_HFRangeVolts = Convert.ToSingle(Registry.GetValue(MainForm.ProgKey, KEY_AC_HFRANGE_VOLTS, AC_DEFRANGE_HFVOLTS));
          }
          catch
          {
-            m_HFRangeVolts = 150f;
+            m_HFRangeVolts = AC_DEFRANGE_HFVOLTS;
          }
-         if (Registry.GetValue(MainForm.ProgKey, KEY_AC_HFRANGE_NGVOLTS, 50f) == null)
+         if (Registry.GetValue(MainForm.ProgKey, KEY_AC_HFRANGE_NGVOLTS, AC_DEFRANGE_HFNGVOLTS) == null)
          {
-            Registry.SetValue(MainForm.ProgKey, KEY_AC_HFRANGE_NGVOLTS, 50f);
+            Registry.SetValue(MainForm.ProgKey, KEY_AC_HFRANGE_NGVOLTS, AC_DEFRANGE_HFNGVOLTS);
          }
          try
          {
-            m_HFRangeNGVolts = Convert.ToSingle(Registry.GetValue(MainForm.ProgKey, KEY_AC_HFRANGE_NGVOLTS, 50f));
+            m_HFRangeNGVolts = Convert.ToSingle(Registry.GetValue(MainForm.ProgKey, KEY_AC_HFRANGE_NGVOLTS, AC_DEFRANGE_HFNGVOLTS));
          }
          catch
          {
-            m_HFRangeNGVolts = 50f;
+            m_HFRangeNGVolts = AC_DEFRANGE_HFNGVOLTS;
          }
 
 
@@ -787,7 +787,7 @@ namespace AlveLix
          }
 
          string advals = "";
-         if (MainMenu.GetSysType() != 3)
+         if (MainMenu.GetSysType() != MainMenu.SYSTYPE_G6)
          {
             // The one-element array is only a placeholder. ReadADs replaces it through ref, and
             // the loop indexes 32 entries of the returned array.
@@ -867,7 +867,7 @@ namespace AlveLix
          for (int j = 0; j < NUM_HF_SAMPLES; j++)
          {
             // The sample bits are kept as in HFCalGetOffset: 14 on type 3, 13 on other types.
-            val = (ushort)(hfd.hfvals[j] & (MainMenu.GetSysType() == 3 ? 0x3FFF : 0x1FFF));
+            val = (ushort)(hfd.hfvals[j] & (MainMenu.GetSysType() == MainMenu.SYSTYPE_G6 ? 0x3FFF : 0x1FFF));
             sw.WriteLine(val.ToString());
          }
 
@@ -889,7 +889,7 @@ namespace AlveLix
             return -1;
          }
 
-         if (MainMenu.GetSysType() == 3)
+         if (MainMenu.GetSysType() == MainMenu.SYSTYPE_G6)
          {
             if (SetHFTrigVals(g3c, (ushort)chan, G6_HF_DEFAULT_OFFSET, G6_HF_DEFAULT_OFFSET) < 0)
             {
@@ -953,7 +953,7 @@ namespace AlveLix
          ushort val = 0;
          for (int j = 0; j < NUM_HF_SAMPLES; j++)
          {
-            if (MainMenu.GetSysType() == 3)
+            if (MainMenu.GetSysType() == MainMenu.SYSTYPE_G6)
             {
                // Type 3 keeps 14 bits, giving a range of 0 to 16383. Other types keep 13 bits,
                // giving a range of 0 to 8191.
@@ -1039,7 +1039,7 @@ namespace AlveLix
          {
             // The same bit mask as the offset path keeps the flag bits above the sample bits out
             // of the min and max.
-            if (MainMenu.GetSysType() == 3)
+            if (MainMenu.GetSysType() == MainMenu.SYSTYPE_G6)
             {
                val = (ushort)(hfd.hfvals[j] & 0x3FFF);
             }

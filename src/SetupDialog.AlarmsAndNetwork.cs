@@ -744,7 +744,7 @@ namespace AlveLix
 			if(chkTemp.Checked)
 				m_AlarmConfigNew.enableflags |= ALARMS_TEMP;
 			else
-				m_AlarmConfigNew.enableflags &= ~16u;
+				m_AlarmConfigNew.enableflags &= ~ALARMS_TEMP;
 		}
 
 		private void chkHumidity_CheckedChanged(object sender, System.EventArgs e)
@@ -753,7 +753,7 @@ namespace AlveLix
 			if(chkHumidity.Checked)
 				m_AlarmConfigNew.enableflags |= ALARMS_HUM;
 			else
-				m_AlarmConfigNew.enableflags &= ~32u;
+				m_AlarmConfigNew.enableflags &= ~ALARMS_HUM;
 		}
 
 		private void chkAirP_CheckedChanged(object sender, System.EventArgs e)
@@ -762,7 +762,7 @@ namespace AlveLix
 			if(chkAirP.Checked)
 				m_AlarmConfigNew.enableflags |= ALARMS_AIRP;
 			else
-				m_AlarmConfigNew.enableflags &= ~64u;
+				m_AlarmConfigNew.enableflags &= ~ALARMS_AIRP;
 		}
 
 		private void chkLogsFull_CheckedChanged(object sender, System.EventArgs e)
@@ -771,7 +771,7 @@ namespace AlveLix
 			if(chkLogsFull.Checked)
 				m_AlarmConfigNew.enableflags |= ALARMS_LOGSFULL;
 			else
-				m_AlarmConfigNew.enableflags &= ~128u;
+				m_AlarmConfigNew.enableflags &= ~ALARMS_LOGSFULL;
 		}
 
 		private void radEthAuto_Click(object sender, System.EventArgs e)

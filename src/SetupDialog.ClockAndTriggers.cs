@@ -21,7 +21,7 @@ namespace AlveLix
         /// </summary>
         private int ValidateWriteWiFiConfig()
         {
-            if (MainMenu.GetSysType() != 0)
+            if (MainMenu.GetSysType() != MainMenu.SYSTYPE_EPA1500)
             {
                 bool retry;
                 G3Client client;
@@ -268,7 +268,7 @@ namespace AlveLix
         {
             // When network time is enabled on a networked system at version 45 or later, the
             // device keeps its own clock, so a manual set is ignored.
-            if ((m_SysConfigNew.ntpenable == 1) && (m_SysConfigNew.ver >= 45) && (MainMenu.GetSysType() != 0))
+            if ((m_SysConfigNew.ntpenable == 1) && (m_SysConfigNew.ver >= 45) && (MainMenu.GetSysType() != MainMenu.SYSTYPE_EPA1500))
                 return;
 
             if (m_TimeZoneIdx < 0)
@@ -306,7 +306,7 @@ namespace AlveLix
 
             // On a networked system at version 45 or later, network time is switched off first so
             // it cannot overwrite the clock set below.
-            if ((m_SysConfigNew.ver >= 45) && (MainMenu.GetSysType() != 0))
+            if ((m_SysConfigNew.ver >= 45) && (MainMenu.GetSysType() != MainMenu.SYSTYPE_EPA1500))
             {
                 int response = 0;
                 errcode = commands.NTPStart(client, 0, m_SysConfigNew.ntpserver, ref response);
@@ -342,7 +342,7 @@ namespace AlveLix
                 return;
             }
 
-            if ((m_SysConfigNew.ver >= 45) && (MainMenu.GetSysType() != 0))
+            if ((m_SysConfigNew.ver >= 45) && (MainMenu.GetSysType() != MainMenu.SYSTYPE_EPA1500))
             {
                 int response = 0;
                 // Restores the user's chosen network-time setting, which was suspended above so
@@ -396,7 +396,7 @@ namespace AlveLix
             m_TimeZoneIdx = cmbTimeZone.SelectedIndex;
             // Changing the zone rewrites the device clock at once, but only when the device keeps
             // its own time. With network time on, the zone is only stored.
-            if ((m_SysConfigNew.ver >= 45) && (MainMenu.GetSysType() != 0) && (m_SysConfigNew.ntpenable == 0))
+            if ((m_SysConfigNew.ver >= 45) && (MainMenu.GetSysType() != MainMenu.SYSTYPE_EPA1500) && (m_SysConfigNew.ntpenable == 0))
             {
                 TimeZoneInfo tzi = m_TimeZones[cmbTimeZone.SelectedIndex];
                 DateTime currDT = DateTime.Now.ToUniversalTime();
@@ -495,7 +495,7 @@ namespace AlveLix
 
             // Network time is restarted here with the user's ntpenable setting. This re-arms
             // network time that butSetTime_Click may have paused.
-            if ((m_SysConfig.ver >= 45) && (MainMenu.GetSysType() != 0))
+            if ((m_SysConfig.ver >= 45) && (MainMenu.GetSysType() != MainMenu.SYSTYPE_EPA1500))
             {
                 G3Client client = new G3Client();
                 bool cancelled = false;

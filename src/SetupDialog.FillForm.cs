@@ -49,7 +49,7 @@ namespace AlveLix
             // Firmware before 42, or system type 0, keeps the peripheral rate only in minutes in
             // temphumlograte. The unit button is locked to Mins there. Newer devices store seconds
             // in temphumlogratesecs instead.
-            if ((sysconfig.ver < 42) || (MainMenu.GetSysType() == 0))
+            if ((sysconfig.ver < 42) || (MainMenu.GetSysType() == MainMenu.SYSTYPE_EPA1500))
             {
                 // PeriphLogRate is in Mins
                 edPeriphLogRate.Text = sysconfig.temphumlograte.ToString();
@@ -188,7 +188,7 @@ namespace AlveLix
             // Separate neutral and ground probe selection needs firmware 40 or later and a nonzero
             // system type. Neutral alone also gets the DCA probes, added last after the
             // version-dependent entries.
-            if (MainMenu.GetSysType() != 0 && (sysconfig.ver >= 40))
+            if (MainMenu.GetSysType() != MainMenu.SYSTYPE_EPA1500 && (sysconfig.ver >= 40))
             {
                 sNeuToolTip += ttCurrOptions;
                 sGndToolTip += ttCurrOptions;
@@ -246,7 +246,7 @@ namespace AlveLix
             // digint and currmult instead, and the neutral trigger is disabled.
             if (sysconfig.ver < 40)
             {
-                if (MainMenu.GetSysType() != 0)
+                if (MainMenu.GetSysType() != MainMenu.SYSTYPE_EPA1500)
                 {
                     cmbCurrMult.Enabled = true;
                 }
@@ -301,7 +301,7 @@ namespace AlveLix
             }
             else
             {
-                if (MainMenu.GetSysType() != 0)
+                if (MainMenu.GetSysType() != MainMenu.SYSTYPE_EPA1500)
                 {
                     cmbCurrMult.Enabled = true;
                     cmbNeuMult.Enabled = true;
@@ -335,9 +335,9 @@ namespace AlveLix
             if (sysconfig.ver >= 27)
             {
                 edSwellPreBuff.Text = sysconfig.swellprebuff.ToString();
-                edSwellPreBuff.Enabled = (MainMenu.GetSysType() != 0);
+                edSwellPreBuff.Enabled = (MainMenu.GetSysType() != MainMenu.SYSTYPE_EPA1500);
                 edSwellMax.Text = sysconfig.swellmaxdur.ToString();
-                edSwellMax.Enabled = (MainMenu.GetSysType() != 0);
+                edSwellMax.Enabled = (MainMenu.GetSysType() != MainMenu.SYSTYPE_EPA1500);
 
                 // An acfreqmode outside 0 to 2 leaves the combo text unchanged.
                 if (sysconfig.acfreqmode == 0)
@@ -408,7 +408,7 @@ namespace AlveLix
                 edTHDLogRate.Enabled = (sysconfig.enablethd != 0);
                 butTHD_MS.Enabled = (sysconfig.enablethd != 0);
 
-                grpMediumVoltage.Enabled = (MainMenu.GetSysType() != 0);
+                grpMediumVoltage.Enabled = (MainMenu.GetSysType() != MainMenu.SYSTYPE_EPA1500);
                 chkMedVolt.Checked = (sysconfig.enablemv != 0);
                 txtVoltMult.Text = sysconfig.mvvmult.ToString("0.00");
                 txtVoltMult.Enabled = chkMedVolt.Checked;
@@ -618,7 +618,7 @@ namespace AlveLix
                 cmbFPInfo.Items.Add(FPINFO_PA);
                 // The DC VA and kVA/kW front-panel options are offered only for nonzero system
                 // types. kVA/kW also needs firmware 44.
-                if (MainMenu.GetSysType() != 0)
+                if (MainMenu.GetSysType() != MainMenu.SYSTYPE_EPA1500)
                 {
                     cmbFPInfo.Items.Add(FPINFO_DCVA);
                     if (sysconfig.ver >= 44)
@@ -671,10 +671,10 @@ namespace AlveLix
             else
             {
                 edSwellPostBuff.Text = sysconfig.swellpostbuff.ToString();
-                edSwellPostBuff.Enabled = (MainMenu.GetSysType() != 0);
+                edSwellPostBuff.Enabled = (MainMenu.GetSysType() != MainMenu.SYSTYPE_EPA1500);
             }
 
-            if (sysconfig.ver < 45 || (MainMenu.GetSysType() == 0))
+            if (sysconfig.ver < 45 || (MainMenu.GetSysType() == MainMenu.SYSTYPE_EPA1500))
             {
                 butSetTime.Enabled = true;
                 grpNTP.Enabled = false;
@@ -697,7 +697,7 @@ namespace AlveLix
 
             // Snapshot samples per cycle need firmware 49 and system type 3. The stored values
             // 256, 512 and 1024 map to indices 1 to 3, and anything else maps to index 0.
-            if (sysconfig.ver < 49 || MainMenu.GetSysType() != 3)
+            if (sysconfig.ver < 49 || MainMenu.GetSysType() != MainMenu.SYSTYPE_G6)
             {
                 cmbSnapSPC.Enabled = false;
                 cmbSnapSPC.Text = "";
@@ -729,7 +729,7 @@ namespace AlveLix
 
             // Remote access is hidden entirely, not just disabled, unless firmware is 53 or later
             // on system type 3.
-            if (sysconfig.ver < 53 || MainMenu.GetSysType() != 3)
+            if (sysconfig.ver < 53 || MainMenu.GetSysType() != MainMenu.SYSTYPE_G6)
             {
                 grpRemoteAccess.Visible = false;
             }
@@ -739,7 +739,7 @@ namespace AlveLix
                 txtRAUser.Text = sysconfig.rauser;
             }
 
-            if ((sysconfig.ver < 57) || (MainMenu.GetSysType() != 3))
+            if ((sysconfig.ver < 57) || (MainMenu.GetSysType() != MainMenu.SYSTYPE_G6))
             {
                 chkPPVoltsOnly.Enabled = false;
                 chkPPVoltsOnly.Checked = false;
@@ -759,7 +759,7 @@ namespace AlveLix
             // Alarms exist only on system type 3. Otherwise an enabled alarm setting is cleared in
             // m_SysConfigNew, not in sysconfig, and marked for saving. This runs before
             // FillAlarmConfig so that call sees alarms off.
-            if (MainMenu.GetSysType() != 3)
+            if (MainMenu.GetSysType() != MainMenu.SYSTYPE_G6)
             {
                 butEnableAlarms.Enabled = false;
                 if (m_SysConfigNew.enablealarms > 0)

@@ -330,7 +330,7 @@ namespace AlveLix
                     return false;
                 }
 
-                if (MainMenu.GetSysType() == 0)
+                if (MainMenu.GetSysType() == MainMenu.SYSTYPE_EPA1500)
                 {
                     // Rows.Count includes the header row, so more than 10 means more than 10 probe
                     // rows are already present before this one is added.
@@ -378,7 +378,7 @@ namespace AlveLix
             if (chkEnableWireless.Checked)
             {
                 int enableWireless = 0;
-                if (MainMenu.GetSysType() == 0)
+                if (MainMenu.GetSysType() == MainMenu.SYSTYPE_EPA1500)
                     enableWireless = 1;
                 else
                     enableWireless = 2;

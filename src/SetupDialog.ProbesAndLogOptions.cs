@@ -457,7 +457,7 @@ namespace AlveLix
         /// </summary>
         int GetMaxSats()
         {
-            if (MainMenu.GetSysType() == 0 || m_SysConfig.ver < 28)
+            if (MainMenu.GetSysType() == MainMenu.SYSTYPE_EPA1500 || m_SysConfig.ver < 28)
                 return (10);        // Gen-2
             else
                 return (100);       // Gen-3
@@ -644,7 +644,7 @@ namespace AlveLix
                     {
                         // On system type 0 a zero retstat is not enough. The reply text must also
                         // carry a STATUS= field containing SUCCESS.
-                        if (MainMenu.GetSysType() == 0)
+                        if (MainMenu.GetSysType() == MainMenu.SYSTYPE_EPA1500)
                         {
                             if (statMsg.retstat == 0)
                             {

@@ -74,7 +74,7 @@ namespace AlveLix
 			listAlarmEmail.Enabled = ((alarms_enabled) && (m_AlarmConfigNew.ver >= 3));
 			txtEmailSubject.Enabled = ((alarms_enabled) && (m_AlarmConfigNew.ver >= 3));
 			string str = "Please note, Alarm emails will only be sent if Remote Access is enabled and connected to the Remote Access server.";
-			if ( MainMenu.GetSysType() != 3 ){
+			if ( MainMenu.GetSysType() != MainMenu.SYSTYPE_G6 ){
 				str = "This generation of monitor no longer supports Alarm Emails";
 			}
 			labAlarmEmailNotes.Text = str;
@@ -176,7 +176,7 @@ namespace AlveLix
 			else
             {
                 // The alarm tabs are only kept for system type 3.
-                if (MainMenu.GetSysType() != 3)
+                if (MainMenu.GetSysType() != MainMenu.SYSTYPE_G6)
                 {
                     tabControl1.TabPages.Remove(tabAlarms1);
                     tabControl1.TabPages.Remove(tabAlarms2);
@@ -511,7 +511,7 @@ namespace AlveLix
 					success = false;
 			}
 			// The remote-access user is only checked on system type 3 with firmware 53 or later.
-			if(m_SysConfig.ver >= 53 && MainMenu.GetSysType() == 3 )
+			if(m_SysConfig.ver >= 53 && MainMenu.GetSysType() == MainMenu.SYSTYPE_G6 )
 			{
 				if(!ValidateRAUser(m_SysConfigNew.rauser))
 					success = false;
@@ -559,7 +559,7 @@ namespace AlveLix
 			}
 
 			//	If this is G3 Monitor, fill id's and types from the peripheral table
-			if(MainMenu.GetSysType() == 0)
+			if(MainMenu.GetSysType() == MainMenu.SYSTYPE_EPA1500)
 			{
 				for (int n = 0; n < m_SysConfigNew.pconfig.Length; n++)
 				{

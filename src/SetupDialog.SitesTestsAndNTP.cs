@@ -477,8 +477,8 @@ namespace AlveLix
 			// Show the results/limits dialog
 			OffsetTestDialog d = new OffsetTestDialog();
 			d.m_G61Sys = MainForm.m_G61_SYS;
-			// The last two limits are the temperature bounds, 40 for 0°C and 20 for 50°C.
-			d.SetTestLimits(normalOffset, maxOffsetDiff, m2Limit, 40, 20);	// 0°C/32°F and 50°C/122°F
+			// The last two limits are the HF offset and noise limits.
+			d.SetTestLimits(normalOffset, maxOffsetDiff, m2Limit, RxSetupDialog.HF_OFFSET_LIMIT, RxSetupDialog.HF_NOISE_LIMIT);
 			d.SetTestResults(offsets, lfcal, morms, hfOffsets, hfmorms);
 			d.ShowDialog();
 

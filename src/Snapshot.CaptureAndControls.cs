@@ -75,7 +75,7 @@ namespace AlveLix
                 // generic site-directory upload; later ones have a dedicated snapshot upload
                 // command.
                 if (MainMenu.GetSysConfig().ver < 50 ||
-                    MainMenu.GetSysType() == 0)
+                    MainMenu.GetSysType() == MainMenu.SYSTYPE_EPA1500)
                 {
                     ret = cmds.UploadFile(client, siteid, localpath, basename, false);
                 }
@@ -292,7 +292,7 @@ namespace AlveLix
                 }
                 // Waveform-capture state exists only on monitors of version 43 or later with a
                 // nonzero system type.
-                if (MainMenu.GetSysConfig().ver >= 43 && MainMenu.GetSysType() != 0 &&
+                if (MainMenu.GetSysConfig().ver >= 43 && MainMenu.GetSysType() != MainMenu.SYSTYPE_EPA1500 &&
                     MainMenu.Connected())
                 {
                     ProcWaveformCapture();

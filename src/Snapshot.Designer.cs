@@ -1698,7 +1698,7 @@ namespace AlveLix
             // txtICMag
             // 
             txtICMag.AutoSize = true;
-            txtICMag.Location = new Point(DEFAULT_CSPC, 62);
+            txtICMag.Location = new Point(128, 62);
             txtICMag.Name = "txtICMag";
             txtICMag.Size = new Size(16, 13);
             txtICMag.TabIndex = 72;
@@ -1729,7 +1729,7 @@ namespace AlveLix
             // 
             label13.AutoSize = true;
             label13.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, (byte)0);
-            label13.Location = new Point(DEFAULT_CSPC, 14);
+            label13.Location = new Point(128, 14);
             label13.Name = "label13";
             label13.Size = new Size(30, 13);
             label13.TabIndex = 69;
@@ -1757,7 +1757,7 @@ namespace AlveLix
             // txtIBMag
             // 
             txtIBMag.AutoSize = true;
-            txtIBMag.Location = new Point(DEFAULT_CSPC, 46);
+            txtIBMag.Location = new Point(128, 46);
             txtIBMag.Name = "txtIBMag";
             txtIBMag.Size = new Size(16, 13);
             txtIBMag.TabIndex = 66;
@@ -1777,7 +1777,7 @@ namespace AlveLix
             // txtIAMag
             // 
             txtIAMag.AutoSize = true;
-            txtIAMag.Location = new Point(DEFAULT_CSPC, 30);
+            txtIAMag.Location = new Point(128, 30);
             txtIAMag.Name = "txtIAMag";
             txtIAMag.Size = new Size(16, 13);
             txtIAMag.TabIndex = 64;
