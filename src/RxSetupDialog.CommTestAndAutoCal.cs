@@ -61,21 +61,21 @@ namespace AlveLix
         {
 
 
-            if (e.TabPageIndex == (int)0)
+            if (e.TabPageIndex == 0)
             {
                 UpdateVers();
             }
-            if (e.TabPageIndex == (int)1)
+            if (e.TabPageIndex == 1)
             {
                 UpdatePLogsFull();
             }
-            if (e.TabPageIndex == (int)2)
+            if (e.TabPageIndex == 2)
             {
                 UpdateLFCalValues();
                 UpdateHFCalValues();
 
             }
-            if (e.TabPageIndex == (int)3)
+            if (e.TabPageIndex == 3)
             {
                 UpdateACLFCalValues();
                 UpdateACHFCalValues();
@@ -403,25 +403,25 @@ namespace AlveLix
                 case 8:
                     if (Math.Abs(m_HFLFCal.lfcal[chan].gain - cgain) > clim)
                     {
-                        MessageBox.Show("Voltage Channel " + ((int)(chan + 1)).ToString() + " Gain out of Spec.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        MessageBox.Show("Voltage Channel " + (chan + 1).ToString() + " Gain out of Spec.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return -1;
                     }
                     // Every channel type checks its offset against the same coff ± cofflim window.
                     if (Math.Abs(m_HFLFCal.lfcal[chan].offset - coff) > cofflim)
                     {
-                        MessageBox.Show("Voltage Channel " + ((int)(chan + 1)).ToString() + " Offset out of Spec.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        MessageBox.Show("Voltage Channel " + (chan + 1).ToString() + " Offset out of Spec.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return -1;
                     }
                     break;
                 case 9:
                     if (Math.Abs(m_HFLFCal.lfcal[chan].gain - ngain) > nglim)
                     {
-                        MessageBox.Show("Voltage Channel " + ((int)(chan + 1)).ToString() + " Gain out of Spec.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        MessageBox.Show("Voltage Channel " + (chan + 1).ToString() + " Gain out of Spec.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return -1;
                     }
                     if (Math.Abs(m_HFLFCal.lfcal[chan].offset - coff) > cofflim)
                     {
-                        MessageBox.Show("Voltage Channel " + ((int)(chan + 1)).ToString() + " Offset out of Spec.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        MessageBox.Show("Voltage Channel " + (chan + 1).ToString() + " Offset out of Spec.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return -1;
                     }
                     break;
@@ -466,7 +466,7 @@ namespace AlveLix
             {
                 if (Math.Abs(m_HFLFCal.hfcal[chan].gain - HFVOLTS_GAIN_DEFAULT) > HFVOLTS_GAIN_LIMIT)
                 {
-                    System.Windows.Forms.MessageBox.Show("HF Voltage Channel " + ((int)(chan + 1)).ToString() + " Gain out of Spec.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    System.Windows.Forms.MessageBox.Show("HF Voltage Channel " + (chan + 1).ToString() + " Gain out of Spec.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     iReturn = -1;
                 }
             }
@@ -481,7 +481,7 @@ namespace AlveLix
                 }
                 if (Math.Abs(m_HFLFCal.hfcal[chan].gain - ng_gain) > ng_lim)
                 {
-                    System.Windows.Forms.MessageBox.Show("HF Voltage Channel " + ((int)(chan + 1)).ToString() + " Gain out of Spec.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    System.Windows.Forms.MessageBox.Show("HF Voltage Channel " + (chan + 1).ToString() + " Gain out of Spec.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     iReturn = -1;
                 }
             }
@@ -503,14 +503,14 @@ namespace AlveLix
                     // The offset must be within 40 counts of G6_HF_DEFAULT_OFFSET.
                     if (Math.Abs(offset - G6_HF_DEFAULT_OFFSET) > G6_HF_OFFSET_LIMIT)
                     {
-                        System.Windows.Forms.MessageBox.Show("HF Channel " + ((int)(chan + 1)).ToString() + " - " + VChanLabels[chan] + ".\n" +
+                        System.Windows.Forms.MessageBox.Show("HF Channel " + (chan + 1).ToString() + " - " + VChanLabels[chan] + ".\n" +
                            "Offset value is out of specification.\n" + "Must be within " + G6_HF_OFFSET_LIMIT.ToString() +
                            " counts of " + G6_HF_DEFAULT_OFFSET.ToString() + ".", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         iReturn = -1;
                     }
                     if (noise > G6_HF_NOISE_LIMIT)
                     {
-                        System.Windows.Forms.MessageBox.Show("HF Channel " + ((int)(chan + 1)).ToString() + " - " + VChanLabels[chan] + ".\n" +
+                        System.Windows.Forms.MessageBox.Show("HF Channel " + (chan + 1).ToString() + " - " + VChanLabels[chan] + ".\n" +
                             "Offset noise of " + noise.ToString() + " out of specification.\n" + "Must be less than " +
                             G6_HF_NOISE_LIMIT.ToString() + ".", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         iReturn = -2;
@@ -523,14 +523,14 @@ namespace AlveLix
                 // limit of 20.
                 if (Math.Abs(offset - HF_DEFAULT_OFFSET) > HF_OFFSET_LIMIT)
                 {
-                    System.Windows.Forms.MessageBox.Show("HF Channel " + ((int)(chan + 1)).ToString() + " - " + VChanLabels[chan] + ".\n" +
+                    System.Windows.Forms.MessageBox.Show("HF Channel " + (chan + 1).ToString() + " - " + VChanLabels[chan] + ".\n" +
                        "Offset value is out of specification.\n" + "Must be within " + HF_OFFSET_LIMIT.ToString() +
                        " counts of " + HF_DEFAULT_OFFSET.ToString() + ".", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     iReturn = -1;
                 }
                 if (noise > HF_NOISE_LIMIT)
                 {
-                    System.Windows.Forms.MessageBox.Show("HF Channel " + ((int)(chan + 1)).ToString() + " - " + VChanLabels[chan] + ".\n" +
+                    System.Windows.Forms.MessageBox.Show("HF Channel " + (chan + 1).ToString() + " - " + VChanLabels[chan] + ".\n" +
                         "Offset noise of " + noise.ToString() + " out of specification.\n" + "Must be less than " +
                         HF_NOISE_LIMIT.ToString() + ".", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     iReturn = -2;

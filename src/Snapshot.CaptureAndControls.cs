@@ -901,13 +901,13 @@ namespace AlveLix
             m_AnnotDatY = dy;
 
 
-            g.FillRectangle((System.Drawing.Brush)lgrBrush, x1, finaly - h / 2, w, h);
+            g.FillRectangle(lgrBrush, x1, finaly - h / 2, w, h);
             g.DrawRectangle(redPen, x1, finaly - h / 2, w, h);
             System.Drawing.Font f = new System.Drawing.Font(m_LabelFont, System.Drawing.FontStyle.Bold);
             int fx = x1;
             if (datesz.Width > txtsz.Width)
                 fx += (datesz.Width - txtsz.Width) / 2 + 2;
-            g.DrawString(txt, f, (System.Drawing.Brush)whtBrush,
+            g.DrawString(txt, f, whtBrush,
                     new System.Drawing.Point(fx,
                     finaly - h / 2 + 2));
         }
