@@ -865,7 +865,7 @@ namespace AlveLix
                 return;
             System.Drawing.Pen redPen = new System.Drawing.Pen(System.Drawing.Color.Red, 1);
             System.Drawing.SolidBrush lgrBrush = new System.Drawing.SolidBrush(System.Drawing.Color.LightGoldenrodYellow);
-            System.Drawing.SolidBrush whtBrush = new System.Drawing.SolidBrush(System.Drawing.Color.Black);
+            System.Drawing.SolidBrush blackBrush = new System.Drawing.SolidBrush(System.Drawing.Color.Black);
             double dx = m_AnnotDatX;
             double dy = m_AnnotDatY;
             int x1 = 0;
@@ -907,7 +907,7 @@ namespace AlveLix
             int fx = x1;
             if (datesz.Width > txtsz.Width)
                 fx += (datesz.Width - txtsz.Width) / 2 + 2;
-            g.DrawString(txt, f, whtBrush,
+            g.DrawString(txt, f, blackBrush,
                     new System.Drawing.Point(fx,
                     finaly - h / 2 + 2));
         }
