@@ -88,7 +88,7 @@ namespace MonitorStandIn
 
         /// <summary>
         /// 0 (MeterForm's one Reset Min/Max button) restarts every min/max the Meter shows (volts,
-        /// frequency, THD and currents) from the present values, 2 (the first commit's currents
+        /// frequency, THD and currents) from the present values, 2 (MeterForm's currents Reset
         /// button) the current ones alone; any other value restarts them all.
         /// </summary>
         public void ResetMinMax(int which)
