@@ -1005,15 +1005,12 @@ namespace AlveLix
                 {
                     MainMenu.Disconnect(ref g3Client);
 
-                    retry = true;
                     if (MessageBox.Show(MainForm.COMM_ERROR, "Error", MessageBoxButtons.RetryCancel, MessageBoxIcon.Error) == System.Windows.Forms.DialogResult.Cancel)
                         return -1;
-                    g3Client = new G3Client();
                     while (MainMenu.Connect(ref g3Client) < 0)
                     {
                         if (MessageBox.Show(MainForm.COMM_ERROR, "Error", MessageBoxButtons.RetryCancel, MessageBoxIcon.Error) == System.Windows.Forms.DialogResult.Cancel)
                             return -1;
-                        g3Client = new G3Client();
                     }
                     continue;
                 }

@@ -288,9 +288,8 @@ namespace AlveLix
 			m_KillUpdateSiteList = false;
 			bool abort = false;
 			G3Client client = new G3Client();
-			int rval;
 			// A failed connect is tried again on Retry; Cancel ends the thread.
-			while ((rval = MainMenu.Connect(ref client)) < 0)
+			while (MainMenu.Connect(ref client) < 0)
 			{
 				if (MessageBox.Show(MainForm.COMM_ERROR, "Error", MessageBoxButtons.RetryCancel, System.Windows.Forms.MessageBoxIcon.Error) == DialogResult.Cancel)
 				{
