@@ -1,3 +1,4 @@
+using System.IO;
 using System.Runtime.InteropServices;
 
 namespace AlveLix
@@ -98,10 +99,15 @@ namespace AlveLix
         }
 
         /// <summary>
-        /// m_data must hold at least Marshal.SizeOf(t) bytes. Null data fails here.
+        /// m_data must hold at least Marshal.SizeOf(t) bytes; shorter or null data throws
+        /// InvalidDataException.
         /// </summary>
         public t GetObject<t>()
         {
+            if (m_data == null || m_data.Length < Marshal.SizeOf(typeof(t)))
+            {
+                throw new InvalidDataException();
+            }
             var ptr = GCHandle.Alloc(m_data, GCHandleType.Pinned);
             t ob = (t)Marshal.PtrToStructure(ptr.AddrOfPinnedObject(), typeof(t));
             ptr.Free();

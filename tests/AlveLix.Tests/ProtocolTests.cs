@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using AlveLix;
 using System.Reflection;
 using Xunit;
@@ -20,6 +21,9 @@ namespace AlveLix.Tests
             MSG_G6RAIDSTATUS_RESP back = msg.GetObject<MSG_G6RAIDSTATUS_RESP>();
             Assert.Equal(2, back.status);
             Assert.Equal(77, back.recsecs);
+            // A payload shorter than the struct is refused, not read past its end.
+            EPAMsg shortmsg = new EPAMsg(msg.GetCmd(), new byte[msg.GetSz() - 1]);
+            Assert.Throws<InvalidDataException>(() => shortmsg.GetObject<MSG_G6RAIDSTATUS_RESP>());
         }
 
         internal static object Call(object target, string name, params object[] args)
