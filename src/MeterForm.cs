@@ -1864,8 +1864,9 @@ namespace AlveLix
             }
             else
             {
-				// Nothing is drawn until the first meter fetch succeeds.
-				if (m_DispVals.volts == null)
+				// Nothing is drawn until the first meter fetch succeeds, with its power and
+				// fundamental values on firmware 39 and later.
+				if (m_DispVals.volts == null || (MainMenu.GetSysConfig().ver >= 39 && (m_PowerDispVals2.thd == null || m_FundDispVals.mag == null)))
 				{
 					return;
 				}
