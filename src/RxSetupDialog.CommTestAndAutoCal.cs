@@ -274,8 +274,9 @@ namespace AlveLix
                     ThreadMessageBox("Count Test Canceled!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                     break;
                 }
-                // A reply starting with two 0xFF bytes is treated as a failed data check.
-                if (recdata[0] == 0xFF && recdata[1] == 0xFF)
+                // A reply starting with two 0xFF bytes (one, for a one-byte block) is treated as a
+                // failed data check.
+                if (recdata[0] == 0xFF && (recdata.Length < 2 || recdata[1] == 0xFF))
                 {
                     didfail = true;
                     ThreadMessageBox("Data Check Failed!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
