@@ -99,12 +99,12 @@ namespace AlveLix
         }
 
         /// <summary>
-        /// m_data must hold at least Marshal.SizeOf(t) bytes; shorter or null data throws
-        /// InvalidDataException.
+        /// m_data must hold at least Marshal.SizeOf(t) bytes; shorter data throws
+        /// InvalidDataException. Null data fails here.
         /// </summary>
         public t GetObject<t>()
         {
-            if (m_data == null || m_data.Length < Marshal.SizeOf(typeof(t)))
+            if (m_data.Length < Marshal.SizeOf(typeof(t)))
             {
                 throw new InvalidDataException();
             }

@@ -104,12 +104,17 @@ namespace AlveLix.Tests
             Ui(() => Combo("cmbSource").Text = "Delta");
             WaitUntil(() => Ui(() => Cell("PowerTable", 0, 1)) == "2.08");
             Ui(() => Combo("cmbSource").Text = "Wye");
-            // A first poll whose meter values came but whose power record did not is not drawn.
+            // A first poll whose meter values came but whose power record did not is skipped,
+            // not drawn from the missing record.
             FieldInfo power = typeof(MeterForm).GetField("m_PowerDispVals2", BindingFlags.Static | BindingFlags.NonPublic);
             object kept = power.GetValue(null);
             try
             {
-                Ui(() => { power.SetValue(null, new MSG_POWER_DISPVALS2()); ProtocolTests.Call(MainForm.m_MeterForm, "FillForm"); });
+                Assert.Null(Record.Exception(() => Ui(() =>
+                {
+                    power.SetValue(null, new MSG_POWER_DISPVALS2());
+                    ProtocolTests.Call(MainForm.m_MeterForm, "FillForm");
+                })));
             }
             finally
             {
